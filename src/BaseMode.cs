@@ -1,0 +1,6 @@
+public abstract class BaseMode {
+
+    public abstract void Enter();
+
+    public abstract void Exit();
+}

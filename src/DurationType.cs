@@ -1,0 +1,8 @@
+public enum DurationType
+{
+	/// <summary>
+	/// Forever is 0, so an unset DurationType reads as Forever.
+	/// </summary>
+	Forever,
+	Once
+}

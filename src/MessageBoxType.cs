@@ -1,0 +1,5 @@
+public enum MessageBoxType
+{
+	Achievement,
+	Activities
+}

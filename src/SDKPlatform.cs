@@ -1,0 +1,43 @@
+public enum SDKPlatform
+{
+	None,
+	Qihoo360,
+	UC,
+	BaiDu,
+	XiaoMi,
+	YingYongBao,
+	HuaWei,
+	Oppo,
+	Vivo,
+	JinLi,
+	Lenovo,
+	Coolpad,
+	AnZhi,
+	WanDouJia,
+	MuZhiWan,
+	YouKu,
+	PPS,
+	PPTV,
+	SouGou,
+	SouGouB,
+	SouGouC,
+	SouGouD,
+	SouGouE,
+	SouGouF,
+	Sina,
+	Ftnn,
+	LenovoB,
+	LongTu,
+	TXGameCenter,
+	TXAppMarket,
+	JinLiB,
+	MeiZu,
+	Migu = 500,
+	WoStore,
+	AiYouXi,
+	AppStore = 1000,
+	/// <summary>
+	/// Max is 1001, one past AppStore; it is not a member count.
+	/// </summary>
+	Max
+}
