@@ -7,5 +7,10 @@ public enum ActiveItemType
 	/// <summary>
 	/// None is 1005, so a zero default matches no named member.
 	/// </summary>
-	None
+	None,
+	Invincible,
+	Gift,
+	GoldHorn,
+	Frenzy,
+	Plane
 }

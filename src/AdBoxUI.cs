@@ -1,5 +1,5 @@
 using UnityEngine;
-using gClass;
+using static gClass;
 
 /// <summary>
 /// Widget lookups for the download-for-reward panel; each path must exist under the scene root or

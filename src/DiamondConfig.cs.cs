@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
-using gClass;
+using static gClass;
 using UnityEngine;
 using System;
 

@@ -8,5 +8,6 @@ public enum GameRewardItemType
 	/// <summary>
 	/// None is 5, last; the zero default is Item.
 	/// </summary>
-	None
+	None,
+	ActiveItem
 }

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Script.Common;
-using Assets.Scripts.Native;
 
 public class GameUIMgr : BaseUIMgr
 {

@@ -23,6 +23,7 @@ public class GoodGiftConfig
         OneGetTwoNoThreeGet,
         OneNoTwoGetThreeGet,
         OneGetTwoGetThreeGet,
+        NoGetNoGetNoGet,
     }
     public GoodGiftStat goodGiftStatFlag;
 

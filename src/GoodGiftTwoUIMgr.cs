@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using gClass;
+using static gClass;
 
 /// <summary>
 /// Manager for the discounted gift-pack screen; on purchase it grants fixed rewards and moves the

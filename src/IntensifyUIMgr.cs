@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using gClass;
+using static gClass;
 
 /// <summary>
 /// Manager for the upgrade screen listing the character, then the pet if owned, then every active

@@ -1,4 +1,3 @@
-using Raiders2;
 using UnityEngine;
 
 public class MenuUI

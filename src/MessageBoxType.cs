@@ -1,5 +1,7 @@
 public enum MessageBoxType
 {
 	Achievement,
-	Activities
+	Activities,
+	System,
+	Message
 }

@@ -91,7 +91,7 @@ public class MsgBoxUIMgr : BaseUIMgr
         }
     }
 
-    public void OnConfirmDialog(UnityEngine.GameObject go)
+    public void OnConfirmDialog(UnityEngine.GameObject go = null)
     {
         BackgroundChar.bCanSwiep = true;
         BackgroundPet.bCanSwiep = true;

@@ -4,5 +4,6 @@ public enum PetCostType
 	/// money is 0 and the default; diamond is 1.
 	/// </summary>
 	money,
-	diamond
+	diamond,
+	gold
 }

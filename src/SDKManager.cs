@@ -20,6 +20,9 @@ public class SDKManager
     public IAPItem iapItemType;
 	public Dictionary<int,CashProductInfo> cashProductList = new Dictionary<int, CashProductInfo>() ;
 	public bool MoreGameOpen = true;
+	// The local build's free pay branch in MsgBoxUIMgr; no platform reports it, so nothing here sets it.
+	public static class PayPlatformType { public const PayPlatform local = (PayPlatform)(-1); }
+	public static class SdkPlatformType { public const SDKPlatform local = (SDKPlatform)(-1); }
 	public static SDKManager Instance
     {
         get

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using gClass;
+using static gClass;
 
 /// <summary>
 /// Shop row that binds its child widgets once and reports buy or upgrade clicks back with the row
