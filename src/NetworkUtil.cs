@@ -105,7 +105,7 @@ public class NetworkUtil : MonoBehaviour
         if (m_bURLType)
         {
             
-            url = "http://app.game.example/zombiebrother" + url;
+            url = (System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://app.game.example/zombiebrother") + url;
             WWWForm webArg = new WWWForm();
             Dictionary<string, string> totalArg = new Dictionary<string, string>();
             string sendArg = string.Empty;
@@ -136,7 +136,7 @@ public class NetworkUtil : MonoBehaviour
         else
         {
 
-            url = "http://app.game.example/zombiebrother" + url + ".php";
+            url = (System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://app.game.example/zombiebrother") + url + ".php";
             WWWForm webArg = new WWWForm();
             foreach (KeyValuePair<string, string> pair in SetGeneralInfo(userID))
             {

@@ -294,7 +294,7 @@ public class VersionManager
 
     private void GetResUrlAndPath(out string url, out string path)
     {
-        url = "http://203.0.113.11/SXParkour/Assetbundles/";
+        url = (System.Environment.GetEnvironmentVariable("UPDATE_SERVER_URL") ?? "http://203.0.113.11") + "/SXParkour/Assetbundles/";
         path = Application.persistentDataPath + "/SXParkour/Assetbundles/";
         switch (Application.platform)
         {
