@@ -1,0 +1,188 @@
+// Stand-in for Unity's built-in components UnityEngine.AudioSource, AudioListener, Animator,
+// AnimatorStateInfo, ParticleSystem, Renderer, Camera, TextMesh and Skybox (engine API). They keep
+// the state the code sets and reads and draw or play nothing. Not Unity's code.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AudioListener : Behaviour
+    {
+        public static float volume { get; set; } = 1f;
+        public static bool pause { get; set; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        bool playing;
+        float playStart;
+
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public float volume { get; set; } = 1f;
+        public float pitch { get; set; } = 1f;
+        public bool mute { get; set; }
+        public bool playOnAwake { get; set; } = true;
+
+        // A clip that does not loop stops after its length (real time, as sound ignores timeScale).
+        public bool isPlaying
+        {
+            get
+            {
+                if (!playing || clip == null) return false;
+                if (!loop && Time.unscaledTime - playStart >= clip.length) playing = false;
+                return playing;
+            }
+        }
+
+        public float time { get { return isPlaying ? Time.unscaledTime - playStart : 0f; } }
+
+        public void Play() { playing = true; playStart = Time.unscaledTime; }
+        public void Pause() { playing = false; }
+        public void Stop() { playing = false; }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string stateName;
+        public float normalizedTime { get; internal set; }
+        public float length { get; internal set; }
+        public int nameHash { get { return Animator.StringToHash(stateName ?? ""); } }
+        public bool IsName(string name) { return stateName == name; }
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
+        string state = "";
+        float stateTime;
+
+        public float speed { get; set; } = 1f;
+        public bool applyRootMotion { get; set; }
+
+        // FNV-1a of the name: the same name always gives the same id.
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                uint h = 2166136261;
+                foreach (char c in name) { h ^= c; h *= 16777619; }
+                return (int)h;
+            }
+        }
+
+        public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
+        public void SetInteger(int id, int value) { parameters[id] = value; }
+        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
+        public int GetInteger(int id) { return parameters.TryGetValue(id, out object v) && v is int i ? i : 0; }
+        public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
+        public void SetBool(int id, bool value) { parameters[id] = value; }
+        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
+        public bool GetBool(int id) { return parameters.TryGetValue(id, out object v) && v is bool b && b; }
+        public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
+        public void SetFloat(int id, float value) { parameters[id] = value; }
+        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
+        public float GetFloat(int id) { return parameters.TryGetValue(id, out object v) && v is float f ? f : 0f; }
+        public void SetTrigger(string name) { parameters[StringToHash(name)] = true; }
+        public void ResetTrigger(string name) { parameters[StringToHash(name)] = false; }
+
+        public void Play(string stateName) { state = stateName; stateTime = Time.time; }
+        public void Play(string stateName, int layer) { Play(stateName); }
+        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
+        public void ForceStateNormalizedTime(float normalizedTime) { stateTime = Time.time - normalizedTime; }
+
+        // State time runs at one normalized unit per second of animator time.
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo { stateName = state, normalizedTime = (Time.time - stateTime) * speed, length = 1f };
+        }
+    }
+
+    public class ParticleSystem : Component
+    {
+        bool playing;
+        public bool isPlaying { get { return playing; } }
+        public bool isStopped { get { return !playing; } }
+        public bool loop { get; set; }
+        public void Play() { playing = true; }
+        public void Play(bool withChildren) { playing = true; }
+        public void Stop() { playing = false; }
+        public void Stop(bool withChildren) { playing = false; }
+        public void Pause() { playing = false; }
+    }
+
+    public class Renderer : Component
+    {
+        internal bool enabledFlag = true;
+        Material[] mats = new Material[] { new Material() };
+
+        public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
+        public bool isVisible { get { return enabledFlag && gameObject.activeInHierarchy; } }
+        public Material material { get { return mats[0]; } set { mats[0] = value; } }
+        public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; } }
+        public Material[] materials { get { return mats; } set { mats = value; } }
+        public Material[] sharedMaterials { get { return mats; } set { mats = value; } }
+        public int sortingOrder { get; set; }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+        public float orthographicSize { get; set; } = 1f;
+        public bool orthographic { get; set; }
+        public float depth { get; set; }
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public int cullingMask { get; set; } = -1;
+        public Color backgroundColor { get; set; }
+
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject g in Engine.SceneObjects)
+                    if (g.activeInHierarchy && g.tag == "MainCamera" && g.FindComponent(typeof(Camera)) is Camera c) return c;
+                return null;
+            }
+        }
+
+        // Orthographic projection: the camera's height spans 2 * orthographicSize world units
+        // over the screen's height, centred on the camera.
+        float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = transform.InverseTransformPoint(position);
+            Vector3 s = transform.lossyScale;
+            local = Vector3.Scale(local, s);
+            float upp = UnitsPerPixel;
+            return new Vector3(local.x / upp + Screen.width / 2f, local.y / upp + Screen.height / 2f, local.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float upp = UnitsPerPixel;
+            Vector3 local = new Vector3((position.x - Screen.width / 2f) * upp, (position.y - Screen.height / 2f) * upp, position.z);
+            Vector3 s = transform.lossyScale;
+            local = new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
+            return transform.TransformPoint(local);
+        }
+
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.forward);
+        }
+    }
+
+    public class TextMesh : Component
+    {
+        public string text { get; set; } = "";
+        public Color color { get; set; } = Color.white;
+        public int fontSize { get; set; }
+        public Font font { get; set; }
+    }
+
+    public class Skybox : Behaviour
+    {
+        public Material material { get; set; }
+    }
+}

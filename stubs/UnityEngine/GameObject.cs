@@ -1,0 +1,229 @@
+// Stand-in for Unity's UnityEngine.GameObject (engine API): components, active flags, messages,
+// Find by path, and the placeholder prefabs of missing art; not Unity's code.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeFlag = true;
+        internal bool inScene;
+        internal bool isPlaceholder;
+        internal bool dontDestroyOnLoad;
+        Transform transformComponent;
+
+        public string tag = "Untagged";
+        public int layer;
+        public bool isStatic;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name) : this(name, new Type[0]) { }
+
+        public GameObject(string name, params Type[] components)
+        {
+            Init(name, true, false);
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        internal GameObject(string name, bool inScene, bool placeholder)
+        {
+            Init(name, inScene, placeholder);
+        }
+
+        void Init(string name, bool scene, bool placeholder)
+        {
+            this.name = name;
+            inScene = scene;
+            isPlaceholder = placeholder;
+            transformComponent = new Transform();
+            transformComponent.gameObject = this;
+            components.Add(transformComponent);
+            if (scene) Engine.Register(this);
+        }
+
+        public Transform transform { get { return transformComponent; } }
+        public GameObject gameObject { get { return this; } }
+
+        public bool activeSelf { get { return activeFlag; } }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (!activeFlag) return false;
+                Transform p = transformComponent.parent;
+                return p == null || p.gameObject.activeInHierarchy;
+            }
+        }
+
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
+        public void SetActive(bool value)
+        {
+            if (activeFlag == value || destroyed) return;
+            Engine.ChangeActive(this, () => activeFlag = value);
+        }
+
+        public bool CompareTag(string t) { return tag == t; }
+
+        // Unity 4 shortcut properties.
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+        public Animator animator { get { return GetComponent<Animator>(); } }
+
+        // ---- components ----
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        public Component AddComponent(Type type) { return Engine.AddComponent(this, type); }
+
+        internal Component FindComponent(Type type)
+        {
+            foreach (Component c in components)
+                if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+
+        // Under a placeholder (missing prefab) a missing component is added, so the script the
+        // prefab would carry runs.
+        internal Component FindOrAdd(Type type)
+        {
+            Component c = FindComponent(type);
+            if (c == null && isPlaceholder && !destroyed)
+            {
+                Type add = Engine.AddableType(type);
+                if (add != null) c = AddComponent(add);
+            }
+            return c;
+        }
+
+        public T GetComponent<T>() { return (T)(object)FindOrAdd(typeof(T)); }
+        public Component GetComponent(Type type) { return FindOrAdd(type); }
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in components)
+                if (!c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
+            return null;
+        }
+
+        public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
+        public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
+
+        internal IEnumerable<GameObject> Subtree(bool includeInactive)
+        {
+            if (!includeInactive && !activeInHierarchy) yield break;
+            yield return this;
+            foreach (Transform child in transformComponent.children.ToArray())
+                foreach (GameObject g in child.gameObject.Subtree(includeInactive))
+                    yield return g;
+        }
+
+        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            foreach (GameObject g in Subtree(includeInactive))
+            {
+                Component c = g.FindComponent(type);
+                if (c != null) return c;
+            }
+            return FindOrAdd(type);
+        }
+
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return Subtree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
+        }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        {
+            return Subtree(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transformComponent; t != null; t = t.parent)
+            {
+                Component c = t.gameObject.FindComponent(typeof(T));
+                if (c != null) return (T)(object)c;
+            }
+            return default(T);
+        }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive = false)
+        {
+            var list = new List<T>();
+            for (Transform t = transformComponent; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
+            return list.ToArray();
+        }
+
+        // ---- messages ----
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            bool any = false;
+            foreach (GameObject g in Subtree(false).ToList()) any |= Engine.Send(g, methodName, parameter);
+            if (!any && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+
+        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
+        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+        {
+            bool any = false;
+            for (Transform t = transformComponent; t != null; t = t.parent) any |= Engine.Send(t.gameObject, methodName, value);
+            if (!any && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
+        }
+
+        // ---- finding ----
+
+        // "Name" finds any active scene object of that name; "A/B/C" starts at a root named A
+        // ("/A/B" likewise) and follows the children.
+        public static GameObject Find(string name)
+        {
+            return Engine.FindPath(name, true);
+        }
+
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return Engine.SceneObjects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
+        }
+
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            GameObject go = new GameObject(type.ToString());
+            go.AddComponent<BoxCollider>();
+            go.AddComponent<Renderer>();
+            return go;
+        }
+    }
+
+    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+}
