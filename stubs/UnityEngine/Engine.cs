@@ -299,7 +299,7 @@ namespace UnityEngine
 
         static void ProcessDestroys(bool all)
         {
-            var due = pendingDestroy.Where(p => all || p.Value <= time).ToList();
+            var due = pendingDestroy.Where(p => all || p.Value <= time + Slack).ToList();
             foreach (var p in due) pendingDestroy.Remove(p);
             foreach (var p in due) DestroyNow(p.Key);
         }
@@ -412,7 +412,7 @@ namespace UnityEngine
                 if (!more)
                 {
                     if (co.stack.Count > 0) co.stack.Pop();
-                    if (co.stack.Count == 0) { co.done = true; coroutines.Remove(co); return; }
+                    if (co.stack.Count == 0) { Finish(co); return; }
                     continue;
                 }
                 object y = top.Current;
@@ -424,13 +424,25 @@ namespace UnityEngine
             }
         }
 
+        // Coroutines that wait on this one go on at once, as in Unity.
+        static void Finish(Coroutine co)
+        {
+            co.done = true;
+            coroutines.Remove(co);
+            foreach (Coroutine w in coroutines.ToArray())
+                if (!w.done && w.waitFor == co && !Object.IsNull(w.owner)) Advance(w);
+        }
+
+        // Timers compare with a little slack so float sums of the step hit their due frame.
+        const float Slack = 1e-4f;
+
         static bool Ready(Coroutine co, bool endOfFrame)
         {
             object y = co.waitFor;
             if (y is WaitForEndOfFrame) return endOfFrame;
             if (endOfFrame) return false;
             if (co.yieldFrame >= frame) return false;
-            if (y is WaitForSeconds) return time >= co.resumeTime;
+            if (y is WaitForSeconds) return time >= co.resumeTime - Slack;
             if (y is Coroutine other) return other.done;
             if (y is WWW www) return www.isDone;
             if (y is AssetBundleRequest abr) return abr.isDone;
@@ -470,7 +482,7 @@ namespace UnityEngine
             {
                 if (!invokes.Contains(inv)) continue;
                 if (Object.IsNull(inv.owner)) { invokes.Remove(inv); continue; }
-                if (time < inv.next) continue;
+                if (time < inv.next - Slack) continue;
                 if (inv.rate < 0f) invokes.Remove(inv);
                 else inv.next += inv.rate > 0f ? inv.rate : EngineHost.FixedStep;
                 if (inv.owner.gameObject.activeInHierarchy) InvokeByName(inv.owner, inv.method, null, false);
