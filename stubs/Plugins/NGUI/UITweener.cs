@@ -21,19 +21,10 @@ public abstract class UITweener : MonoBehaviour
 
 	private float mFactor;
 	private int mDirection = 1;
-	private float mLastTime;
-
-	void OnEnable()
-	{
-		mLastTime = Time.realtimeSinceStartup;
-	}
 
 	void Update()
 	{
-		float now = Time.realtimeSinceStartup;
-		float delta = now - mLastTime;
-		mLastTime = now;
-
+		float delta = Time.unscaledDeltaTime;
 		mFactor += duration > 0f ? mDirection * delta / duration : mDirection;
 		bool finished = mDirection > 0 ? mFactor >= 1f : mFactor <= 0f;
 		if (mFactor < 0f) mFactor = 0f;

@@ -229,7 +229,6 @@ public class iTween : MonoBehaviour
 		GameObject receiver = mArgs["oncompletetarget"] as GameObject;
 		if (receiver == null) receiver = gameObject;
 		object param = mArgs["oncompleteparams"];
-		if (param != null) receiver.SendMessage(name.ToString(), param);
-		else receiver.SendMessage(name.ToString());
+		receiver.SendMessage(name.ToString(), param, SendMessageOptions.DontRequireReceiver);
 	}
 }
