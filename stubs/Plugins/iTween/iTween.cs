@@ -105,6 +105,7 @@ public class iTween : MonoBehaviour
 		}
 
 		iTween tween = target.AddComponent<iTween>();
+		if (tween == null) return;
 		tween.mKind = kind;
 		tween.mArgs = clean;
 		tween.mAdd = add;
@@ -136,16 +137,18 @@ public class iTween : MonoBehaviour
 	private void Begin()
 	{
 		mStarted = true;
+		mStart = Read();
 		foreach (iTween other in GetComponents<iTween>())
 		{
 			if (other != this && other.mStarted && other.mKind == mKind && other.enabled)
 			{
+				// A punch cut short by another punch: the new one swings around the same rest scale.
+				if (mKind == Kind.Punch) mStart = other.mStart;
 				other.enabled = false;
 				Destroy(other);
 			}
 		}
 
-		mStart = Read();
 		if (mAdd) mGoal = mStart + mGoal;
 		if (mSpeed > 0f)
 		{
