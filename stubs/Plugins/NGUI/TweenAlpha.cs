@@ -1,7 +1,10 @@
 // Stand-in for NGUI's TweenAlpha (outside package); not NGUI's code.
 using UnityEngine;
 
-/// <summary>Fades the alpha of the object's widget, or of its panel, from "from" to "to".</summary>
+/// <summary>
+/// Fades from "from" to "to" the alpha of the object's panel, or else of its widget (the first
+/// widget below it when the object has none).
+/// </summary>
 public class TweenAlpha : UITweener
 {
 	public float from = 1f;
@@ -16,7 +19,7 @@ public class TweenAlpha : UITweener
 			panels[0].alpha = a;
 			return;
 		}
-		UIWidget[] widgets = GetComponents<UIWidget>();
-		if (widgets.Length > 0) widgets[0].alpha = a;
+		UIWidget widget = GetComponentInChildren<UIWidget>(true);
+		if (widget != null) widget.alpha = a;
 	}
 }

@@ -33,7 +33,7 @@ public class UIWidget : MonoBehaviour
 	}
 
 	/// <summary>Snaps the widget to whole pixels (art sizes are not known here, so the size stays).</summary>
-	public virtual void MakePixelPerfect()
+	public void MakePixelPerfect()
 	{
 		Vector3 pos = transform.localPosition;
 		transform.localPosition = new Vector3(MathF.Round(pos.x), MathF.Round(pos.y), pos.z);
