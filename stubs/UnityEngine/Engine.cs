@@ -386,6 +386,11 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             if (routine == null) return null;
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
             var co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
             co.stack.Push(routine);
             coroutines.Add(co);
@@ -616,6 +621,7 @@ namespace UnityEngine
             loadLevelPending = false;
             SetSeed(Seed);
             Input.Reset();
+            Screen.Reset();
         }
     }
 }
