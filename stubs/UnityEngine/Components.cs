@@ -19,9 +19,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
 
         // A clip that does not loop stops after its length (real time, as sound ignores timeScale).
         public bool isPlaying
@@ -46,7 +43,6 @@ namespace UnityEngine
         internal string stateName;
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
-        public int nameHash { get { return Animator.StringToHash(stateName ?? ""); } }
         public bool IsName(string name) { return stateName == name; }
     }
 
@@ -57,7 +53,6 @@ namespace UnityEngine
         float stateTime;
 
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
 
         // FNV-1a of the name: the same name always gives the same id.
         public static int StringToHash(string name)
@@ -72,21 +67,12 @@ namespace UnityEngine
 
         public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
         public void SetInteger(int id, int value) { parameters[id] = value; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-        public int GetInteger(int id) { return parameters.TryGetValue(id, out object v) && v is int i ? i : 0; }
         public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
         public void SetBool(int id, bool value) { parameters[id] = value; }
         public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { return parameters.TryGetValue(id, out object v) && v is bool b && b; }
-        public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
-        public void SetFloat(int id, float value) { parameters[id] = value; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-        public float GetFloat(int id) { return parameters.TryGetValue(id, out object v) && v is float f ? f : 0f; }
-        public void SetTrigger(string name) { parameters[StringToHash(name)] = true; }
-        public void ResetTrigger(string name) { parameters[StringToHash(name)] = false; }
 
         public void Play(string stateName) { state = stateName; stateTime = Time.time; }
-        public void Play(string stateName, int layer) { Play(stateName); }
         public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
         public void ForceStateNormalizedTime(float normalizedTime) { stateTime = Time.time - normalizedTime; }
 
@@ -101,12 +87,9 @@ namespace UnityEngine
     {
         bool playing;
         public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing; } }
         public bool loop { get; set; }
         public void Play() { playing = true; }
-        public void Play(bool withChildren) { playing = true; }
         public void Stop() { playing = false; }
-        public void Stop(bool withChildren) { playing = false; }
         public void Pause() { playing = false; }
     }
 
@@ -126,24 +109,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
         public float orthographicSize { get; set; } = 1f;
-        public bool orthographic { get; set; }
-        public float depth { get; set; }
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
-
-        public static Camera main
-        {
-            get
-            {
-                foreach (GameObject g in Engine.SceneObjects)
-                    if (g.activeInHierarchy && g.tag == "MainCamera" && g.FindComponent(typeof(Camera)) is Camera c) return c;
-                return null;
-            }
-        }
 
         // Orthographic projection: the camera's height spans 2 * orthographicSize world units
         // over the screen's height, centred on the camera.
@@ -165,11 +131,6 @@ namespace UnityEngine
             Vector3 s = transform.lossyScale;
             local = new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
             return transform.TransformPoint(local);
-        }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.forward);
         }
     }
 

@@ -622,6 +622,7 @@ namespace UnityEngine
             SetSeed(Seed);
             Input.Reset();
             Screen.Reset();
+            PlayerPrefs.DropCache();
         }
     }
 }

@@ -62,7 +62,6 @@ namespace UnityEngine
         // Seed of UnityEngine.Random (applied now and at every Reset).
         public static void Seed(int seed) { Engine.SetSeed(seed); }
 
-        public static int FrameCount { get { return Engine.frame; } }
 
         // Down during the next frame only.
         public static void PressKey(KeyCode key) { Input.pendingKeys.Add(key); }
@@ -84,10 +83,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get { return Engine.unscaledDeltaTime; } }
         public static float unscaledTime { get { return Engine.unscaledTime; } }
         public static float realtimeSinceStartup { get { return Engine.unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return Engine.time; } }
-        public static float smoothDeltaTime { get { return Engine.deltaTime; } }
         public static float fixedDeltaTime { get { return EngineHost.FixedStep; } }
-        public static float fixedTime { get { return Engine.time; } }
         public static int frameCount { get { return Engine.frame; } }
         public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
     }

@@ -71,7 +71,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
         public static bool anyKeyDown { get { return keysDown.Count > 0 || mouseDown; } }
-        public static bool anyKey { get { return keysDown.Count > 0 || mouseHeld; } }
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
@@ -81,6 +80,5 @@ namespace UnityEngine
         public static int touchCount { get { return touchList.Length; } }
         public static Touch GetTouch(int index) { return touchList[index]; }
         public static Touch[] touches { get { return touchList.ToArray(); } }
-        public static bool multiTouchEnabled { get; set; } = true;
     }
 }

@@ -2,19 +2,15 @@
 // "destroyed equals null" comparison, Destroy, Instantiate and DontDestroyOnLoad; not Unity's code.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
-
     public class Object
     {
         static int nextId;
         internal int instanceId = ++nextId;
         internal bool destroyed;
         string objectName = "";
-        public HideFlags hideFlags;
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
@@ -74,30 +70,18 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type)
         {
-            return FindObjectsOfType(type).FirstOrDefault();
+            foreach (GameObject go in Engine.SceneObjects)
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (Component c in go.components)
+                    if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            }
+            return null;
         }
 
         public static T FindObjectOfType<T>() where T : Object
         {
             return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var list = new List<Object>();
-            foreach (GameObject go in Engine.SceneObjects)
-            {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) list.Add(go);
-                foreach (Component c in go.components)
-                    if (!c.destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            }
-            return list.ToArray();
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
         }
 
         // A blank copy of an asset (Material, TextAsset, ...): same field values, new identity.

@@ -27,8 +27,6 @@ namespace UnityEngine
         }
 
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
 
         // The folder named by GAME_DATA_DIR (default ./gamedata), read on each access and created.
         public static string persistentDataPath
@@ -45,13 +43,8 @@ namespace UnityEngine
 
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
-        public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
 
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-        public static string version { get { return "1.0"; } }
-        public static int loadedLevel { get; private set; }
-        public static string loadedLevelName { get; private set; } = "";
 
         public static void Quit()
         {
@@ -72,8 +65,7 @@ namespace UnityEngine
         }
 
         // A scene change at the end of this frame: everything not marked DontDestroyOnLoad goes.
-        public static void LoadLevel(string name) { loadedLevelName = name; Engine.loadLevelPending = true; }
-        public static void LoadLevel(int index) { loadedLevel = index; Engine.loadLevelPending = true; }
+        public static void LoadLevel(string name) { Engine.loadLevelPending = true; }
     }
 
     public struct Resolution
@@ -94,11 +86,9 @@ namespace UnityEngine
         static int w = 1280, h = 720;
         public static int width { get { return w; } }
         public static int height { get { return h; } }
-        public static float dpi { get { return 160f; } }
-        public static bool fullScreen { get; set; } = true;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static Resolution currentResolution { get { return new Resolution { width = w, height = h, refreshRate = 60 }; } }
-        public static void SetResolution(int width, int height, bool fullscreen) { w = width; h = height; fullScreen = fullscreen; }
+        public static void SetResolution(int width, int height, bool fullscreen) { w = width; h = height; }
         internal static void Reset() { w = 1280; h = 720; }
     }
 
@@ -106,9 +96,6 @@ namespace UnityEngine
     {
         public static int processorCount { get { return Environment.ProcessorCount; } }
         public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
-        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
-        public static string deviceModel { get { return "PC"; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
     }
 
     public static class QualitySettings
@@ -124,13 +111,8 @@ namespace UnityEngine
 
         public static int globalMaximumLOD { get; set; } = int.MaxValue;
         public static void EnableKeyword(string keyword) { keywords.Add(keyword); }
-        public static void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-        public static bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
         public static void SetGlobalFloat(string name, float value) { floats[name] = value; }
-        public static float GetGlobalFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
         public static void SetGlobalVector(string name, Vector4 value) { vectors[name] = value; }
-        public static Vector4 GetGlobalVector(string name) { return vectors.TryGetValue(name, out Vector4 v) ? v : Vector4.zero; }
-        public static Shader Find(string name) { return new Shader { name = name }; }
     }
 
     // Key/value pairs kept in one file in persistentDataPath, written on each change.
@@ -159,6 +141,9 @@ namespace UnityEngine
                 return values;
             }
         }
+
+        // A restart reads the file again.
+        internal static void DropCache() { values = null; }
 
         static void Write()
         {
@@ -203,7 +188,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
 
         public static void Log(object message) { EngineHost.Log.WriteLine(message == null ? "Null" : message.ToString()); }
         public static void Log(object message, Object context) { Log(message); }
@@ -212,8 +196,5 @@ namespace UnityEngine
         public static void LogError(object message) { Log("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Log("Exception: " + exception); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
     }
 }
