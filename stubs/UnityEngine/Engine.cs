@@ -499,8 +499,9 @@ namespace UnityEngine
         static void RunTriggers()
         {
             var cols = new List<Collider>();
+            // An object whose scripts have not had Start yet (made during this frame) joins next frame.
             foreach (GameObject g in sceneObjects.ToArray())
-                if (!g.destroyed && g.activeInHierarchy)
+                if (!g.destroyed && g.activeInHierarchy && g.components.All(c => !(c is MonoBehaviour mb) || mb.started || !mb.enabledFlag || c.destroyed))
                     foreach (Component c in g.components)
                         if (c is Collider col && col.enabledFlag && !c.destroyed) cols.Add(col);
             var now = new Dictionary<long, (Collider, Collider)>();
