@@ -316,8 +316,8 @@ namespace UnityEngine
             copy.name = srcGo.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Value is Component c && !(c is Transform)) Remap(c, map);
-            if (position.HasValue) copy.transform.position = position.Value;
-            if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+            copy.transform.position = position ?? srcGo.transform.position;
+            copy.transform.rotation = rotation ?? srcGo.transform.rotation;
             if (copy.activeInHierarchy)
                 foreach (GameObject g in copy.Subtree(false).ToList())
                     foreach (Component c in g.components.ToArray()) Wake(c);
@@ -350,35 +350,45 @@ namespace UnityEngine
             return go;
         }
 
-        // Fields that point into the copied tree are pointed at the copies (arrays and lists too).
+        // Fields that point into the copied tree are pointed at the copies. Arrays, lists and
+        // dictionaries are copied too, so the copy does not share them with the original.
         static void Remap(Component c, Dictionary<Object, Object> map)
         {
             for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.FieldType.IsValueType) continue;
+                    if (f.FieldType.IsValueType) continue;
                     object v = f.GetValue(c);
                     if (v == null) continue;
                     if (v is Object o)
                     {
                         if (map.TryGetValue(o, out Object n)) f.SetValue(c, n);
                     }
-                    else if (v is Array arr && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+                    else if (v is Array arr)
                     {
                         Array na = (Array)arr.Clone();
-                        for (int i = 0; i < na.Length; i++)
-                            if (na.GetValue(i) is Object e && map.TryGetValue(e, out Object ne)) na.SetValue(ne, i);
+                        if (na.Rank == 1)
+                            for (int i = 0; i < na.Length; i++)
+                                if (na.GetValue(i) is Object e && map.TryGetValue(e, out Object ne)) na.SetValue(ne, i);
                         f.SetValue(c, na);
                     }
-                    else if (v is IList list && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
+                    else if (v.GetType().IsGenericType && v.GetType().GetConstructor(Type.EmptyTypes) != null && (v is IList || v is IDictionary))
                     {
-                        IList nl = (IList)Activator.CreateInstance(v.GetType());
-                        foreach (object e in list) nl.Add(e is Object eo && map.TryGetValue(eo, out Object ne) ? ne : e);
-                        f.SetValue(c, nl);
+                        object copy = Activator.CreateInstance(v.GetType());
+                        if (v is IList list)
+                            foreach (object e in list) ((IList)copy).Add(Mapped(e, map));
+                        else
+                            foreach (DictionaryEntry e in (IDictionary)v) ((IDictionary)copy).Add(e.Key, Mapped(e.Value, map));
+                        f.SetValue(c, copy);
                     }
                 }
             }
+        }
+
+        static object Mapped(object e, Dictionary<Object, Object> map)
+        {
+            return e is Object eo && map.TryGetValue(eo, out Object ne) ? ne : e;
         }
 
         // ---------- coroutines ----------
