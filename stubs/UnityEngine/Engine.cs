@@ -78,7 +78,10 @@ namespace UnityEngine
         static void Report(Exception e)
         {
             if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            EngineHost.Log.WriteLine("Exception: " + e);
+            // The frames of the engine's reflection call are left out.
+            var lines = e.ToString().Split('\n').Select(l => l.TrimEnd('\r'))
+                .TakeWhile(l => !l.StartsWith("   at InvokeStub_") && !l.StartsWith("   at System.Reflection."));
+            EngineHost.Log.WriteLine("Exception: " + string.Join(Environment.NewLine, lines));
         }
 
         // Calls a parameterless lifecycle method by name, if the script has one; an exception is
