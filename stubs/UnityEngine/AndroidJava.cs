@@ -1,21 +1,16 @@
 // Stand-in for Unity's UnityEngine.AndroidJavaObject and AndroidJavaClass (engine API): there is no
-// phone here, so calls do nothing and return default values; not Unity's code.
+// phone here, so every call does nothing and returns the default value; not Unity's code.
 namespace UnityEngine
 {
     public class AndroidJavaObject : System.IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { ClassName = className; }
+        public AndroidJavaObject(string className, params object[] args) { }
 
-        public string ClassName { get; private set; }
-
-        public void Call(string methodName, params object[] args) { Debug.Log("AndroidJavaObject " + ClassName + "." + methodName + " (no phone here)"); }
+        public void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) { return default(T); }
-        public void CallStatic(string methodName, params object[] args) { Debug.Log("AndroidJavaObject " + ClassName + "." + methodName + " (no phone here)"); }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-        public T Get<T>(string fieldName) { return default(T); }
         public T GetStatic<T>(string fieldName) { return default(T); }
 
-        public void Dispose() { ClassName = null; }
+        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
