@@ -78,9 +78,9 @@ namespace UnityEngine
         static void Report(Exception e)
         {
             if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            // The frames of the engine's reflection call are left out.
+            // The frames of the engine's own calls are left out.
             var lines = e.ToString().Split('\n').Select(l => l.TrimEnd('\r'))
-                .TakeWhile(l => !l.StartsWith("   at InvokeStub_") && !l.StartsWith("   at System.Reflection."));
+                .TakeWhile(l => !l.StartsWith("   at InvokeStub_") && !l.StartsWith("   at System.Reflection.") && !l.StartsWith("   at UnityEngine.Engine."));
             EngineHost.Log.WriteLine("Exception: " + string.Join(Environment.NewLine, lines));
         }
 
