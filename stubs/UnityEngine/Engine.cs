@@ -95,13 +95,13 @@ namespace UnityEngine
         }
 
         // Invoke/StartCoroutine(string): a method by name with no argument or one.
-        internal static object InvokeByName(MonoBehaviour mb, string name, object value, bool rethrowMissing)
+        internal static object InvokeByName(MonoBehaviour mb, string name, object value, bool quietIfMissing)
         {
             MethodInfo[] ms = FindMessageMethods(mb.GetType(), name);
             MethodInfo mi = PickMethod(ms, value);
             if (mi == null)
             {
-                if (rethrowMissing) return null;
+                if (quietIfMissing) return null;
                 Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + name + " couldn't be called.");
                 return null;
             }
