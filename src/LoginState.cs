@@ -50,7 +50,7 @@ public class LoginState : State
 
         if (progress < randProgressMax)
         {
-            progress = Mathf.Min(progress + PROGRESS_SPEED * Time.deltaTime, randProgressMax);
+            progress = System.Math.Min(progress + PROGRESS_SPEED * Time.deltaTime, randProgressMax);
             UISystem.Instance.loginUIMgr.UpdateProgressBar(progress / 100f);
         }
 

@@ -45,7 +45,7 @@ public abstract class ScheduleData
             old.Stop();
         }
         Running[Name] = this;
-        lastCheckTime = Time.realtimeSinceStartup;
+        lastCheckTime = Time.time;
         endTime = lastCheckTime + CDTime / 1000f;
         Scheduler.Instance.AddUpdator(Tick);
     }
@@ -65,7 +65,7 @@ public abstract class ScheduleData
     /// </summary>
     public float RemainTime
     {
-        get { return Mathf.Max(0f, (endTime - Time.realtimeSinceStartup) * 1000f); }
+        get { return System.Math.Max(0f, (endTime - Time.time) * 1000f); }
     }
 
     public static ScheduleData Find(string name)
@@ -77,7 +77,7 @@ public abstract class ScheduleData
 
     private void Tick()
     {
-        float now = Time.realtimeSinceStartup;
+        float now = Time.time;
         float interval = 0f;
         switch (UpdateType)
         {

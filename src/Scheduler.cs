@@ -5,9 +5,8 @@ namespace Assets.Script.Common
 {
     /// <summary>
     /// Frame-driven timers and per-frame callbacks that run outside any MonoBehaviour. Boot.Update
-    /// calls Update once a frame. Timers count real time (Time.realtimeSinceStartup), so they also
-    /// run while the game is slowed or paused. A callback is removed by passing an equal delegate
-    /// (the same method on the same object), as callers build a new delegate for each call.
+    /// calls Update once a frame. Timers count game time (Time.time). A callback is removed by
+    /// passing an equal delegate (the same method on the same object), as callers build a new delegate for each call.
     /// </summary>
     public class Scheduler
     {
@@ -45,7 +44,7 @@ namespace Assets.Script.Common
             Timer timer = new Timer();
             timer.interval = delay;
             timer.loop = loop;
-            timer.fireTime = Time.realtimeSinceStartup + delay;
+            timer.fireTime = Time.time + delay;
             timer.callback = callback;
             timers.Add(timer);
         }
@@ -86,7 +85,7 @@ namespace Assets.Script.Common
                 }
             }
 
-            float now = Time.realtimeSinceStartup;
+            float now = Time.time;
             Timer[] currentTimers = timers.ToArray();
             for (int i = 0; i < currentTimers.Length; i++)
             {

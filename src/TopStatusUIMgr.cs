@@ -89,7 +89,7 @@ public class TopStatusUIMgr : BaseUIMgr
 
     public bool IsBackButtonAvailabel()
     {
-        return topStatusUI != null && buttonsEnabled && topStatusUI.backBtn.activeInHierarchy;
+        return topStatusUI != null && buttonsEnabled && topStatusUI.backBtn.activeSelf;
     }
 
     public void HideToRechargeButton(bool hide)
