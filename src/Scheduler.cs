@@ -6,7 +6,8 @@ namespace Assets.Script.Common
     /// <summary>
     /// Frame-driven timers and per-frame callbacks that run outside any MonoBehaviour. Boot.Update
     /// calls Update once a frame. Timers count game time (Time.time). A callback is removed by
-    /// passing an equal delegate (the same method on the same object), as callers build a new delegate for each call.
+    /// passing an equal delegate (the same method on the same object), as callers build a new
+    /// delegate for each call.
     /// </summary>
     public class Scheduler
     {
