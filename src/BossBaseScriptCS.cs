@@ -1,0 +1,83 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// A boss that runs ahead of the player and is beaten by projectiles the player kicks back at it.
+/// Each hit (AttackBoss) costs one hit point.
+/// </summary>
+public class BossBaseScriptCS : MonoBehaviour
+{
+	public int maxHp = 3;
+	/// <summary>
+	/// How far ahead of the player (in x) the boss keeps while it is alive.
+	/// </summary>
+	public float fLeadDistance = 260f;
+	[HideInInspector]
+	public int hp;
+	protected Transform tPlayer;
+	protected InGameScriptCS hInGameScriptCS;
+	protected Animator bossAnimator;
+
+	void Start()
+	{
+		tPlayer = GameDataManager.Instance.tPlayer;
+		hInGameScriptCS = GameDataManager.Instance.hInGameScriptCS;
+		bossAnimator = GetComponent<Animator>();
+		if (bossAnimator == null)
+		{
+			bossAnimator = gameObject.AddComponent<Animator>();
+		}
+	}
+
+	void OnEnable()
+	{
+		hp = maxHp;
+		GameDataManager.Instance.hBossScriptCS = this;
+	}
+
+	void Update()
+	{
+		if (hInGameScriptCS == null || !hInGameScriptCS.isGameRun() || hp <= 0)
+		{
+			return;
+		}
+		// Keeps running ahead of the player in the lane it was placed in.
+		float fTargetX = tPlayer.position.x + fLeadDistance;
+		if (transform.position.x < fTargetX)
+		{
+			transform.position = new Vector3(fTargetX, transform.position.y, transform.position.z);
+		}
+	}
+
+	public bool IsDefeated()
+	{
+		return hp <= 0;
+	}
+
+	public virtual IEnumerator AttackBoss()
+	{
+		hp--;
+		AudioManager.Instance.PlaySound(AudioManager.AudioName.se_hit_boss01, false, 0f);
+		bossAnimator.SetInteger("state", 2);
+		if (hp <= 0)
+		{
+			OnDefeated();
+		}
+		yield return new WaitForSeconds(0.5f);
+		if (hp > 0)
+		{
+			bossAnimator.SetInteger("state", 1);
+		}
+	}
+
+	/// <summary>
+	/// The beaten boss stops where it is, so the player runs past it, and gives a bonus.
+	/// </summary>
+	protected virtual void OnDefeated()
+	{
+		bossAnimator.SetInteger("state", 3);
+		GameEvent.OnEvent("DefeatBoss");
+		hInGameScriptCS.SetComboScore(500);
+		GameDataManager.Instance.bossType = BossType.None;
+	}
+}
