@@ -70,8 +70,9 @@ public class InGameScriptCS : MonoBehaviour
 	private int iTotalLives;
 	private int iCurrentLives;
 	private int iComboCount;
+	private int iCountedMeters;
+	private int iCountedSeconds;
 	private float fLastComboTime = -100f;
-	private int iComboScore;
 	private bool bCountDownEnd;
 	private bool bVictory;
 	private bool bResultDone;
@@ -144,6 +145,7 @@ public class InGameScriptCS : MonoBehaviour
 	private void UpdateRun()
 	{
 		fUseTime += Time.deltaTime;
+		CountProgress();
 		UISystem.Instance.gameUIMgr.SetDistance(GetDistance());
 		UISystem.Instance.gameUIMgr.SetCurrency(hPowerupsMainControllerCS.getCurrencyUnits());
 		UISystem.Instance.gameUIMgr.SetScore(GetScore());
@@ -179,6 +181,25 @@ public class InGameScriptCS : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Hands the meters and seconds run to GameEvent, where mission conditions count them.
+	/// </summary>
+	private void CountProgress()
+	{
+		int meters = GetDistance();
+		if (meters > iCountedMeters)
+		{
+			GameEvent.OnAddEvent(ConditionType.Distance.ToString(), meters - iCountedMeters);
+			iCountedMeters = meters;
+		}
+		int seconds = (int)fUseTime;
+		if (seconds > iCountedSeconds)
+		{
+			GameEvent.OnAddEvent(ConditionType.UseTime.ToString(), seconds - iCountedSeconds);
+			iCountedSeconds = seconds;
+		}
+	}
+
+	/// <summary>
 	/// Meters run so far.
 	/// </summary>
 	public int GetDistance()
@@ -187,11 +208,12 @@ public class InGameScriptCS : MonoBehaviour
 	}
 
 	/// <summary>
-	/// One point per meter plus the combo points of breaking, kicking and collecting.
+	/// One point per meter plus the combo points of breaking, kicking and collecting (which the
+	/// score popups hand to MoneyAndScoreControll).
 	/// </summary>
 	public int GetScore()
 	{
-		return GetDistance() + iComboScore;
+		return GetDistance() + MoneyAndScoreControll.GetInstance().GetScoreAddition();
 	}
 
 	public bool isGameRun()
@@ -265,7 +287,6 @@ public class InGameScriptCS : MonoBehaviour
 		}
 		fLastComboTime = Time.time;
 		int value = score * iComboCount;
-		iComboScore += value;
 		UISystem.Instance.gameUIMgr.CreateNpcScore(value, iComboCount > 1, iComboCount);
 	}
 	#endregion
@@ -352,8 +373,9 @@ public class InGameScriptCS : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Banks the run once: gold to the player, a mission's stars. With bShowResult the result
-	/// screen of the mode opens; without it (the player quit to the menu) nothing is shown.
+	/// Banks the run once: its gold (coins plus the lucky bonus on them) to the player and, for a
+	/// finished mission, the stars. With bShowResult the result screen of the mode opens; without
+	/// it (the player quit to the menu) nothing is shown.
 	/// </summary>
 	public void CalculateResult(bool bShowResult)
 	{
@@ -363,97 +385,29 @@ public class InGameScriptCS : MonoBehaviour
 		}
 		bResultDone = true;
 		runState = RunState.Over;
-		hPowerupsMainControllerCS.deactivateAllPowerups();
 
-		int gold = bonusHelper.GetGoldForUI();
+		int coins = bonusHelper.GetGoldForUI();
+		int gold = coins + MoneyAndScoreControll.GetInstance().GetGoldAddition(coins);
 		if (gold > 0)
 		{
 			PlayerModule.Instance.HandleGold(gold, true);
 		}
-		int distance = GetDistance();
-		int score = GetScore();
-		UISystem.Instance.gameUIMgr.SetScore(score);
 		GlobalConst.iPlayNum++;
 
 		if (ModeSelector.GetInstance().Mode == ParkourMode.Mission)
 		{
-			int scene = UISystem.Instance.selectLevelUIMgr.getScene();
-			MissionData mission = MissionModule.GetInstance().GetMissionData(scene, TeamManager.CurrentLevel);
-			int star = bVictory ? CountStars(mission) : 0;
+			int star = bVictory ? ModeSelector.GetInstance().CompleteMission() : 0;
 			if (bShowResult)
 			{
 				UISystem.Instance.ShowUI(MissionResultUI.UIName);
 				UISystem.Instance.missionResultUIMgr.SetResultInfo(star, gold);
 			}
-			// Recorded after the result screen read the old best.
-			if (star > 0 && mission != null)
-			{
-				MissionModule.GetInstance().UpdateMissionStatus(mission, star);
-			}
 		}
 		else if (bShowResult)
 		{
 			UISystem.Instance.LoadUI(EndlessResultUI.UIName);
-			UISystem.Instance.endlessResultUIMgr.SetResultInfo(new List<BoxRewardItem>(), gold, score, distance);
+			UISystem.Instance.endlessResultUIMgr.SetResultInfo(GamingRewardModule.GetInstance().GetRewardList(), gold, GetScore(), GetDistance());
 			UISystem.Instance.ShowUI(EndlessResultUI.UIName);
-		}
-	}
-
-	/// <summary>
-	/// A finished mission earns its first star; each further star needs all of its conditions met.
-	/// </summary>
-	private int CountStars(MissionData mission)
-	{
-		int star = 1;
-		if (mission == null)
-		{
-			return star;
-		}
-		for (int s = 2; s <= 3; s++)
-		{
-			if (!mission.conditions.ContainsKey(s))
-			{
-				break;
-			}
-			bool met = true;
-			foreach (var condition in mission.conditions[s])
-			{
-				if (!IsConditionMet((ConditionType)condition.eventType, condition.needCount))
-				{
-					met = false;
-				}
-			}
-			if (!met)
-			{
-				break;
-			}
-			star = s;
-		}
-		return star;
-	}
-
-	/// <summary>
-	/// A time condition is a limit to finish within; every other one is a count to reach.
-	/// </summary>
-	private bool IsConditionMet(ConditionType type, int needCount)
-	{
-		if (type == ConditionType.UseTime)
-		{
-			return fUseTime <= needCount;
-		}
-		return GetConditionCount(type) >= needCount;
-	}
-
-	private int GetConditionCount(ConditionType type)
-	{
-		switch (type)
-		{
-			case ConditionType.Distance:
-				return GetDistance();
-			case ConditionType.CollectCurrency:
-				return hPowerupsMainControllerCS.getCurrencyUnits();
-			default:
-				return GameEvent.GetEventCount(type.ToString());
 		}
 	}
 	#endregion
