@@ -420,13 +420,13 @@ public class PatchesRandomizerCS : MonoBehaviour
 		go.transform.parent = tElementRoot;
 		if (def.hasCollider)
 		{
-			AddTriggerBox(go, def.size, def.center);
+			AddBox(go, def.size, def.center);
 		}
 		AddScript(go, def);
 		return go;
 	}
 
-	private static BoxCollider AddTriggerBox(GameObject go, Vector3 size, Vector3 center)
+	private static BoxCollider AddBox(GameObject go, Vector3 size, Vector3 center)
 	{
 		BoxCollider box = go.GetComponent<BoxCollider>();
 		if (box == null)
@@ -435,7 +435,7 @@ public class PatchesRandomizerCS : MonoBehaviour
 		}
 		box.size = size;
 		box.center = center;
-		box.isTrigger = true;
+		box.isTrigger = false;
 		return box;
 	}
 
@@ -482,11 +482,11 @@ public class PatchesRandomizerCS : MonoBehaviour
 				// Control goes off at the pipe mouth and comes back past its end.
 				GameObject disable = Child(go, "DisableCtrlTrigger").gameObject;
 				disable.transform.localPosition = new Vector3(-8f, 0f, 0f);
-				AddTriggerBox(disable, new Vector3(4f, 30f, 16f), new Vector3(0f, 15f, 0f));
+				AddBox(disable, new Vector3(4f, 30f, 16f), new Vector3(0f, 15f, 0f));
 				pipe.disableCtrlTrigger = disable.AddComponent<DisableCtrlTrigger>();
 				GameObject enable = Child(go, "EnableCtrlTrigger").gameObject;
 				enable.transform.localPosition = new Vector3(40f, 0f, 0f);
-				AddTriggerBox(enable, new Vector3(4f, 30f, 16f), new Vector3(0f, 15f, 0f));
+				AddBox(enable, new Vector3(4f, 30f, 16f), new Vector3(0f, 15f, 0f));
 				pipe.enableCtrlTrigger = enable.AddComponent<EnableCtrlTrigger>();
 				break;
 			}
