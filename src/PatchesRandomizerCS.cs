@@ -29,7 +29,7 @@ public class PatchesRandomizerCS : MonoBehaviour
 	private const float fHardMileage = 8000f;
 
 	/// <summary>
-	/// How an element name is built: its script, its trigger box, and for pick-ups the power-up.
+	/// How an element name is built: its script, its collider box, and for pick-ups the power-up.
 	/// </summary>
 	private class ElementDef
 	{
