@@ -178,5 +178,20 @@ public class GameUI
         playerguideTwo = tf.FindChild("PlayerGuideTwo").gameObject;
         playerguideTwoBg = playerguideTwo.transform.FindChild("Bg").gameObject;
         playerguidefinger = playerguideTwo.transform.FindChild("Finger").gameObject;
+
+        // Panels and guides that GameUIMgr shows on demand start hidden, as the screen's prefab
+        // holds them.
+        countdownObj.SetActive(false);
+        up.gameObject.SetActive(false);
+        down.gameObject.SetActive(false);
+        left.gameObject.SetActive(false);
+        right.gameObject.SetActive(false);
+        finger.gameObject.SetActive(false);
+        pause.SetActive(false);
+        twoConfirm.SetActive(false);
+        revive.SetActive(false);
+        buyProps.SetActive(false);
+        playerguideOne.SetActive(false);
+        playerguideTwo.SetActive(false);
     }
 }

@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Grants rewards and names them. A reward (RewardInfo) is a type name and an amount; the type is
-/// a currency ("Gold", "Diamond"), an item (an ActiveItemType name such as "Magnet") or a pet
-/// ("CocoPet", "HamuPet", "XiaoluPet"). Type names are matched without regard to case, as the
-/// server sends them in lower case.
+/// Grants rewards and names them. A reward (RewardInfo) is a type and an amount; the type is a
+/// currency ("Gold", "Diamond"), an item (an ActiveItemType name such as "Magnet", or its id), a
+/// fragment ("MagnetFragment", "BaixiaofeiFragment", ... or its id) or a pet ("CocoPet",
+/// "HamuPet", "XiaoluPet", or its id), the same names gFunction maps to icons. Names are matched
+/// without regard to case, as the server sends them in lower case.
 /// </summary>
 public static class RewardTools
 {
@@ -29,6 +30,12 @@ public static class RewardTools
 
     private static readonly string[] petNames = { "CocoPet", "HamuPet", "XiaoluPet" };
     private static readonly int[] petIds = { 20001, 20002, 20003 };
+
+    // Fragment names and their ids, as paired in gFunction.GetIconSpriteName.
+    private static readonly string[] fragmentNames = {
+        "MagnetFragment", "SpinachFragment", "SpinageFragment", "ProtectiveCapFragment", "ShieldFragment",
+        "AircraftFragment", "PlaneFragment", "BaixiaofeiFragment", "SunxiaohouFragment", "KaiweinaiFragment" };
+    private static readonly int[] fragmentIds = { 1011, 1012, 1012, 1013, 1013, 1014, 1014, 1100, 1103, 1106 };
 
     public static void AddRewardInfo(Dictionary<string, RewardInfo> rewards)
     {
@@ -67,6 +74,12 @@ public static class RewardTools
             ActiveItemModule.Instance.AddActiveItem(itemType, reward.num);
             return;
         }
+        int fragmentId = GetFragmentId(reward.type);
+        if (fragmentId != -1)
+        {
+            FragmentModule.GetInstance().AddFragment(fragmentId, reward.num);
+            return;
+        }
         int petId = GetPetId(reward.type);
         if (petId != -1)
         {
@@ -95,11 +108,11 @@ public static class RewardTools
         {
             return lang.XMLGetText("Currency_Fragment");
         }
+        string language = lang.GetLanguage();
         ActiveItemType itemType;
         if (TryGetItemType(type, out itemType))
         {
             ActiveItem item = ActiveItemModule.Instance.GetActiveItem(itemType);
-            string language = lang.GetLanguage();
             if (language.Equals("CHIF"))
                 return item.name_chif;
             else if (language.Equals("ENG"))
@@ -109,6 +122,23 @@ public static class RewardTools
             else if (language.Equals("KOR"))
                 return item.name_kor;
             return item.name_chij;
+        }
+        int fragmentId = GetFragmentId(type);
+        if (fragmentId != -1)
+        {
+            Fragment fragment = FragmentModule.GetInstance().fragmentConfig.GetFragment(fragmentId);
+            if (fragment != null)
+            {
+                if (language.Equals("CHIF"))
+                    return fragment.name_chif;
+                else if (language.Equals("ENG"))
+                    return fragment.name_eng;
+                else if (language.Equals("JAP"))
+                    return fragment.name_jap;
+                else if (language.Equals("KOR"))
+                    return fragment.name_kor;
+                return fragment.name_chij;
+            }
         }
         int petId = GetPetId(type);
         if (petId != -1)
@@ -127,7 +157,7 @@ public static class RewardTools
     {
         foreach (ActiveItemType value in Enum.GetValues(typeof(ActiveItemType)))
         {
-            if (value != ActiveItemType.None && IsType(type, value.ToString()))
+            if (value != ActiveItemType.None && (IsType(type, value.ToString()) || type == ((int)value).ToString()))
             {
                 itemType = value;
                 return true;
@@ -137,11 +167,23 @@ public static class RewardTools
         return false;
     }
 
+    private static int GetFragmentId(string type)
+    {
+        for (int i = 0; i < fragmentNames.Length; i++)
+        {
+            if (IsType(type, fragmentNames[i]) || type == fragmentIds[i].ToString())
+            {
+                return fragmentIds[i];
+            }
+        }
+        return -1;
+    }
+
     private static int GetPetId(string type)
     {
         for (int i = 0; i < petNames.Length; i++)
         {
-            if (IsType(type, petNames[i]))
+            if (IsType(type, petNames[i]) || type == petIds[i].ToString())
             {
                 return petIds[i];
             }
