@@ -144,6 +144,38 @@ public class FlowTests : IDisposable
         Assert.NotEqual("MagnetFragment", RewardTools.GetSingleRewardName("MagnetFragment"));
     }
 
+    [Fact]
+    public void RunItemButtonUsesAnItemAndTheRunLeadsBackToTheMenu()
+    {
+        player.Boot();
+        player.Wait(8f);
+        player.Click("UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/MissionEnterButton");
+        player.Wait(3f);
+        player.Click("UISystem/Root/CharacterSelectUI/BottomBar/Bottom/EnterGameBtn");
+        player.Wait(5f);
+        player.Click("UISystem/Root/SelectLevelUI/Scroll View/UIGrid/LevelItem01");
+        player.Wait(2f);
+        player.Click("UISystem/Root/LevelConditionUI/LevelCondition/EnterGame");
+        player.Wait(4f);
+        Assert.True(UISystem.Instance.IsOpening(GameUI.UIName));
+
+        ActiveItemModule.Instance.AddActiveItem(ActiveItemType.Magnet, 2);
+        int magnets = ActiveItemModule.Instance.GetCurrentNum(ActiveItemType.Magnet);
+        Assert.True(player.Click("UISystem/Root/GameUI/Game/Props/Magnet/MagnetBtn"));
+        Assert.Equal(magnets - 1, ActiveItemModule.Instance.GetCurrentNum(ActiveItemType.Magnet));
+        Assert.True(Shows("label UISystem/Root/GameUI/Game/Props/Magnet/Num: " + (magnets - 1)));
+        Assert.True(UISystem.Instance.gameUIMgr.GetPropManager().magnetShadow.activeSelf);
+
+        player.Click("UISystem/Root/GameUI/Game/PauseButton");
+        player.Wait(1f);
+        player.Click("UISystem/Root/GameUI/Pause/Anim/BackButton");
+        player.Wait(1f);
+        player.Click("UISystem/Root/GameUI/TwoConfirm/Anim/SureButton");
+        player.Wait(3f);
+        Assert.False(UISystem.Instance.IsOpening(GameUI.UIName));
+        Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
+    }
+
     private class Counter
     {
         private readonly List<string> calls;
