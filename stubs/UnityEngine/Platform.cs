@@ -41,7 +41,8 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
+        // The player's data folder; kept inside GAME_DATA_DIR here so that one folder holds a whole save.
+        public static string dataPath { get { return Path.Combine(persistentDataPath, "Data"); } }
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 
         public static int targetFrameRate { get; set; } = -1;
