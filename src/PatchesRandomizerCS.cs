@@ -190,9 +190,10 @@ public class PatchesRandomizerCS : MonoBehaviour
 	#region Course
 	private void BuildCourseOrder()
 	{
-		bMission = ModeSelector.GetInstance().Mode == ParkourMode.Mission;
+		ModeSelector mode = ModeSelector.GetInstance();
+		bMission = mode.Mode == ParkourMode.Mission;
 		List<int> ids;
-		string key = UISystem.Instance.selectLevelUIMgr.getScene() + "_" + TeamManager.CurrentLevel;
+		string key = mode.chapterId + "_" + mode.missionId;
 		if (bMission && levelPatches.TryGetValue(key, out ids))
 		{
 			courseOrder.AddRange(ids);
