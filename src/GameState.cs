@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The run. Enter hides the lobby and the menu screens, builds what the run's scripts find by name
 /// ("Main Camera" with CameraControllerCS; "Player" with the controller, game, power-up, player,
-/// swipe, course and tutorial scripts; the pet), fills GameDataManager's handles and shows GameUI.
+/// swipe, course and tutorial scripts; the pet), fills GameDataManager's handles and shows GameUI
+/// (and, in a mission, GameLevelUI with the mission's goal).
 /// Exit gives the team models back to TeamManager, removes the run's objects and GameUI, so that
 /// the menu (MenuState) or a new run starts clean.
 /// </summary>
@@ -72,6 +73,11 @@ public class GameState : State
 		pet.AddComponent<PetController>();
 
 		UISystem.Instance.ShowUI(GameUI.UIName);
+		if (ModeSelector.GetInstance().Mode == ParkourMode.Mission)
+		{
+			// The mission's goal and star targets show over the start of the run.
+			UISystem.Instance.ShowUI(GameLevelUI.UIName);
+		}
 		AudioManager.Instance.PlayMusic("bgm_game");
 	}
 
@@ -99,6 +105,7 @@ public class GameState : State
 		}
 		Time.timeScale = 1f;
 		UISystem.Instance.DelUI(GameUI.UIName);
+		UISystem.Instance.DelUI(GameLevelUI.UIName);
 
 		// Renamed and switched off first, so a run entered in the same frame finds only its own.
 		Remove(player);
