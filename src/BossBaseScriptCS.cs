@@ -29,7 +29,10 @@ public class BossBaseScriptCS : MonoBehaviour
 		}
 	}
 
-	void OnEnable()
+	/// <summary>
+	/// A (re)placed boss starts the fight afresh.
+	/// </summary>
+	protected virtual void OnEnable()
 	{
 		hp = maxHp;
 		GameDataManager.Instance.hBossScriptCS = this;

@@ -9,6 +9,12 @@ public class BossZombie : BossBaseScriptCS
 {
 	private bool bBossDead;
 
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		bBossDead = false;
+	}
+
 	public bool IsBossDead()
 	{
 		return bBossDead;

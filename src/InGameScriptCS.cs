@@ -103,7 +103,7 @@ public class InGameScriptCS : MonoBehaviour
 		Time.timeScale = 1f;
 		runState = RunState.CountDown;
 		fCountDown = fCountDownTime;
-		UISystem.Instance.gameUIMgr.SetCountdown(3);
+		ShowCountdown(3);
 	}
 
 	void Update()
@@ -133,13 +133,22 @@ public class InGameScriptCS : MonoBehaviour
 		fCountDown -= Time.deltaTime;
 		if (fCountDown > 0)
 		{
-			UISystem.Instance.gameUIMgr.SetCountdown(Mathf.CeilToInt(fCountDown));
+			ShowCountdown(Mathf.CeilToInt(fCountDown));
 			return;
 		}
 		UISystem.Instance.gameUIMgr.ReadyToStart();
 		bCountDownEnd = true;
 		runState = RunState.Run;
 		hControllerScriptCS.mecanimControl.Play("Run");
+	}
+
+	/// <summary>
+	/// The HUD shows the number; the item buttons stay locked until it reaches 0.
+	/// </summary>
+	private void ShowCountdown(int countdown)
+	{
+		UISystem.Instance.gameUIMgr.SetCountdown(countdown);
+		UISystem.Instance.gameUIMgr.GetPropManager().SetCountdown(countdown);
 	}
 
 	private void UpdateRun()
@@ -357,7 +366,6 @@ public class InGameScriptCS : MonoBehaviour
 		UISystem.Instance.gameUIMgr.Revive(iCurrentLives);
 		hControllerScriptCS.Revive();
 		hPlayerController.Revive();
-		GameDataManager.Instance.hCharEffectCtrl.PlayGiddyEffect(false);
 		AudioManager.Instance.ChangeBgmVolume(1f);
 		SetCharacterAnimSpeed(1f);
 		runState = RunState.Run;
