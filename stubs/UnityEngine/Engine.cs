@@ -78,7 +78,10 @@ namespace UnityEngine
         static void Report(Exception e)
         {
             if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            EngineHost.Log.WriteLine("Exception: " + e);
+            // The frames of the engine's own calls are left out.
+            var lines = e.ToString().Split('\n').Select(l => l.TrimEnd('\r'))
+                .TakeWhile(l => !l.StartsWith("   at InvokeStub_") && !l.StartsWith("   at System.Reflection.") && !l.StartsWith("   at UnityEngine.Engine."));
+            EngineHost.Log.WriteLine("Exception: " + string.Join(Environment.NewLine, lines));
         }
 
         // Calls a parameterless lifecycle method by name, if the script has one; an exception is
@@ -92,13 +95,13 @@ namespace UnityEngine
         }
 
         // Invoke/StartCoroutine(string): a method by name with no argument or one.
-        internal static object InvokeByName(MonoBehaviour mb, string name, object value, bool rethrowMissing)
+        internal static object InvokeByName(MonoBehaviour mb, string name, object value, bool quietIfMissing)
         {
             MethodInfo[] ms = FindMessageMethods(mb.GetType(), name);
             MethodInfo mi = PickMethod(ms, value);
             if (mi == null)
             {
-                if (rethrowMissing) return null;
+                if (quietIfMissing) return null;
                 Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + name + " couldn't be called.");
                 return null;
             }
@@ -299,7 +302,7 @@ namespace UnityEngine
 
         static void ProcessDestroys(bool all)
         {
-            var due = pendingDestroy.Where(p => all || p.Value <= time).ToList();
+            var due = pendingDestroy.Where(p => all || p.Value <= time + Slack).ToList();
             foreach (var p in due) pendingDestroy.Remove(p);
             foreach (var p in due) DestroyNow(p.Key);
         }
@@ -316,8 +319,8 @@ namespace UnityEngine
             copy.name = srcGo.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Value is Component c && !(c is Transform)) Remap(c, map);
-            if (position.HasValue) copy.transform.position = position.Value;
-            if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+            copy.transform.position = position ?? srcGo.transform.position;
+            copy.transform.rotation = rotation ?? srcGo.transform.rotation;
             if (copy.activeInHierarchy)
                 foreach (GameObject g in copy.Subtree(false).ToList())
                     foreach (Component c in g.components.ToArray()) Wake(c);
@@ -350,35 +353,45 @@ namespace UnityEngine
             return go;
         }
 
-        // Fields that point into the copied tree are pointed at the copies (arrays and lists too).
+        // Fields that point into the copied tree are pointed at the copies. Arrays, lists and
+        // dictionaries are copied too, so the copy does not share them with the original.
         static void Remap(Component c, Dictionary<Object, Object> map)
         {
             for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.FieldType.IsValueType) continue;
+                    if (f.FieldType.IsValueType) continue;
                     object v = f.GetValue(c);
                     if (v == null) continue;
                     if (v is Object o)
                     {
                         if (map.TryGetValue(o, out Object n)) f.SetValue(c, n);
                     }
-                    else if (v is Array arr && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+                    else if (v is Array arr)
                     {
                         Array na = (Array)arr.Clone();
-                        for (int i = 0; i < na.Length; i++)
-                            if (na.GetValue(i) is Object e && map.TryGetValue(e, out Object ne)) na.SetValue(ne, i);
+                        if (na.Rank == 1)
+                            for (int i = 0; i < na.Length; i++)
+                                if (na.GetValue(i) is Object e && map.TryGetValue(e, out Object ne)) na.SetValue(ne, i);
                         f.SetValue(c, na);
                     }
-                    else if (v is IList list && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
+                    else if (v.GetType().IsGenericType && v.GetType().GetConstructor(Type.EmptyTypes) != null && (v is IList || v is IDictionary))
                     {
-                        IList nl = (IList)Activator.CreateInstance(v.GetType());
-                        foreach (object e in list) nl.Add(e is Object eo && map.TryGetValue(eo, out Object ne) ? ne : e);
-                        f.SetValue(c, nl);
+                        object copy = Activator.CreateInstance(v.GetType());
+                        if (v is IList list)
+                            foreach (object e in list) ((IList)copy).Add(Mapped(e, map));
+                        else
+                            foreach (DictionaryEntry e in (IDictionary)v) ((IDictionary)copy).Add(e.Key, Mapped(e.Value, map));
+                        f.SetValue(c, copy);
                     }
                 }
             }
+        }
+
+        static object Mapped(object e, Dictionary<Object, Object> map)
+        {
+            return e is Object eo && map.TryGetValue(eo, out Object ne) ? ne : e;
         }
 
         // ---------- coroutines ----------
@@ -386,6 +399,11 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             if (routine == null) return null;
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
             var co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
             co.stack.Push(routine);
             coroutines.Add(co);
@@ -412,7 +430,7 @@ namespace UnityEngine
                 if (!more)
                 {
                     if (co.stack.Count > 0) co.stack.Pop();
-                    if (co.stack.Count == 0) { co.done = true; coroutines.Remove(co); return; }
+                    if (co.stack.Count == 0) { Finish(co); return; }
                     continue;
                 }
                 object y = top.Current;
@@ -424,13 +442,25 @@ namespace UnityEngine
             }
         }
 
+        // Coroutines that wait on this one go on at once, as in Unity.
+        static void Finish(Coroutine co)
+        {
+            co.done = true;
+            coroutines.Remove(co);
+            foreach (Coroutine w in coroutines.ToArray())
+                if (!w.done && w.waitFor == co && !Object.IsNull(w.owner)) Advance(w);
+        }
+
+        // Timers compare with a little slack so float sums of the step hit their due frame.
+        const float Slack = 1e-4f;
+
         static bool Ready(Coroutine co, bool endOfFrame)
         {
             object y = co.waitFor;
             if (y is WaitForEndOfFrame) return endOfFrame;
             if (endOfFrame) return false;
             if (co.yieldFrame >= frame) return false;
-            if (y is WaitForSeconds) return time >= co.resumeTime;
+            if (y is WaitForSeconds) return time >= co.resumeTime - Slack;
             if (y is Coroutine other) return other.done;
             if (y is WWW www) return www.isDone;
             if (y is AssetBundleRequest abr) return abr.isDone;
@@ -470,7 +500,7 @@ namespace UnityEngine
             {
                 if (!invokes.Contains(inv)) continue;
                 if (Object.IsNull(inv.owner)) { invokes.Remove(inv); continue; }
-                if (time < inv.next) continue;
+                if (time < inv.next - Slack) continue;
                 if (inv.rate < 0f) invokes.Remove(inv);
                 else inv.next += inv.rate > 0f ? inv.rate : EngineHost.FixedStep;
                 if (inv.owner.gameObject.activeInHierarchy) InvokeByName(inv.owner, inv.method, null, false);
@@ -482,8 +512,9 @@ namespace UnityEngine
         static void RunTriggers()
         {
             var cols = new List<Collider>();
+            // An object whose scripts have not had Start yet (made during this frame) joins next frame.
             foreach (GameObject g in sceneObjects.ToArray())
-                if (!g.destroyed && g.activeInHierarchy)
+                if (!g.destroyed && g.activeInHierarchy && g.components.All(c => !(c is MonoBehaviour mb) || mb.started || !mb.enabledFlag || c.destroyed))
                     foreach (Component c in g.components)
                         if (c is Collider col && col.enabledFlag && !c.destroyed) cols.Add(col);
             var now = new Dictionary<long, (Collider, Collider)>();
@@ -604,6 +635,8 @@ namespace UnityEngine
             loadLevelPending = false;
             SetSeed(Seed);
             Input.Reset();
+            Screen.Reset();
+            PlayerPrefs.DropCache();
         }
     }
 }
