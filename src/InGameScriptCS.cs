@@ -185,7 +185,6 @@ public class InGameScriptCS : MonoBehaviour
 		hPlayerController.OnGameVictory();
 		AudioManager.Instance.PlaySound(AudioManager.AudioName.se_success_bg, false, 0f);
 		yield return new WaitForSeconds(fVictoryDelay);
-		UISystem.Instance.CloseUI(GameUI.UIName);
 		CalculateResult(true);
 	}
 
@@ -401,6 +400,12 @@ public class InGameScriptCS : MonoBehaviour
 			PlayerModule.Instance.HandleGold(gold, true);
 		}
 		GlobalConst.iPlayNum++;
+		if (bShowResult)
+		{
+			// The result screen replaces the run's screens.
+			UISystem.Instance.CloseUI(GameUI.UIName);
+			UISystem.Instance.CloseUI(GameLevelUI.UIName);
+		}
 
 		if (ModeSelector.GetInstance().Mode == ParkourMode.Mission)
 		{
