@@ -1,17 +1,68 @@
+using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
 {
+    // The start: logo, update check, login, menu.
     public class BootTests
     {
+        const string MissionButton = "click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/MissionEnterButton";
+
         [Fact]
-        public void BootReachesTheMenuWithTheCurrencyBar()
+        public void BootRunsTheUpdateCheckAndLoginToTheMenu()
         {
             using (var game = new GameSession())
             {
-                game.Run("wait 15");
-                Assert.Contains("更新完成", game.Log.ToString());
-                Assert.Contains(game.Player.Show(), l => l == "click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/MissionEnterButton");
+                game.Run("wait 8");
+                Assert.Contains("更新完成，进入游戏", game.Log.ToString());
+                Assert.True(File.Exists(Path.Combine(game.Dir, "save/SXParkour/Assetbundles/Editor/Config.unity3d")));
+                Assert.Contains(MissionButton, game.Player.Show());
+                Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
+                Assert.False(UISystem.Instance.IsOpening(LoginUI.UIName));
+            }
+        }
+
+        [Fact]
+        public void ARestartFetchesOnlyFilesWhoseMd5DiffersFromTheList()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                string config = Path.Combine(game.Dir, "save/SXParkour/Assetbundles/Editor/Config.unity3d");
+                byte[] served = File.ReadAllBytes(config);
+
+                game.Log.GetStringBuilder().Clear();
+                game.Player.Boot();
+                game.Run("wait 8");
+                Assert.DoesNotContain("Config.unity3d][", game.Log.ToString().Split('\n').Where(l => l.StartsWith("开始更新资源")).Aggregate("", (a, b) => a + b));
+                Assert.Contains(MissionButton, game.Player.Show());
+
+                File.WriteAllText(config, "changed");
+                game.Log.GetStringBuilder().Clear();
+                game.Player.Boot();
+                game.Run("wait 8");
+                Assert.Contains("Config.unity3d][", game.Log.ToString());
+                Assert.Equal(served, File.ReadAllBytes(config));
+                Assert.DoesNotContain("MenuAtlas.unity3d][", game.Log.ToString().Split('\n').Where(l => l.StartsWith("开始更新资源")).Aggregate("", (a, b) => a + b));
+            }
+        }
+
+        [Fact]
+        public void TheCurrencyBarShowsTheSavedCurrencyAndItsBackButtonClosesTheScreen()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                PlayerModule.Instance.HandleGold(1234, true);
+                PlayerModule.Instance.HandleDiamond(56, true);
+                game.Run("click UISystem/Root/MenuUI/Menu/BottomBar/LotteryButton", "wait 2");
+                Assert.Equal(PlayerModule.Instance.GetGold().ToString(), game.Label("TopStatusUI/Main/Gold/Value"));
+                Assert.Equal(PlayerModule.Instance.GetDiamond().ToString(), game.Label("TopStatusUI/Main/Diamond/Value"));
+
+                game.Run("click UISystem/Root/TopStatusUI/Main/BackButton", "wait 2");
+                Assert.False(UISystem.Instance.IsOpening(LotteryUI.UIName));
+                Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
             }
         }
     }

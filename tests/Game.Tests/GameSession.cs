@@ -42,6 +42,12 @@ namespace Game.Tests
             return line == null ? null : line.Substring(line.IndexOf(": ") + 2);
         }
 
+        // Whether an on-screen line (as "show" prints it) starts with the given text.
+        public bool Shows(string prefix)
+        {
+            return Player.Show().Any(l => l.StartsWith(prefix));
+        }
+
         static void CopyDir(string from, string to)
         {
             foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
