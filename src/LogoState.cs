@@ -13,6 +13,9 @@ public class LogoState : State
     public override void Enter()
     {
         shownTime = 0f;
+        // The phone's pay and SDK platform, and the cash products (read by the purchase answer and
+        // by the login's channel).
+        SDKManager.Instance.Init();
         UISystem.Instance.ShowUI(LogoUI.UIName);
     }
 

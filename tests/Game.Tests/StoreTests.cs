@@ -1,0 +1,76 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The store: recharge shop, VIP, gift offers, gift center, month card offer, lottery, message boxes.
+    // Every purchase stays unpaid; a test plays the store's answer itself (DeviceManager.OnPurcaseSuccess).
+    public class StoreTests
+    {
+        const string Menu = "UISystem/Root/MenuUI/Menu/BottomBar/";
+        const string Shop = "UISystem/Root/RechargeShopUI/Animation/RewardParent/";
+        const string MsgBox = "UISystem/Root/MsgBoxUI/";
+
+        // Whether the object at the path is active (GameObject.Find finds active objects only).
+        static bool Active(string path) { return GameObject.Find(path) != null; }
+
+        [Fact]
+        public void RechargeShopListsThePacksStaysUnpaidAndTheStoresAnswerAddsThePackAndTheRecord()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8", "click " + Menu + "VipButton", "wait 2", "click UISystem/Root/VipUI/Animation/BuyVipButton", "wait 2");
+                Assert.Equal("￥10", game.Label(Shop + "AtdShopItem02/RechargePrice/Label"));
+                Assert.Equal("140钻石", game.Label(Shop + "AtdShopItem02/Description"));
+                Assert.Equal("10000金币", game.Label(Shop + "AtdShopItem04/Description"));
+
+                int diamonds = PlayerModule.Instance.GetDiamond();
+                game.Run("click " + Shop + "AtdShopItem02/RechargePrice", "wait 1");
+                Assert.Equal("花费10元购买140钻石？", game.Label(MsgBox + "Info"));
+                game.Run("click " + MsgBox + "Confirm", "wait 1");
+                Assert.Equal(diamonds, PlayerModule.Instance.GetDiamond());
+                Assert.Equal(0, ShopModule.Instance.vipConfig.GetRechargeRecord.count);
+                Assert.True(game.Shows("click " + Shop + "AtdShopItem02/RechargePrice"));
+
+                DeviceManager.Instance.OnPurcaseSuccess(((int)IAPItem.diamond_140).ToString());
+                Assert.Equal(diamonds + 140, PlayerModule.Instance.GetDiamond());
+                Assert.Equal((diamonds + 140).ToString(), game.Label("TopStatusUI/Main/Diamond/Value"));
+
+                game.Player.Boot();
+                game.Run("wait 8");
+                Assert.Equal(diamonds + 140, PlayerModule.Instance.GetDiamond());
+                Assert.Equal(10, ShopModule.Instance.vipConfig.GetRechargeRecord.count);
+                Assert.Equal(1, ShopModule.Instance.vipConfig.GetVipLevel());
+            }
+        }
+
+        [Fact]
+        public void VipShowsTheLevelFromTheRecordBrowsesItsPagesAndGrantsEachReachedLevelOnce()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                ShopModule.Instance.UpdateRechargeRecord(60);
+                game.Run("click " + Menu + "VipButton", "wait 3");
+                Assert.Equal("VIP2", game.Label("VipUI/Animation/CurrentInfo/Level/Label"));
+                Assert.Equal("60/100", game.Label("VipUI/Animation/CurrentInfo/ProgressBar/Label"));
+                Assert.True(Active("UISystem/Root/VipUI/Animation/AllInfo/Vip03"));
+                game.Run("click UISystem/Root/VipUI/Animation/AllInfo/RightButton");
+                Assert.True(Active("UISystem/Root/VipUI/Animation/AllInfo/Vip01"));
+                Assert.False(Active("UISystem/Root/VipUI/Animation/AllInfo/Vip03"));
+
+                Assert.Equal(1, PlayerModule.Instance.iVipReceiveTimes);
+                Assert.Equal("+5%", game.Label("SuccessPanel/Effect/VipRewardItem01/Num"));
+                game.Run("click UISystem/Root/VipUI/Animation/SuccessPanel/ConfirmButton", "wait 3");
+                Assert.Equal(2, PlayerModule.Instance.iVipReceiveTimes);
+                game.Run("click UISystem/Root/VipUI/Animation/SuccessPanel/ConfirmButton", "wait 3");
+                Assert.Equal(2, PlayerModule.Instance.iVipReceiveTimes);
+
+                game.Player.Boot();
+                game.Run("wait 8", "click " + Menu + "VipButton", "wait 3");
+                Assert.Equal(2, PlayerModule.Instance.iVipReceiveTimes);
+                Assert.Equal("", game.Label("SuccessPanel/Effect/VipRewardItem01/Num"));
+            }
+        }
+    }
+}
