@@ -169,10 +169,11 @@ namespace UnityEngine
         // ---- finding ----
 
         // "Name" finds any active scene object of that name; "A/B/C" starts at a root named A
-        // ("/A/B" likewise) and follows the children.
+        // ("/A/B" likewise) and follows the children. It finds only what exists (a screen not loaded
+        // is not there); only Transform.Find makes the missing parts of a placeholder.
         public static GameObject Find(string name)
         {
-            return Engine.FindPath(name, true);
+            return Engine.FindPath(name, false);
         }
     }
 

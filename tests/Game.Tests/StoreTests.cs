@@ -72,5 +72,63 @@ namespace Game.Tests
                 Assert.Equal("", game.Label("SuccessPanel/Effect/VipRewardItem01/Num"));
             }
         }
+
+        [Fact]
+        public void GiftOffersShowWhenCalledStayUnpaidCloseAndTheStoresAnswerGrantsThemOnce()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                GoodGiftConfig gifts = ShopModule.Instance.goodGiftConfig;
+                gifts.ShowGoodGiftEver();
+                game.Run("wait 1");
+                Assert.True(UISystem.Instance.IsOpening(GoodGiftOneUI.UIName));
+                Assert.Equal("0.1元购买", game.Label("GoodGiftOneUI/BuyBtn/Label"));
+                int level = CharacterModule.Instance.GetCharacter(10001).level;
+                game.Run("click UISystem/Root/GoodGiftOneUI/BuyBtn", "wait 1");
+                Assert.Equal("是否花费¥0.1购买满级礼包？", game.Label(MsgBox + "Info"));
+                game.Run("click " + MsgBox + "Confirm", "wait 1");
+                Assert.Equal(level, CharacterModule.Instance.GetCharacter(10001).level);
+                Assert.Equal(GoodGiftConfig.GoodGiftStat.None, gifts.GoodGiftStatFlag);
+
+                DeviceManager.Instance.OnPurcaseSuccess(((int)IAPItem.buyFullGradeGift).ToString());
+                Assert.Equal(CharacterModule.Instance.FindCharacterMaxLevel(10001), CharacterModule.Instance.GetCharacter(10001).level);
+                Assert.Equal(GoodGiftConfig.GoodGiftStat.OneGetTwoNoThreeNo, gifts.GoodGiftStatFlag);
+                game.Run("wait 3");
+                Assert.False(UISystem.Instance.IsOpening(GoodGiftOneUI.UIName));
+                Assert.True(UISystem.Instance.IsOpening(GoodGiftTwoUI.UIName));
+
+                int magnets = ActiveItemModule.Instance.GetCurrentNum(ActiveItemType.Magnet);
+                int gold = PlayerModule.Instance.GetGold();
+                game.Run("click UISystem/Root/GoodGiftTwoUI/BuyBtn", "wait 1", "click " + MsgBox + "Cancel", "wait 1");
+                DeviceManager.Instance.OnPurcaseSuccess(((int)IAPItem.buyTeHuiuGift).ToString());
+                Assert.Equal(magnets + 3, ActiveItemModule.Instance.GetCurrentNum(ActiveItemType.Magnet));
+                Assert.Equal(gold + 3000, PlayerModule.Instance.GetGold());
+                Assert.Equal(GoodGiftConfig.GoodGiftStat.OneGetTwoGetThreeNo, gifts.GoodGiftStatFlag);
+                game.Run("wait 3");
+                Assert.True(UISystem.Instance.IsOpening(GoodGiftThreeUI.UIName));
+                game.Run("click UISystem/Root/GoodGiftThreeUI/CloseButton", "wait 1");
+                Assert.False(UISystem.Instance.IsOpening(GoodGiftThreeUI.UIName));
+
+                game.Player.Boot();
+                game.Run("wait 8");
+                Assert.Equal(GoodGiftConfig.GoodGiftStat.OneGetTwoGetThreeNo, ShopModule.Instance.goodGiftConfig.GoodGiftStatFlag);
+                Assert.Equal(gold + 3000, PlayerModule.Instance.GetGold());
+                ShopModule.Instance.goodGiftConfig.ShowGoodGiftEver();
+                game.Run("wait 1");
+                Assert.True(UISystem.Instance.IsOpening(GoodGiftThreeUI.UIName));
+                Assert.False(UISystem.Instance.IsOpening(GoodGiftOneUI.UIName));
+
+                UISystem.Instance.ShowUI(GoodGiftPlayerUI.UIName);
+                game.Run("wait 1");
+                string name = game.Label("GoodGiftPlayerUI/Title/Value");
+                Assert.Contains(name, new[] { "孙小猴", "开胃奶" });
+                game.Run("click UISystem/Root/GoodGiftPlayerUI/GetBtn", "wait 1");
+                Assert.Equal("是否花费￥" + (name == "孙小猴" ? 10 : 15) + "购买" + name + "？", game.Label(MsgBox + "Info"));
+                game.Run("click " + MsgBox + "Confirm", "wait 1", "click UISystem/Root/GoodGiftPlayerUI/ExitBtn", "wait 1");
+                Assert.False(CharacterModule.Instance.FindCharacter(name == "孙小猴" ? 10002 : 10003));
+                Assert.False(UISystem.Instance.IsOpening(GoodGiftPlayerUI.UIName));
+            }
+        }
     }
 }
