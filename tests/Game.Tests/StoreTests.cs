@@ -130,5 +130,128 @@ namespace Game.Tests
                 Assert.False(UISystem.Instance.IsOpening(GoodGiftPlayerUI.UIName));
             }
         }
+
+        [Fact]
+        public void GiftCenterShowsItsOffersStateFromTheSaveStaysUnpaidAndTheStoresAnswerGrantsTheOffer()
+        {
+            using (var game = new GameSession())
+            {
+                const string Center = "UISystem/Root/GiftCenterUI/Anim/";
+                game.Run("wait 8");
+                ShopModule.Instance.goodGiftConfig.GoodGiftStatFlag = GoodGiftConfig.GoodGiftStat.OneNoTwoGetThreeNo;
+                game.Player.Boot();
+                game.Run("wait 8", "click " + Menu + "ExchangeGiftButton", "wait 2");
+                Assert.Equal("0.1元购买", game.Label(Center + "TopBg/btn_one/la"));
+                Assert.True(game.Shows("click " + Center + "TopBg/btn_one"));
+                Assert.False(game.Shows("click " + Center + "MiddleBg/btn_two"));
+                Assert.True(game.Shows("click " + Center + "BottomBg/btn_three"));
+
+                int caps = ActiveItemModule.Instance.GetCurrentNum(ActiveItemType.ProtectiveCap);
+                int gold = PlayerModule.Instance.GetGold();
+                game.Run("click " + Center + "TopBg/btn_one", "wait 1");
+                Assert.Equal("是否花费¥0.1购买极速礼包？", game.Label(MsgBox + "Info"));
+                game.Run("click " + MsgBox + "Confirm", "wait 1");
+                Assert.Equal(gold, PlayerModule.Instance.GetGold());
+                Assert.True(game.Shows("click " + Center + "TopBg/btn_one"));
+
+                DeviceManager.Instance.OnPurcaseSuccess(((int)IAPItem.buyJiSuGift).ToString());
+                Assert.Equal(caps + 3, ActiveItemModule.Instance.GetCurrentNum(ActiveItemType.ProtectiveCap));
+                Assert.Equal(gold + 3000, PlayerModule.Instance.GetGold());
+                Assert.Equal("x3000", game.Label("GiftCenterUI/SuccessPanel/Anim/Reward03/Num"));
+                Assert.Equal(GoodGiftConfig.GoodGiftStat.OneNoTwoGetThreeGet, ShopModule.Instance.goodGiftConfig.GoodGiftStatFlag);
+                Assert.False(game.Shows("click " + Center + "TopBg/btn_one"));
+
+                game.Run("click " + Center + "close_btn", "wait 1");
+                Assert.False(UISystem.Instance.IsOpening(GiftCenterUI.UIName));
+                Assert.True(game.Shows("click " + Menu + "ExchangeGiftButton"));
+            }
+        }
+
+        [Fact]
+        public void MonthCardOfferStaysUnpaidAndTheStoresAnswerStartsTheMonthCard()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                UISystem.Instance.ShowUI(MonthCardTipUI.UIName);
+                game.Run("wait 1", "click UISystem/Root/MonthCardTipUI/BuyBtn", "wait 1");
+                Assert.Equal("花费15元购买月卡？", game.Label(MsgBox + "Info"));
+                game.Run("click " + MsgBox + "Confirm", "wait 1");
+                Assert.Equal(0, ShopModule.Instance.GetMonthCardDays());
+
+                DeviceManager.Instance.OnPurcaseSuccess(((int)IAPItem.monthCard).ToString());
+                Assert.Equal(30, ShopModule.Instance.GetMonthCardDays());
+                Assert.Equal(15, ShopModule.Instance.vipConfig.GetRechargeRecord.count);
+                game.Run("click UISystem/Root/MonthCardTipUI/CloseButton", "wait 1");
+                Assert.False(UISystem.Instance.IsOpening(MonthCardTipUI.UIName));
+
+                game.Player.Boot();
+                game.Run("wait 8");
+                Assert.Equal(30, ShopModule.Instance.GetMonthCardDays());
+            }
+        }
+
+        [Fact]
+        public void LotteryDrawCostsGoldGrantsAWeightedPrizeAndFallsBackToTheShortageOfferAndTheTenDraw()
+        {
+            using (var game = new GameSession())
+            {
+                const string Lottery = "UISystem/Root/LotteryUI/";
+                game.Run("wait 8");
+                PlayerModule.Instance.HandleGold(1500 - PlayerModule.Instance.GetGold(), true);
+                game.Run("click " + Menu + "LotteryButton", "wait 2");
+                Assert.Equal("1000", game.Label(Lottery + "Animation/Single/Price/Label"));
+                var before = Counts();
+                game.Run("click " + Lottery + "Animation/Single/BuyButton", "wait 2");
+
+                string name = game.Label(Lottery + "SuccessPanel/Name");
+                string num = game.Label("SuccessPanel/RewardParent/LotteryPrizeItem01/Num");
+                var prize = System.Linq.Enumerable.Single(Prizes(), p => RewardTools.GetSingleRewardName(p.Key) == name && "x" + p.Value == num);
+                var after = Counts();
+                foreach (string type in before.Keys)
+                    Assert.Equal(before[type] + (type == "Gold" ? -1000 : 0) + (type == prize.Key ? prize.Value : 0), after[type]);
+
+                PlayerModule.Instance.HandleGold(999 - after["Gold"], true);
+                game.Run("click " + Lottery + "SuccessPanel/AgainButton", "wait 1");
+                Assert.Equal("花费5元购买10000金币？", game.Label(MsgBox + "Info"));
+                game.Run("click " + MsgBox + "Confirm", "wait 1");
+                Assert.Equal(999, PlayerModule.Instance.GetGold());
+                DeviceManager.Instance.OnPurcaseSuccess(((int)IAPItem.gold_10000).ToString());
+                Assert.Equal(10999, PlayerModule.Instance.GetGold());
+
+                game.Run("click " + Lottery + "SuccessPanel/ConfirmButton", "click " + Lottery + "Animation/More/BuyButton", "wait 1");
+                Assert.Equal("花费10元抽奖十次？", game.Label(MsgBox + "Info"));
+                game.Run("click " + MsgBox + "Confirm", "wait 1");
+                Assert.Null(game.Label("LotteryPrizeItem02/Num"));
+                DeviceManager.Instance.OnPurcaseSuccess(((int)IAPItem.adventureReward_10).ToString());
+                game.Run("wait 6");
+                Assert.NotNull(game.Label("LotteryPrizeItem10/Num"));
+                Assert.True(PlayerModule.Instance.GetGold() >= 10999);
+
+                int gold = PlayerModule.Instance.GetGold();
+                game.Player.Boot();
+                game.Run("wait 8");
+                Assert.Equal(gold, PlayerModule.Instance.GetGold());
+            }
+        }
+
+        // The lottery table's prizes (type and amount).
+        static System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, int>> Prizes()
+        {
+            var doc = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources/Xml/LotteryConfig.xml"));
+            return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(doc.Root.Elements("Prize"),
+                p => new System.Collections.Generic.KeyValuePair<string, int>((string)p.Element("Type"), (int)p.Element("Num"))));
+        }
+
+        // What the player holds of each currency and item a lottery prize can be.
+        static System.Collections.Generic.Dictionary<string, int> Counts()
+        {
+            var counts = new System.Collections.Generic.Dictionary<string, int>();
+            counts["Gold"] = PlayerModule.Instance.GetGold();
+            counts["Diamond"] = PlayerModule.Instance.GetDiamond();
+            foreach (ActiveItemType t in new[] { ActiveItemType.Magnet, ActiveItemType.Spinach, ActiveItemType.ProtectiveCap })
+                counts[t.ToString()] = ActiveItemModule.Instance.GetCurrentNum(t);
+            return counts;
+        }
     }
 }
