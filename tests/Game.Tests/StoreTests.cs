@@ -132,6 +132,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PetOfferBeforeARunStaysUnpaidAndTheStoresAnswerGrantsThePetAndStartsTheRun()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8", "click " + Menu + "EnterGame/MissionEnterButton", "wait 3",
+                    "click UISystem/Root/CharacterSelectUI/BottomBar/Bottom/EnterGameBtn", "wait 5",
+                    "click UISystem/Root/SelectLevelUI/Scroll View/UIGrid/LevelItem01", "wait 2");
+                UISystem.Instance.ShowUI(GoodGiftPetUI.UIName); // as LevelConditionUIMgr.RandomGiftOrEnterGame does
+                UISystem.Instance.petGiftUIMgr.enterType = PetGiftUIMgr.EnterPetGiftType.SelectLevel;
+                game.Run("wait 1");
+                Assert.Equal("小鹿", game.Label("GoodGiftPetUI/Title/Value"));
+                game.Run("click UISystem/Root/GoodGiftPetUI/GetBtn", "wait 1");
+                Assert.Equal("是否花费￥12购买宠物小鹿？", game.Label(MsgBox + "Info"));
+                game.Run("click " + MsgBox + "Confirm", "wait 1");
+                Assert.False(PetModule.Instance.HasPet(20003));
+                Assert.True(UISystem.Instance.IsOpening(GoodGiftPetUI.UIName));
+
+                DeviceManager.Instance.OnPurcaseSuccess(((int)IAPItem.pet_20003).ToString());
+                game.Run("wait 4");
+                Assert.True(PetModule.Instance.HasPet(20003));
+                Assert.False(UISystem.Instance.IsOpening(GoodGiftPetUI.UIName));
+                Assert.True(UISystem.Instance.IsOpening(GameUI.UIName));
+            }
+        }
+
+        [Fact]
         public void GiftCenterShowsItsOffersStateFromTheSaveStaysUnpaidAndTheStoresAnswerGrantsTheOffer()
         {
             using (var game = new GameSession())
