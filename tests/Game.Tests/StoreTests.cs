@@ -214,6 +214,8 @@ namespace Game.Tests
                 game.Player.Boot();
                 game.Run("wait 8");
                 Assert.Equal(30, ShopModule.Instance.GetMonthCardDays());
+                game.Run("click UISystem/Root/MenuUI/MonthCard/Anim/GetButton", "wait 1");
+                Assert.Equal(29, ShopModule.Instance.GetMonthCardDays());
             }
         }
 
