@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -234,7 +237,7 @@ namespace Game.Tests
 
                 string name = game.Label(Lottery + "SuccessPanel/Name");
                 string num = game.Label("SuccessPanel/RewardParent/LotteryPrizeItem01/Num");
-                var prize = System.Linq.Enumerable.Single(Prizes(), p => RewardTools.GetSingleRewardName(p.Key) == name && "x" + p.Value == num);
+                var prize = Prizes().Single(p => RewardTools.GetSingleRewardName(p.Key) == name && "x" + p.Value == num);
                 var after = Counts();
                 foreach (string type in before.Keys)
                     Assert.Equal(before[type] + (type == "Gold" ? -1000 : 0) + (type == prize.Key ? prize.Value : 0), after[type]);
@@ -298,7 +301,7 @@ namespace Game.Tests
             {
                 game.Run("wait 8");
                 VipConfig vip = ShopModule.Instance.vipConfig;
-                var levels = new System.Collections.Generic.List<int>();
+                var levels = new List<int>();
                 foreach (int add in new[] { 9, 1, 39, 1, 50, 1000 })
                 {
                     ShopModule.Instance.UpdateRechargeRecord(add);
@@ -315,17 +318,16 @@ namespace Game.Tests
         }
 
         // The lottery table's prizes (type and amount).
-        static System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, int>> Prizes()
+        static List<KeyValuePair<string, int>> Prizes()
         {
-            var doc = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources/Xml/LotteryConfig.xml"));
-            return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(doc.Root.Elements("Prize"),
-                p => new System.Collections.Generic.KeyValuePair<string, int>((string)p.Element("Type"), (int)p.Element("Num"))));
+            XDocument doc = XDocument.Load(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources/Xml/LotteryConfig.xml"));
+            return doc.Root.Elements("Prize").Select(p => new KeyValuePair<string, int>((string)p.Element("Type"), (int)p.Element("Num"))).ToList();
         }
 
         // What the player holds of each currency and item a lottery prize can be.
-        static System.Collections.Generic.Dictionary<string, int> Counts()
+        static Dictionary<string, int> Counts()
         {
-            var counts = new System.Collections.Generic.Dictionary<string, int>();
+            var counts = new Dictionary<string, int>();
             counts["Gold"] = PlayerModule.Instance.GetGold();
             counts["Diamond"] = PlayerModule.Instance.GetDiamond();
             foreach (ActiveItemType t in new[] { ActiveItemType.Magnet, ActiveItemType.Spinach, ActiveItemType.ProtectiveCap })
