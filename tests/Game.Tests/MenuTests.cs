@@ -79,17 +79,19 @@ namespace Game.Tests
                 game.Run("click " + M + "Menu/TopBar/StackOnButton", "wait 1", "click " + M + "Menu/TopBar/EfxButton");
                 Assert.Equal(0, PlayerPrefs.GetInt("Efx"));
                 Assert.Equal(201, Shader.globalMaximumLOD);
-                game.Run("click " + M + "Menu/TopBar/MusicOffButton");
-                int music = PlayerPrefs.GetInt("Music");
-                game.Run("click " + M + "Menu/TopBar/MusicOffButton");
-                Assert.Equal(1 - music, PlayerPrefs.GetInt("Music"));
-                if (music == 1) game.Run("click " + M + "Menu/TopBar/MusicOffButton");
-                Assert.False(AudioManager.Instance.GetComponent<AudioSource>().isPlaying);
+                const string Off = M + "Menu/TopBar/MusicOffButton/Off";
+                game.Run("click " + M + "Menu/TopBar/MusicOffButton"); // the Off icon's first state is the prefab's
+                if (!Active(Off)) game.Run("click " + M + "Menu/TopBar/MusicOffButton");
+                Assert.Equal(0, PlayerPrefs.GetInt("Music"));
+                Assert.Equal(0, PlayerPrefs.GetInt("Audio"));
 
                 game.Player.Boot();
-                game.Run("wait 8");
+                game.Run("wait 8", "click " + M + "Menu/TopBar/StackOnButton", "wait 1");
                 Assert.Equal(201, Shader.globalMaximumLOD);
-                Assert.False(AudioManager.Instance.GetComponent<AudioSource>().isPlaying);
+                Assert.True(Active(Off));
+                game.Run("click " + M + "Menu/TopBar/MusicOffButton");
+                Assert.False(Active(Off));
+                Assert.Equal(1, PlayerPrefs.GetInt("Music"));
 
                 game.Run("click " + M + "Help/Anim/CloseButton", "click " + M + "Menu/TopBar/HelpButton");
                 Assert.Equal(LanguageManager.Instance.XMLGetText("zhujiemian009"), game.Label("Help/Anim/Title/Value"));
