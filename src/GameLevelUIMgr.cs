@@ -16,6 +16,7 @@ public class GameLevelUIMgr : BaseUIMgr
 
     private GameLevelUI gameLevelUI;
     private IEnumerator levelGoalRoutine;
+    private IEnumerator evaluateStarRoutine;
     private bool waitLevelGoalTutorial;
 
     public GameLevelUIMgr()
@@ -33,6 +34,8 @@ public class GameLevelUIMgr : BaseUIMgr
         SetLevelGoal();
         levelGoalRoutine = LevelGoalAni();
         Boot.Instance.StartCoroutine(levelGoalRoutine);
+        evaluateStarRoutine = EvaluateStarAni();
+        Boot.Instance.StartCoroutine(evaluateStarRoutine);
     }
 
     public override void Close()
@@ -52,6 +55,34 @@ public class GameLevelUIMgr : BaseUIMgr
             Boot.Instance.StopCoroutine(levelGoalRoutine);
             levelGoalRoutine = null;
         }
+        if (evaluateStarRoutine != null)
+        {
+            Boot.Instance.StopCoroutine(evaluateStarRoutine);
+            evaluateStarRoutine = null;
+        }
+    }
+
+    /// <summary>
+    /// While the run goes on, each star's mark lights (Fg on, Bg off) once the run's counts meet
+    /// that star's targets, and Num shows the count of the first target.
+    /// </summary>
+    private IEnumerator EvaluateStarAni()
+    {
+        MissionData mission = ModeSelector.GetInstance().GetCurrentMission();
+        GameObject[] fg = { gameLevelUI.evaluateStarFg_01, gameLevelUI.evaluateStarFg_02, gameLevelUI.evaluateStarFg_03 };
+        GameObject[] bg = { gameLevelUI.evaluateStarBg_01, gameLevelUI.evaluateStarBg_02, gameLevelUI.evaluateStarBg_03 };
+        while (mission != null && mission.conditions.ContainsKey(1))
+        {
+            int star = mission.GetStar();
+            for (int i = 0; i < fg.Length; i++)
+            {
+                fg[i].SetActive(i < star);
+                bg[i].SetActive(i >= star);
+            }
+            gameLevelUI.evaluateStarNum.text = GameEvent.GetEventCount(mission.conditions[1][0].eventName).ToString();
+            yield return null;
+        }
+        evaluateStarRoutine = null;
     }
 
     /// <summary>
