@@ -71,5 +71,44 @@ namespace Game.Tests
                 Assert.Equal(star, MissionModule.GetInstance().GetTotalStar());
             }
         }
+        [Fact]
+        public void TheMapScrollsAndOpensOnlyReachedChaptersThenLeadsOut()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                // A returning player: the map's tips seen, chapter 1 all but done (27 stars, its last mission none).
+                foreach (int tip in new[] { 102, 106, 15, 16, 17, 18, 120 }) PlayerModule.Instance.SetTutorialRecord(tip);
+                SaveStars(1, 9, 3);
+                OpenMap(game);
+                float z = LevelPoint.mainCamera.transform.localPosition.z;
+                game.Run("swipe up", "wait 0.5");
+                Assert.True(LevelPoint.mainCamera.transform.localPosition.z < z);
+
+                Assert.True(game.Player.Click(Map + "SelectScene/Scene_02/Bg_03"));
+                Assert.Equal("获得24颗星星且通关上一章解锁", game.Label("PromptText(Clone)"));
+                Assert.Equal(1, UISystem.Instance.selectLevelUIMgr.getScene());
+                Assert.False(Active(Map + "Scroll View/UIGrid/LevelItem10/UnLock"));
+
+                SaveStars(1, 10, 1);
+                game.Run("click " + Map + "Top/ExitBtn", "wait 2");
+                Assert.True(UISystem.Instance.IsOpening(CharacterSelectUI.UIName));
+                game.Run("click UISystem/Root/CharacterSelectUI/BottomBar/Bottom/EnterGameBtn", "wait 5");
+                // The map opens on the newest chapter reached.
+                Assert.Equal(2, UISystem.Instance.selectLevelUIMgr.getScene());
+                Assert.Equal("开心超市", game.Label("Top/SceneTitle/Value"));
+                Assert.False(GlobalConst.isFirstEnterMap[1]);
+                Assert.Equal("28", game.Label("Scene_01/Bg_01/Explain/Star/Value"));
+                Assert.True(Active(Map + "Scroll View/UIGrid/LevelItem02/UnLock"));
+                game.Run("click " + Map + "SelectScene/Scene_01/Bg_01", "wait 2");
+                Assert.Equal(1, UISystem.Instance.selectLevelUIMgr.getScene());
+                Assert.Equal("幸福街道", game.Label("Top/SceneTitle/Value"));
+
+                Assert.True(game.Player.Click(Map + "Top/EnterEndlessBtn"));
+                game.Player.Wait(4f);
+                Assert.Equal(ParkourMode.Endless, ModeSelector.GetInstance().Mode);
+                Assert.True(UISystem.Instance.IsOpening(GameUI.UIName));
+            }
+        }
     }
 }
