@@ -110,5 +110,70 @@ namespace Game.Tests
                 Assert.True(UISystem.Instance.IsOpening(GameUI.UIName));
             }
         }
+
+        [Fact]
+        public void ALevelsConditionsShowItsNextGoalAndBestStarsAndLeadToIntensifyAndBack()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                foreach (int tip in new[] { 102, 106, 15, 16, 17, 18, 120 }) PlayerModule.Instance.SetTutorialRecord(tip);
+                SaveStars(1, 1, 3);
+                SaveStars(1, 2, 1);
+                OpenMap(game);
+                game.Run("click " + Map + "Scroll View/UIGrid/LevelItem02", "wait 1");
+                Assert.Equal("躲过6个障碍就能获得2星奖励", game.Label("QuestTitle/CurrentGold"));
+                Assert.Equal("2", game.Label("UpBg/Level/Value_02"));
+                Assert.False(Active(Condition + "UpBg/Star/Bg_01"));
+                Assert.True(Active(Condition + "UpBg/Star/Bg_02"));
+
+                game.Run("click " + Condition + "IntensifyBtn", "wait 1");
+                Assert.True(UISystem.Instance.IsOpening(IntensifyUI.UIName));
+                Assert.False(UISystem.Instance.IsOpening(SelectLevelUI.UIName));
+                game.Run("click UISystem/Root/TopStatusUI/Main/BackButton", "wait 1");
+                Assert.False(UISystem.Instance.IsOpening(IntensifyUI.UIName));
+                Assert.True(Active(Condition + "EnterGame"));
+                Assert.True(UISystem.Instance.IsOpening(SelectLevelUI.UIName));
+
+                game.Run("click " + Condition + "Close", "wait 1");
+                Assert.False(UISystem.Instance.IsOpening(LevelConditionUI.UIName));
+                game.Run("click " + Map + "Scroll View/UIGrid/LevelItem01", "wait 1");
+                Assert.Equal("收集30个金币就能获得三星奖励", game.Label("QuestTitle/CurrentGold"));
+                Assert.False(Active(Condition + "UpBg/Star/Bg_03"));
+            }
+        }
+
+        [Fact]
+        public void EachStarRewardIsTakenOnceAndOnlyWhenItsStarsAreReached()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                SaveStars(1, 4, 3);
+                OpenMap(game);
+                Assert.True(Active(Map + "StarRewardBtn/IconBg"));
+                Assert.False(Active(Map + "StarRewardPanel"));
+                game.Run("click " + Map + "StarRewardBtn", "wait 1");
+                Assert.Equal("x10", game.Label("Point/Star01/Num/Value"));
+                Assert.Equal("x 500", game.Label("StarRewardItem01/Num/Value"));
+                int gold = PlayerModule.Instance.GetGold();
+                Assert.True(game.Player.Click(Map + "StarRewardPanel/StarReward/ConfirmButton"));
+                Assert.Equal(gold + 500, PlayerModule.Instance.GetGold());
+                Assert.Equal("x 500", game.Label("TipsPanel/RewardIcon/Num"));
+                Assert.False(Active(Map + "StarRewardBtn/IconBg"));
+                // 12 stars: the 20-star reward can't be taken, nor the 10-star one again.
+                Assert.False(game.Player.Click(Map + "StarRewardPanel/StarReward/ConfirmButton"));
+                game.Run("click " + Map + "TipsPanel/ConfirmButton", "click " + Map + "StarRewardPanel/StarReward/CloseButton");
+                Assert.False(Active(Map + "StarRewardPanel"));
+
+                game.Player.Boot();
+                game.Run("wait 8");
+                OpenMap(game);
+                Assert.False(Active(Map + "StarRewardBtn/IconBg"));
+                game.Run("click " + Map + "StarRewardBtn", "wait 1");
+                Assert.False(game.Player.Click(Map + "StarRewardPanel/StarReward/ConfirmButton"));
+                Assert.Equal(gold + 500, PlayerModule.Instance.GetGold());
+            }
+        }
     }
 }
