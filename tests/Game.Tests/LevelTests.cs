@@ -1,3 +1,4 @@
+using System.Linq;
 using Assets.Script.Common;
 using UnityEngine;
 using Xunit;
@@ -173,6 +174,53 @@ namespace Game.Tests
                 game.Run("click " + Map + "StarRewardBtn", "wait 1");
                 Assert.False(game.Player.Click(Map + "StarRewardPanel/StarReward/ConfirmButton"));
                 Assert.Equal(gold + 500, PlayerModule.Instance.GetGold());
+            }
+        }
+
+        [Fact]
+        public void TheGiftBagOpensTheOfferTheSaveCallsForAndBuyingStaysUnpaid()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                // All three gifts taken: the player pack.
+                ShopModule.Instance.goodGiftConfig.GoodGiftStatFlag = GoodGiftConfig.GoodGiftStat.OneGetTwoGetThreeGet;
+                OpenMap(game);
+                game.Run("click " + Map + "GiftBagBtn", "wait 1");
+                Assert.True(UISystem.Instance.IsOpening(GoodGiftPlayerUI.UIName));
+
+                // After a restart, no gift taken and both gift characters owned: one of the three gifts.
+                ShopModule.Instance.goodGiftConfig.GoodGiftStatFlag = GoodGiftConfig.GoodGiftStat.None;
+                game.Player.Boot();
+                game.Run("wait 8");
+                CharacterModule.Instance.AddItem(10002);
+                CharacterModule.Instance.AddItem(10003);
+                OpenMap(game);
+                game.Run("click " + Map + "GiftBagBtn", "wait 1");
+                string gift = new[] { "GoodGiftOneUI", "GoodGiftTwoUI", "GoodGiftThreeUI" }.Single(UISystem.Instance.IsOpening);
+                int diamonds = PlayerModule.Instance.GetDiamond();
+                game.Run("click UISystem/Root/" + gift + "/BuyBtn", "wait 1", "click UISystem/Root/MsgBoxUI/Confirm", "wait 1");
+                Assert.Equal(GoodGiftConfig.GoodGiftStat.None, ShopModule.Instance.goodGiftConfig.GoodGiftStatFlag);
+                Assert.Equal(diamonds, PlayerModule.Instance.GetDiamond());
+                game.Run("click UISystem/Root/" + gift + "/CloseButton", "wait 1");
+                Assert.False(UISystem.Instance.IsOpening(gift));
+                Assert.False(Active(Map + "GiftBagBtn"));
+            }
+        }
+
+        [Fact]
+        public void AMissionsStarsCountItsOwnEventAndAChapterEndsWhereItsMissionsDo()
+        {
+            using (var game = new GameSession())
+            {
+                MissionData breaking = MissionModule.GetInstance().GetMissionData(1, 6);
+                GameEvent.Clear();
+                GameEvent.OnAddEvent("BreakObstacle", 9);
+                Assert.Equal(0, breaking.GetStar());
+                GameEvent.OnAddEvent("BreakObject", 3);
+                Assert.Equal(2, breaking.GetStar());
+                Assert.NotNull(MissionModule.GetInstance().GetMissionPreview(2, 10).name);
+                Assert.Null(MissionModule.GetInstance().GetMissionPreview(2, 11).name);
             }
         }
     }
