@@ -165,6 +165,7 @@ namespace Game.Tests
                 // 12 stars: the 20-star reward can't be taken, nor the 10-star one again.
                 Assert.False(game.Player.Click(Map + "StarRewardPanel/StarReward/ConfirmButton"));
                 game.Run("click " + Map + "TipsPanel/ConfirmButton", "click " + Map + "StarRewardPanel/StarReward/CloseButton");
+                Assert.False(Active(Map + "TipsPanel"));
                 Assert.False(Active(Map + "StarRewardPanel"));
 
                 game.Player.Boot();
@@ -213,6 +214,7 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
+                game.Run("wait 8");
                 MissionData breaking = MissionModule.GetInstance().GetMissionData(1, 6);
                 GameEvent.Clear();
                 GameEvent.OnAddEvent("BreakObstacle", 9);
