@@ -5,7 +5,7 @@ using UnityEngine;
 /// The mission run's goal screen (GameLevelUI): on open it shows the level goal and the three star
 /// targets of the mission being played, holds the goal on screen, and hides it. On a first play
 /// the level-goal tip (tutorial 109) opens over it and the goal waits until the tip calls
-/// ContinueLevelGoalAni.
+/// ContinueLevelGoalAni. Through the run each star target is marked once it is met.
 /// </summary>
 public class GameLevelUIMgr : BaseUIMgr
 {
