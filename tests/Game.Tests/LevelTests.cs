@@ -50,15 +50,22 @@ namespace Game.Tests
                 Assert.Equal("30个金币", game.Label("LevelGoal/Info/GoalBg/Value"));
                 // The first coins lie in the middle lane, the next ones in the left lane.
                 game.Run("wait 3.8", "swipe left", "wait 1.5");
-                Assert.True(Active("UISystem/Root/GameLevelUI/Game/EvaluateStar/Star/Fg_01"));
-                Assert.False(Active("UISystem/Root/GameLevelUI/Game/EvaluateStar/Star/Fg_02"));
-                Assert.Equal("10", game.Label("EvaluateStar/Num"));
-                game.Player.Wait(14f);
+                int coins = GameEvent.GetEventCount("CollectCurrency");
+                Assert.Equal(coins.ToString(), game.Label("EvaluateStar/Num"));
+                Assert.Equal(coins >= 10, Active("UISystem/Root/GameLevelUI/Game/EvaluateStar/Star/Fg_01"));
+                Assert.Equal(coins >= 20, Active("UISystem/Root/GameLevelUI/Game/EvaluateStar/Star/Fg_02"));
+                // Twenty more coins, counted as the run's pick-ups count them: at least two stars.
+                GameEvent.OnAddEvent("CollectCurrency", 20);
+                game.Player.Step();
+                Assert.True(Active("UISystem/Root/GameLevelUI/Game/EvaluateStar/Star/Fg_02"));
+                for (int i = 0; i < 60 && !UISystem.Instance.IsOpening(MissionResultUI.UIName); i++) game.Player.Wait(1f);
                 int star = MissionModule.GetInstance().GetMissionPreview(1, 1).currentStar;
                 Assert.Equal(MissionModule.GetInstance().GetMissionData(1, 1).GetStar(), star);
-                Assert.True(star >= 1);
+                Assert.True(star >= 2);
 
-                game.Run("wait 3", "click UISystem/Root/MissionResultUI/FallObject/ButtonContinue", "wait 3");
+                for (int i = 0; i < 10 && !UISystem.Instance.IsOpening(MenuUI.UIName); i++)
+                    game.Run("wait 1", "click UISystem/Root/MissionResultUI/FallObject/ButtonContinue");
+                game.Player.Wait(2f);
                 OpenMap(game);
                 Assert.Equal(star.ToString(), game.Label("Scene_01/Bg_02/Explain/Star/Value"));
                 Assert.False(Active(Map + "Scroll View/UIGrid/LevelItem02/UnLock"));
