@@ -5,7 +5,7 @@ using UnityEngine;
 /// The mission run's goal screen (GameLevelUI): on open it shows the level goal and the three star
 /// targets of the mission being played, holds the goal on screen, and hides it. On a first play
 /// the level-goal tip (tutorial 109) opens over it and the goal waits until the tip calls
-/// ContinueLevelGoalAni.
+/// ContinueLevelGoalAni. Through the run each star target is marked once it is met.
 /// </summary>
 public class GameLevelUIMgr : BaseUIMgr
 {
@@ -16,6 +16,7 @@ public class GameLevelUIMgr : BaseUIMgr
 
     private GameLevelUI gameLevelUI;
     private IEnumerator levelGoalRoutine;
+    private IEnumerator evaluateStarRoutine;
     private bool waitLevelGoalTutorial;
 
     public GameLevelUIMgr()
@@ -33,6 +34,8 @@ public class GameLevelUIMgr : BaseUIMgr
         SetLevelGoal();
         levelGoalRoutine = LevelGoalAni();
         Boot.Instance.StartCoroutine(levelGoalRoutine);
+        evaluateStarRoutine = EvaluateStarAni();
+        Boot.Instance.StartCoroutine(evaluateStarRoutine);
     }
 
     public override void Close()
@@ -52,6 +55,34 @@ public class GameLevelUIMgr : BaseUIMgr
             Boot.Instance.StopCoroutine(levelGoalRoutine);
             levelGoalRoutine = null;
         }
+        if (evaluateStarRoutine != null)
+        {
+            Boot.Instance.StopCoroutine(evaluateStarRoutine);
+            evaluateStarRoutine = null;
+        }
+    }
+
+    /// <summary>
+    /// While the run goes on, each star's mark lights (Fg on, Bg off) once the run's counts meet
+    /// that star's targets, and Num shows the count of the first target.
+    /// </summary>
+    private IEnumerator EvaluateStarAni()
+    {
+        MissionData mission = ModeSelector.GetInstance().GetCurrentMission();
+        GameObject[] fg = { gameLevelUI.evaluateStarFg_01, gameLevelUI.evaluateStarFg_02, gameLevelUI.evaluateStarFg_03 };
+        GameObject[] bg = { gameLevelUI.evaluateStarBg_01, gameLevelUI.evaluateStarBg_02, gameLevelUI.evaluateStarBg_03 };
+        while (mission != null && mission.conditions.ContainsKey(1))
+        {
+            int star = mission.GetStar();
+            for (int i = 0; i < fg.Length; i++)
+            {
+                fg[i].SetActive(i < star);
+                bg[i].SetActive(i >= star);
+            }
+            gameLevelUI.evaluateStarNum.text = GameEvent.GetEventCount(mission.conditions[1][0].eventName).ToString();
+            yield return null;
+        }
+        evaluateStarRoutine = null;
     }
 
     /// <summary>
