@@ -23,7 +23,7 @@ public class GoodGiftConfig
         OneGetTwoNoThreeGet,
         OneNoTwoGetThreeGet,
         OneGetTwoGetThreeGet,
-        NoGetNoGetNoGet,
+        NoGetNoGetNoGet = None,
     }
     public GoodGiftStat goodGiftStatFlag;
 

@@ -236,11 +236,6 @@ public class SelectLevelUI
 
 		giftBagBtn						= tFind.Find("GiftBagBtn").gameObject;
 		waitCollider					= tFind.FindChild("WaitCollider").gameObject;
-
-		// The star reward and tips panels, which SelectLevelUIMgr shows on demand, start hidden, as
-		// the screen's prefab holds them.
-		starRewardPanel.SetActive(false);
-		tipsPanel.SetActive(false);
 	}
 	#endregion
 }

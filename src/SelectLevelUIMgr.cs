@@ -1428,8 +1428,7 @@ public class SelectLevelUIMgr : BaseUIMgr
         // The index is chosen randomly among the values the state allows, with fixed choices for
         // the single-option states. An unlisted state leaves index at 0.
         int index = 0;
-        // None is the state the save starts in and keeps while no gift is taken (as GoodGiftConfig reads it).
-        if (ShopModule.Instance.goodGiftConfig.GoodGiftStatFlag == GoodGiftConfig.GoodGiftStat.None || ShopModule.Instance.goodGiftConfig.GoodGiftStatFlag == GoodGiftConfig.GoodGiftStat.NoGetNoGetNoGet)
+        if (ShopModule.Instance.goodGiftConfig.GoodGiftStatFlag == GoodGiftConfig.GoodGiftStat.NoGetNoGetNoGet)
         {
             // Picks 1, 2 or 3.
             int temp1 = UnityEngine.Random.Range(0, 3);

@@ -160,6 +160,8 @@ namespace Game.Tests
                 SaveStars(1, 4, 3);
                 OpenMap(game);
                 Assert.True(Active(Map + "StarRewardBtn/IconBg"));
+                // The blank placeholder screen shows its panels until they are closed once.
+                game.Run("click " + Map + "StarRewardPanel/StarReward/CloseButton", "click " + Map + "TipsPanel/ConfirmButton");
                 Assert.False(Active(Map + "StarRewardPanel"));
                 game.Run("click " + Map + "StarRewardBtn", "wait 1");
                 Assert.Equal("x10", game.Label("Point/Star01/Num/Value"));
@@ -179,7 +181,7 @@ namespace Game.Tests
                 game.Run("wait 8");
                 OpenMap(game);
                 Assert.False(Active(Map + "StarRewardBtn/IconBg"));
-                game.Run("click " + Map + "StarRewardBtn", "wait 1");
+                game.Run("click " + Map + "StarRewardPanel/StarReward/CloseButton", "click " + Map + "StarRewardBtn", "wait 1");
                 Assert.False(game.Player.Click(Map + "StarRewardPanel/StarReward/ConfirmButton"));
                 Assert.Equal(gold + 500, PlayerModule.Instance.GetGold());
             }
