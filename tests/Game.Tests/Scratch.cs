@@ -18,6 +18,7 @@ namespace Game.Tests
                     if (l.StartsWith("gold ")) { PlayerModule.Instance.HandleGold(int.Parse(l.Substring(5)), true); continue; }
                     if (l.StartsWith("diamond ")) { PlayerModule.Instance.HandleDiamond(int.Parse(l.Substring(8)), true); continue; }
                     if (l == "paykey") { File.WriteAllText(Path.Combine(game.Dir, "server/game/gameConfig.txt"), "false,False,true\n"); game.Player.Boot(); continue; }
+                    if (l == "notut") { File.WriteAllText(Path.Combine(game.Dir, "server/game/gameConfig.txt"), "false,False,false\n"); game.Player.Boot(); continue; }
                     if (l == "boot") { game.Player.Boot(); continue; }
                     game.Log.WriteLine("> " + l);
                     game.Run(l);
