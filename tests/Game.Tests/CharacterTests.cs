@@ -157,11 +157,12 @@ namespace Game.Tests
         {
             using (var game = ToCharacterSelect())
             {
+                int pets = PetModule.Instance.GetPetCount();
                 game.Run("click " + Select + "BottomBar/Bottom/PetBtn", "wait 3", "click " + Pet + "Middle/LeftBtn", "wait 2");
                 game.Run("click " + Pet + "BottomBar/getBtn", "wait 1", "click UISystem/Root/PetGiftUI/Anim/BuyBtn", "wait 1");
                 Assert.Equal("花费20元购买宠物礼包？", game.Label("MsgBoxUI/Info"));
                 game.Run("click " + MsgConfirm, "wait 1");
-                Assert.Equal(0, PetModule.Instance.GetPetCount());
+                Assert.Equal(pets, PetModule.Instance.GetPetCount());
                 game.Run("click UISystem/Root/PetGiftUI/Anim/CloseButton", "wait 1");
                 Assert.False(UISystem.Instance.IsOpening(PetGiftUI.UIName));
                 Assert.True(UISystem.Instance.IsOpening(PetUI.UIName));
