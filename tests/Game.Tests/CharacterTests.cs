@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -42,6 +43,8 @@ namespace Game.Tests
                 Assert.Equal("Lv.1", game.Label("InfoPanel/CharacterLevelLabel"));
                 Assert.Equal("磁铁效果时间增加50%", game.Label("InfoPanel/CharacterSkillDesLabel"));
                 Assert.Equal(10002, TeamManager.Instance.Character.id);
+                Assert.NotNull(GameObject.Find("Boot/TeamManager/XiaoHou"));
+                Assert.Null(GameObject.Find("Boot/TeamManager/XiaoFei"));
 
                 game.Run("click " + Select + "Middle/LeftBtn", "wait 2", "click " + Select + "Middle/LeftBtn", "wait 2");
                 Assert.Equal("超值角色礼包", game.Label("InfoPanel2/CharacterNameLabel"));
@@ -146,6 +149,10 @@ namespace Game.Tests
                 game.Run("click " + Pet + "Middle/Panel/Anchor/Button/CallBtn", "click " + Pet + "BottomBar/Bottom/LeftBtn", "wait 1");
                 Assert.Equal("Lv.2", game.Label("InfoPanel/PetLevelLabel"));
                 Assert.Equal(0, PlayerModule.Instance.GetGold());
+
+                game.Run("click " + Pet + "Middle/RightBtn", "wait 2");
+                Assert.Equal("哈姆", game.Label("InfoPanel/PetNameLabel"));
+                Assert.Equal(20002, TeamManager.Instance.Pet.id);
 
                 Restart(game);
                 Assert.Equal(2, PetModule.Instance.GetCurrentPet().level);
