@@ -123,6 +123,9 @@ namespace Game.Tests
                 game.Run("click UISystem/Root/CharGiftUI/Anim/CloseButton", "wait 1");
                 Assert.False(UISystem.Instance.IsOpening(CharGiftUI.UIName));
                 Assert.True(UISystem.Instance.IsOpening(CharacterSelectUI.UIName));
+
+                game.Run("click " + Select + "BottomBar/GetBtn", "wait 1");
+                Assert.True(UISystem.Instance.IsOpening(CharGiftUI.UIName));
             }
         }
 
