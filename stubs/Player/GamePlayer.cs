@@ -194,7 +194,7 @@ namespace StandIn.Player
             foreach (UILabel label in go.GetComponents<UILabel>())
                 if (label.enabled) lines.Add("label " + path + ": " + label.text.Replace("\r", "").Replace("\n", "\\n"));
             if (TakesClicks(go)) lines.Add("click " + path);
-            for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), lines);
+            foreach (Transform c in t) Walk(c, lines); // the real children (childCount may count a placeholder's part)
         }
 
         static bool TakesClicks(GameObject go)

@@ -338,7 +338,7 @@ namespace UnityEngine
             Transform st = src.transform, t = go.transform;
             map[st] = t;
             t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
-            if (parent != null) { t.parentTransform = parent; parent.children.Add(t); }
+            if (parent != null) { t.parentTransform = parent; parent.children.Add(t); parent.heldChild = true; }
             foreach (Component c in src.components)
             {
                 if (c is Transform || c.destroyed) continue;

@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
+        internal bool heldChild; // a child was ever added (see childCount)
 
         public Vector3 localPosition { get; set; } = Vector3.zero;
         public Quaternion localRotation { get; set; } = Quaternion.identity;
@@ -36,7 +37,7 @@ namespace UnityEngine
             {
                 if (parentTransform != null) parentTransform.children.Remove(this);
                 parentTransform = p;
-                if (p != null) p.children.Add(this);
+                if (p != null) { p.children.Add(this); p.heldChild = true; }
             });
             if (worldPositionStays)
             {
@@ -59,8 +60,17 @@ namespace UnityEngine
             }
         }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
+        // Placeholder rule: a placeholder that has never held a child stands for a prefab whose parts
+        // are unknown; it counts one part, made when the code asks for it (by name through Find, or
+        // as GetChild(0), named "Part_0"). So code that counts a prefab's parts and then takes each by
+        // name or index meets one part. Once a child was added, counts are the real ones.
+        bool EmptyPlaceholder { get { return children.Count == 0 && !heldChild && gameObject.isPlaceholder && !destroyed; } }
+        public int childCount { get { return EmptyPlaceholder ? 1 : children.Count; } }
+        public Transform GetChild(int index)
+        {
+            if (index == 0 && EmptyPlaceholder) return Find("Part_0");
+            return children[index];
+        }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 
