@@ -115,6 +115,7 @@ namespace StandIn.Player
                 return false;
             }
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            EngineHost.EndInput();
             EngineHost.Step();
             return true;
         }

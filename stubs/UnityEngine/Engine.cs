@@ -300,6 +300,8 @@ namespace UnityEngine
             sceneObjects.Remove(go);
         }
 
+        internal static void EndInput() { ProcessDestroys(false); }
+
         static void ProcessDestroys(bool all)
         {
             var due = pendingDestroy.Where(p => all || p.Value <= time + Slack).ToList();

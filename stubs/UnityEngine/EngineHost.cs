@@ -39,6 +39,11 @@ namespace UnityEngine
 
         public static void Step() { Engine.Step(); }
 
+        // Ends the input a host sent between frames (a click's OnClick): as at the end of the frame
+        // in which the input was handled, the objects it destroyed go now, before the next frame
+        // updates them.
+        public static void EndInput() { Engine.EndInput(); }
+
         public static void Run(float seconds)
         {
             int frames = (int)Math.Round(seconds / FixedStep);
