@@ -10,12 +10,4 @@ public class UIRoot : MonoBehaviour
 	public int manualHeight = 720;
 
 	public int activeHeight { get { return manualHeight; } }
-
-	// As NGUI's root does, its scale makes activeHeight UI units two world units tall, so the
-	// interface is small beside the game's world (a ray in the world meets its colliders only
-	// near the origin and over a tiny span).
-	void Start()
-	{
-		transform.localScale = Vector3.one * (2f / activeHeight);
-	}
 }
