@@ -380,8 +380,8 @@ public class InGameScriptCS : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Banks the run once: its gold (coins plus the lucky bonus on them) to the player and, for a
-	/// finished mission, the stars. With bShowResult the result screen of the mode opens; without
+	/// Banks the run once: its gold (coins plus the lucky bonus on them; the result screen grants it
+	/// when shown) and, for a finished mission, the stars. With bShowResult the result screen of the mode opens; without
 	/// it (the player quit to the menu) nothing is shown.
 	/// </summary>
 	public void CalculateResult(bool bShowResult)
@@ -395,7 +395,8 @@ public class InGameScriptCS : MonoBehaviour
 
 		int coins = bonusHelper.GetGoldForUI();
 		int gold = coins + MoneyAndScoreControll.GetInstance().GetGoldAddition(coins);
-		if (gold > 0)
+		// The result screens grant the run's gold within their total; a run left without one banks it here.
+		if (gold > 0 && !bShowResult)
 		{
 			PlayerModule.Instance.HandleGold(gold, true);
 		}

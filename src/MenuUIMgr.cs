@@ -98,6 +98,7 @@ public class MenuUIMgr : BaseUIMgr
         UIEventListener.Get(this.menuUI.everyDaySignBtn).onClick = this.OnClickEveryBtn;
         UIEventListener.Get(this.menuUI.rankingBtn).onClick = this.OnClickRanking;
         UIEventListener.Get(menuUI.endlessEnterGameBtn).onClick = OnClickEndlessEnterGame;
+        UIEventListener.Get(menuUI.endlessNoEnterBtn).onClick = OnClickEndlessEnterGame; // the locked button gives the locked message
         UIEventListener.Get(menuUI.missionEnterGameBtn).onClick = OnClickMissionEnterGame;
 
         UIEventListener.Get(this.menuUI.rankCloseBtn).onClick = this.OnClickCloseRank;

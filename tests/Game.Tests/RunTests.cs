@@ -8,6 +8,55 @@ namespace Game.Tests
     // The run, from the menu.
     public class RunTests
     {
+        const string Grid = "UISystem/Root/SelectLevelUI/Scroll View/UIGrid/";
+
+        // Menu -> mission -> character select -> the level -> its conditions -> enter, then the countdown.
+        static void EnterMission(GameSession game, string levelItem)
+        {
+            game.Run("click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/MissionEnterButton", "wait 3",
+                "click UISystem/Root/CharacterSelectUI/BottomBar/Bottom/EnterGameBtn", "wait 5",
+                "click " + Grid + levelItem, "wait 2",
+                "click UISystem/Root/LevelConditionUI/LevelCondition/EnterGame", "wait 4");
+        }
+
+        static ControllerScriptCS Runner { get { return GameDataManager.Instance.hControllerScriptCS; } }
+
+        [Fact]
+        public void MissionRunSteersCollectsAndEndsWithStarsAndGold()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                EnterMission(game, "LevelItem01");
+                Assert.True(int.Parse(game.Label("Game/Score/Value")) > 0);
+                int gold = PlayerModule.Instance.GetGold();
+                string distance = game.Label("Game/Distance/Value");
+
+                // Lanes: left twice stops at the outer lane; the coins there raise the coin count.
+                game.Run("swipe left", "swipe left");
+                Assert.Equal(0, Runner.LanePosition);
+                game.Run("wait 2");
+                Assert.NotEqual(distance, game.Label("Game/Distance/Value"));
+                Assert.True(int.Parse(game.Label("Game/Currency/Value")) > 0);
+                game.Run("swipe up");
+                Assert.True(Runner.InAirState);
+                game.Run("wait 1", "swipe down");
+                Assert.True(Runner.InDuckState);
+
+                // The course ends: the result shows the stars the coins earned and banks the gold.
+                game.Run("wait 14");
+                Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
+                Assert.True(MissionModule.GetInstance().GetMissionPreview(1, 1).currentStar > 0);
+                // The screen counts up the run's gold and the star rewards; the run's coins are granted once.
+                game.Run("wait 5");
+                int total = int.Parse(game.Label("ResultInfo/TotalGold/Label"));
+                Assert.True(total > 200);
+                Assert.InRange(PlayerModule.Instance.GetGold() - gold, 1, total);
+                game.Run("click UISystem/Root/MissionResultUI/FallObject/ButtonContinue", "wait 4");
+                Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
+            }
+        }
+
         [Fact]
         public void RunItemButtonUsesAnItemAndTheRunLeadsBackToTheMenu()
         {
@@ -41,5 +90,7 @@ namespace Game.Tests
                 Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
             }
         }
+    }
+}
     }
 }
