@@ -58,6 +58,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FatalHitOffersReviveAndDecliningLeadsToTheResult()
+        {
+            using (var game = new GameSession())
+            {
+                // Level 1 with a star (coins on the left lane) opens level 2, whose pit is fatal off the bumper.
+                game.Run("wait 8");
+                EnterMission(game, "LevelItem01");
+                game.Run("swipe left", "wait 20", "click UISystem/Root/MissionResultUI/FallObject/ButtonContinue", "wait 4");
+                EnterMission(game, "LevelItem02");
+                game.Run("swipe left", "wait 8");
+                Assert.True(GameDataManager.Instance.hInGameScriptCS.isLifeZero());
+
+                // First death on a new save: the upgrade guide, then the revive offer with its free tutorial revive.
+                game.Run("click UISystem/Root/Tutorial_104/Pages/Page_0", "wait 1", "click UISystem/Root/Tutorial_11/Pages/Page_0", "wait 1",
+                    "click UISystem/Root/Tutorial_12/Pages/Page_0", "wait 1");
+                Assert.Equal(game.Label("Game/Distance/Value"), game.Label("Revive/Anim/NowDistance"));
+                game.Run("click UISystem/Root/Tutorial_105/Pages/Page_0", "wait 1", "click UISystem/Root/Tutorial_13/Pages/Page_0", "wait 1");
+                Assert.Null(game.Label("Revive/Anim/NowDistance"));
+                Assert.Equal("AAA", game.Label("Game/Life/Fg_01"));
+
+                // Second death: no diamonds, so reviving leads to the purchase offer, which stays unpaid.
+                game.Run("wait 30");
+                Assert.NotNull(game.Label("Revive/Anim/NowDistance"));
+                game.Run("click UISystem/Root/GameUI/Revive/Anim/ConfirmButton", "wait 1");
+                Assert.NotNull(game.Label("MsgBoxUI/Info"));
+                game.Run("click UISystem/Root/MsgBoxUI/Confirm", "wait 2");
+                Assert.Equal(0, PlayerModule.Instance.GetDiamond());
+                Assert.True(GameDataManager.Instance.hInGameScriptCS.isLifeZero());
+                game.Run("click UISystem/Root/GameUI/Revive/Anim/CancelButton", "wait 3");
+                Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
+            }
+        }
+
+        [Fact]
         public void RunItemButtonUsesAnItemAndTheRunLeadsBackToTheMenu()
         {
             using (var game = new GameSession())
@@ -90,7 +124,5 @@ namespace Game.Tests
                 Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
             }
         }
-    }
-}
     }
 }
