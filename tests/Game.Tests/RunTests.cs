@@ -92,6 +92,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PauseStopsTheRunAndPropsAreBoughtOnlyWithEnoughCurrency()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                EnterMission(game, "LevelItem01");
+                game.Run("click UISystem/Root/GameUI/Game/PauseButton", "wait 1");
+                string distance = game.Label("Game/Distance/Value");
+                game.Run("wait 2");
+                Assert.Equal(distance, game.Label("Game/Distance/Value"));
+                game.Run("click UISystem/Root/GameUI/Pause/Anim/ContinueButton", "wait 1");
+                Assert.NotEqual(distance, game.Label("Game/Distance/Value"));
+
+                // No helmet in the bag: the buy panel; no gold: the top-up offer, nothing bought.
+                game.Run("click UISystem/Root/GameUI/Game/Props/Helmet/HelmetBtn", "click UISystem/Root/GameUI/BuyProps/Anim/Helmet/BuyButton", "wait 1");
+                Assert.NotNull(game.Label("MsgBoxUI/Info"));
+                Assert.False(GameDataManager.Instance.hPowerupsMainControllerCS.isProtectiveCapActive());
+                game.Run("click UISystem/Root/MsgBoxUI/Cancel", "wait 4");
+
+                ActiveItem helmet = ActiveItemModule.Instance.GetActiveItem(ActiveItemType.ProtectiveCap);
+                PlayerModule.Instance.HandleGold(helmet.price, true);
+                game.Run("click UISystem/Root/GameUI/Game/Props/Helmet/HelmetBtn", "click UISystem/Root/GameUI/BuyProps/Anim/Helmet/BuyButton", "wait 1");
+                Assert.Equal(0, PlayerModule.Instance.GetGold());
+                Assert.True(GameDataManager.Instance.hPowerupsMainControllerCS.isProtectiveCapActive());
+            }
+        }
+
+        [Fact]
         public void RunItemButtonUsesAnItemAndTheRunLeadsBackToTheMenu()
         {
             using (var game = new GameSession())
