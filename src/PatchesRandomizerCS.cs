@@ -21,6 +21,7 @@ public class PatchesRandomizerCS : MonoBehaviour
 	private const float fGroundHalfWidth = 40f;
 	private const float fGroundDepth = 10f;
 	private const float fGroupSpacing = 15f;
+	private const float fRampStep = 10f;
 	private const int iGroupSize = 5;
 	/// <summary>
 	/// Endless difficulty steps, in units of mileage.
@@ -48,6 +49,7 @@ public class PatchesRandomizerCS : MonoBehaviour
 		public PatchLocation location;
 		public PatchLevel level;
 		public float length;
+		public float height;
 		public List<Vector2> pits = new List<Vector2>();
 		public List<ObjectLayout> objects = new List<ObjectLayout>();
 	}
@@ -142,6 +144,7 @@ public class PatchesRandomizerCS : MonoBehaviour
 			patch.location = (PatchLocation)System.Enum.Parse(typeof(PatchLocation), node.GetAttribute("location"));
 			patch.level = (PatchLevel)System.Enum.Parse(typeof(PatchLevel), node.GetAttribute("level"));
 			patch.length = float.Parse(node.GetAttribute("length"));
+			patch.height = node.HasAttribute("height") ? float.Parse(node.GetAttribute("height")) : 0f;
 			// pits="start:width;start:width", measured from the patch start.
 			foreach (string pit in node.GetAttribute("pits").Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries))
 			{
@@ -292,16 +295,22 @@ public class PatchesRandomizerCS : MonoBehaviour
 		placed.startX = startX;
 		placed.endX = startX + patch.length;
 
-		// Ground from start to end with the pits left out.
+		// Ground from start to end with the pits left out; a raised patch starts with a ramp of
+		// steps fRampStep long and high up to its height.
 		float fGroundStart = 0f;
+		for (float h = fRampStep; h < patch.height; h += fRampStep)
+		{
+			placed.grounds.Add(PlaceGround(startX + fGroundStart, fRampStep, h));
+			fGroundStart += fRampStep;
+		}
 		foreach (Vector2 pit in patch.pits)
 		{
-			placed.grounds.Add(PlaceGround(startX + fGroundStart, pit.x - fGroundStart));
+			placed.grounds.Add(PlaceGround(startX + fGroundStart, pit.x - fGroundStart, patch.height));
 			fGroundStart = pit.x + pit.y;
 		}
-		placed.grounds.Add(PlaceGround(startX + fGroundStart, patch.length - fGroundStart));
+		placed.grounds.Add(PlaceGround(startX + fGroundStart, patch.length - fGroundStart, patch.height));
 
-		Vector3 v3Origin = new Vector3(startX, 0f, 0f);
+		Vector3 v3Origin = new Vector3(startX, patch.height, 0f);
 		// Bosses first, so the projectiles of the same patch find an active "Boss".
 		foreach (ObjectLayout layout in patch.objects)
 		{
@@ -332,10 +341,10 @@ public class PatchesRandomizerCS : MonoBehaviour
 		return placed;
 	}
 
-	private GameObject PlaceGround(float x, float length)
+	private GameObject PlaceGround(float x, float length, float top)
 	{
 		GameObject ground = groundPool.Count > 0 ? groundPool.Dequeue() : CreateGround();
-		ground.transform.position = new Vector3(x, 0f, 0f);
+		ground.transform.position = new Vector3(x, top, 0f);
 		BoxCollider box = ground.GetComponent<BoxCollider>();
 		box.size = new Vector3(length, fGroundDepth, fGroundHalfWidth * 2);
 		box.center = new Vector3(length * 0.5f, -fGroundDepth * 0.5f, 0f);

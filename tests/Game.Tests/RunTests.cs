@@ -119,6 +119,63 @@ namespace Game.Tests
             }
         }
 
+        // Taps the page of each named guide (Tutorial_N) in turn.
+        static void Follow(GameSession game, params int[] guides)
+        {
+            foreach (int id in guides) game.Run("click UISystem/Root/Tutorial_" + id + "/Pages/Page_0", "wait 1");
+        }
+
+        static void AssertPausedAt(GameSession game, int guide)
+        {
+            string distance = game.Label("Game/Distance/Value");
+            game.Run("wait 2");
+            Assert.Equal(distance, game.Label("Game/Distance/Value"));
+            Assert.True(game.Shows("click UISystem/Root/Tutorial_" + guide + "/Pages/Page_0"));
+        }
+
+        [Fact]
+        public void FirstRunsTutorialPausesAtEachGuideUntilItIsDone()
+        {
+            using (var game = new GameSession())
+            {
+                // The guides lead from the lobby into level 1; in the run the slope guide holds it until tapped.
+                game.Run("wait 8", "click UISystem/Root/AttendanceUI/Animation/CloseButton", "wait 2");
+                Follow(game, 101, 0);
+                game.Run("wait 2");
+                Follow(game, 1);
+                game.Run("wait 4");
+                Follow(game, 102, 2, 108, 3);
+                game.Run("wait 2");
+                Follow(game, 109);
+                game.Run("swipe left", "wait 7");
+                AssertPausedAt(game, 113);
+                Follow(game, 113);
+                game.Run("wait 12");
+                Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
+
+                // Level 2: after the pet, shield and goal guides, the lane guide holds the run until the swipe.
+                game.Run("wait 3");
+                Follow(game, 103, 4);
+                game.Run("wait 3");
+                Follow(game, 0);
+                game.Run("wait 2");
+                Follow(game, 1);
+                game.Run("wait 4");
+                Follow(game, 5, 6);
+                game.Run("wait 3.5");
+                Follow(game, 118);
+                Follow(game, 115, 20);
+                game.Run("wait 9");
+                Follow(game, 110);
+                game.Run("wait 4");
+                AssertPausedAt(game, 111);
+                game.Run("swipe left", "wait 1");
+                Assert.False(game.Shows("click UISystem/Root/Tutorial_111/"));
+                Assert.Equal(1, Runner.LanePosition);
+                Assert.True(GameDataManager.Instance.hInGameScriptCS.isGameRun());
+            }
+        }
+
         [Fact]
         public void RunItemButtonUsesAnItemAndTheRunLeadsBackToTheMenu()
         {
