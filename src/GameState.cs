@@ -47,7 +47,8 @@ public class GameState : State
 
 		player = Object.Instantiate(Resources.Load(PLAYER_PREFAB)) as GameObject;
 		player.name = "Player";
-		player.transform.position = Vector3.zero;
+		// A little above the ground: PlayerController drops the runner onto the ground its ray finds.
+		player.transform.position = new Vector3(0f, 10f, 0f);
 		gdm.tPlayer = player.transform;
 		gdm.hCameraControllerCS = camera;
 

@@ -126,7 +126,7 @@ namespace UnityEngine
                 {
                     if (!c.enabledFlag || c.isTrigger || c.destroyed) continue;
                     Bounds b = c.bounds;
-                    if (StrictlyInside(b, ray.origin)) continue; // a ray from a box's face into it meets it at 0
+                    if (b.Contains(ray.origin)) continue;
                     if (b.IntersectRay(ray, out float dist) && dist <= maxDistance && dist < best)
                     {
                         best = dist;
@@ -135,12 +135,6 @@ namespace UnityEngine
                 }
             }
             return best < float.MaxValue;
-        }
-
-        static bool StrictlyInside(Bounds b, Vector3 p)
-        {
-            Vector3 a0 = b.min, a1 = b.max;
-            return p.x > a0.x && p.x < a1.x && p.y > a0.y && p.y < a1.y && p.z > a0.z && p.z < a1.z;
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)

@@ -177,6 +177,47 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EndlessOpensAfterLevelThreeAndItsResultSavesTheBest()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8", "click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/EndlessNoEnterButton", "wait 1");
+                Assert.NotNull(game.Label("MsgBoxUI/Info"));
+
+                MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, 3), 1);
+                game.Player.Boot();
+                game.Run("wait 8", "click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/EndlessEnterButton", "wait 3",
+                    "click UISystem/Root/CharacterSelectUI/BottomBar/EndlessBtn", "wait 5");
+                Assert.Equal(ParkourMode.Endless, ModeSelector.GetInstance().Mode);
+                // The pet guide gives the deer, which follows the runner and flies it off at once.
+                game.Run("wait 8");
+                AssertPausedAt(game, 120);
+                Follow(game, 120);
+                game.Run("wait 1");
+                PetController pet = GameDataManager.Instance.hPetControllerCS;
+                Assert.Equal(20003, pet.petData.id);
+                Assert.True(GameDataManager.Instance.hPowerupsMainControllerCS.isPowerupActive(PowerUps.Aircraft));
+                Assert.True(pet.transform.position.x > GameDataManager.Instance.tPlayer.position.x - 50);
+                // Kept on the left lane, the runner misses the bumpers and falls into a pit.
+                for (int i = 0; i < 40 && !GameDataManager.Instance.hInGameScriptCS.isLifeZero(); i++) game.Run("swipe left", "wait 3");
+                Assert.True(GameDataManager.Instance.hInGameScriptCS.isLifeZero());
+                string distance = game.Label("Game/Distance/Value");
+                int score = int.Parse(game.Label("Game/Score/Value"));
+                Follow(game, 104, 11, 12);
+                game.Run("click UISystem/Root/GameUI/Revive/Anim/CancelButton", "wait 6");
+                Assert.True(UISystem.Instance.IsOpening(EndlessResultUI.UIName));
+                Assert.Equal(score.ToString(), game.Label("TotalScore/Label"));
+                Assert.Equal(distance, game.Label("TotalDistance/Label") + "米");
+                Assert.Equal(score, PlayerModule.Instance.GetBestScoreRecord());
+                int meters = PlayerModule.Instance.GetBestDistanceRecord();
+                Assert.Equal(distance, meters + "米");
+                game.Run("click UISystem/Root/EndlessResultUI/ButtonContinue", "wait 4");
+                Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
+                Assert.Contains(meters.ToString(), GameDataManager.Instance.highscoreRecord1.text);
+            }
+        }
+
+        [Fact]
         public void RunItemButtonUsesAnItemAndTheRunLeadsBackToTheMenu()
         {
             using (var game = new GameSession())
