@@ -38,13 +38,17 @@ namespace Game.Tests
                 game.Run("wait 2");
                 Assert.NotEqual(distance, game.Label("Game/Distance/Value"));
                 Assert.True(int.Parse(game.Label("Game/Currency/Value")) > 0);
+                // The magnet on that lane starts its power-up, shown on the HUD by the item's shadow.
+                game.Run("wait 2.5");
+                Assert.True(GameDataManager.Instance.hPowerupsMainControllerCS.isPowerupActive(PowerUps.Magnetism));
+                Assert.True(UISystem.Instance.gameUIMgr.GetPropManager().magnetShadow.activeSelf);
                 game.Run("swipe up");
                 Assert.True(Runner.InAirState);
                 game.Run("wait 1", "swipe down");
                 Assert.True(Runner.InDuckState);
 
                 // The course ends: the result shows the stars the coins earned and banks the gold.
-                game.Run("wait 14");
+                game.Run("wait 12");
                 Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
                 Assert.True(MissionModule.GetInstance().GetMissionPreview(1, 1).currentStar > 0);
                 // The screen counts up the run's gold and the star rewards; the run's coins are granted once.
