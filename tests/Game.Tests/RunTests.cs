@@ -222,6 +222,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PaidReviveAndTheBossAtTheEndOfLevelFour()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                for (int level = 1; level <= 3; level++)
+                    MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, level), 1);
+                PlayerModule.Instance.HandleDiamond(100, true);
+                game.Player.Boot();
+                game.Run("wait 8");
+                EnterMission(game, "LevelItem04");
+                for (int i = 0; i < 30 && !GameDataManager.Instance.hInGameScriptCS.isLifeZero(); i++) game.Run("wait 2");
+                game.Run("wait 2");
+                Follow(game, 104, 11, 12);
+                // Past the tutorial levels a revive costs diamonds.
+                Assert.NotNull(game.Label("Revive/Anim/NowDistance"));
+                game.Run("click UISystem/Root/GameUI/Revive/Anim/ConfirmButton", "wait 1");
+                Assert.Equal(80, PlayerModule.Instance.GetDiamond());
+                Assert.True(GameDataManager.Instance.hInGameScriptCS.isGameRun());
+                // Kept on the middle lane (the bumpers carry it over the pits) to the boss at the end.
+                for (int i = 0; i < 120 && !UISystem.Instance.IsOpening(MissionResultUI.UIName); i++)
+                {
+                    if (GameDataManager.Instance.hInGameScriptCS.isLifeZero())
+                        game.Run("wait 2", "click UISystem/Root/GameUI/Revive/Anim/ConfirmButton");
+                    else if (Runner.LanePosition != 1)
+                        game.Run(Runner.LanePosition == 0 ? "swipe right" : "swipe left");
+                    game.Run("wait 0.5");
+                }
+                // The boss came with the last stretch and took the kicked projectiles' hits; the course end wins.
+                BossBaseScriptCS boss = GameDataManager.Instance.hBossScriptCS;
+                Assert.NotNull(boss);
+                Assert.True(boss.hp < boss.maxHp);
+                Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
+            }
+        }
+
+        [Fact]
         public void RunItemButtonUsesAnItemAndTheRunLeadsBackToTheMenu()
         {
             using (var game = new GameSession())
