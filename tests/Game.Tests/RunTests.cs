@@ -259,6 +259,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HelmetAbsorbsAHitAndALuckyBlessingIsDrawnFromItsTable()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                EnterMission(game, "LevelItem01");
+                ActiveItemModule.Instance.AddActiveItem(ActiveItemType.ProtectiveCap, 1);
+                game.Run("click UISystem/Root/GameUI/Game/Props/Helmet/HelmetBtn");
+                Assert.True(GameDataManager.Instance.hPowerupsMainControllerCS.isProtectiveCapActive());
+                game.Run("wait 3.5");
+                Assert.Equal("AAA", game.Label("Game/Life/Fg_01"));
+                Assert.False(GameDataManager.Instance.hPowerupsMainControllerCS.isProtectiveCapActive());
+
+                GameDataManager.Instance.hPowerupsMainControllerCS.collectedPowerup((int)PowerUps.LuckyBlessing);
+                string blessing = LuckyBlessingModule.GetInstance().GetBlessDescription(LanguageManager.LanguageType.CHIJ);
+                Assert.Contains(blessing, System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources/Xml/LuckyBlessingConfig.xml")));
+            }
+        }
+
+        [Fact]
         public void RunItemButtonUsesAnItemAndTheRunLeadsBackToTheMenu()
         {
             using (var game = new GameSession())
