@@ -250,10 +250,10 @@ namespace Game.Tests
                         game.Run(Runner.LanePosition == 0 ? "swipe right" : "swipe left");
                     game.Run("wait 0.5");
                 }
-                // The boss came with the last stretch and took the kicked projectiles' hits; the course end wins.
+                // The boss came with the last stretch and was beaten by the kicked projectiles; the course end wins.
                 BossBaseScriptCS boss = GameDataManager.Instance.hBossScriptCS;
                 Assert.NotNull(boss);
-                Assert.True(boss.hp < boss.maxHp);
+                Assert.True(boss.IsDefeated());
                 Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
             }
         }
