@@ -279,6 +279,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ChosenPetFollowsTheRunnerAndItsSkillGivesALife()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                PetModule.Instance.AddItem(20002);
+                PetModule.Instance.ChoosePet(20002);
+                game.Player.Boot();
+                game.Run("wait 8");
+                EnterMission(game, "LevelItem01");
+                game.Run("wait 1.5");
+                PetController pet = GameDataManager.Instance.hPetControllerCS;
+                Assert.True(pet.gameObject.activeSelf);
+                Assert.Equal(20002, pet.petData.id);
+                Assert.InRange(pet.transform.position.x - GameDataManager.Instance.tPlayer.position.x, -50f, 50f);
+                // Its configured skill (103): one more life at the start of each run.
+                Assert.Equal(4, GameDataManager.Instance.hInGameScriptCS.getCurrentLife());
+                Assert.Equal("AAAA", game.Label("Game/Life/Fg_01"));
+            }
+        }
+
+        [Fact]
         public void RunItemButtonUsesAnItemAndTheRunLeadsBackToTheMenu()
         {
             using (var game = new GameSession())
