@@ -306,14 +306,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.Run("wait 8");
-                game.Player.Click("UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/MissionEnterButton");
-                game.Player.Wait(3f);
-                game.Player.Click("UISystem/Root/CharacterSelectUI/BottomBar/Bottom/EnterGameBtn");
-                game.Player.Wait(5f);
-                game.Player.Click("UISystem/Root/SelectLevelUI/Scroll View/UIGrid/LevelItem01");
-                game.Player.Wait(2f);
-                game.Player.Click("UISystem/Root/LevelConditionUI/LevelCondition/EnterGame");
-                game.Player.Wait(4f);
+                EnterMission(game, "LevelItem01");
                 Assert.True(UISystem.Instance.IsOpening(GameUI.UIName));
 
                 ActiveItemModule.Instance.AddActiveItem(ActiveItemType.Magnet, 2);
