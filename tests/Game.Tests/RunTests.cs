@@ -259,18 +259,29 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HelmetAbsorbsAHitAndALuckyBlessingIsDrawnFromItsTable()
+        public void HelmetAbsorbsAHitInvincibilityEndsAndALuckyBlessingIsDrawnFromItsTable()
         {
             using (var game = new GameSession())
             {
                 game.Run("wait 8");
-                EnterMission(game, "LevelItem01");
+                MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, 1), 1);
+                EnterMission(game, "LevelItem02");
+                PowerupsMainControllerCS powerups = GameDataManager.Instance.hPowerupsMainControllerCS;
                 ActiveItemModule.Instance.AddActiveItem(ActiveItemType.ProtectiveCap, 1);
                 game.Run("click UISystem/Root/GameUI/Game/Props/Helmet/HelmetBtn");
-                Assert.True(GameDataManager.Instance.hPowerupsMainControllerCS.isProtectiveCapActive());
+                Assert.True(powerups.isProtectiveCapActive());
                 game.Run("wait 3.5");
                 Assert.Equal("AAA", game.Label("Game/Life/Fg_01"));
-                Assert.False(GameDataManager.Instance.hPowerupsMainControllerCS.isProtectiveCapActive());
+                Assert.False(powerups.isProtectiveCapActive());
+
+                // Invincibility lasts at least the spinach item's time, shown by the item's shadow, then ends.
+                ActiveItemModule.Instance.AddActiveItem(ActiveItemType.Spinach, 1);
+                game.Run("click UISystem/Root/GameUI/Game/Props/Invincible/InvincibleBtn");
+                Props props = UISystem.Instance.gameUIMgr.GetPropManager();
+                game.Run("wait " + (ActiveItemModule.Instance.GetActiveItem(ActiveItemType.Spinach).parameter - 0.5f));
+                Assert.True(powerups.isPowerupActive(PowerUps.Ghost) && props.invincibleShadow.activeSelf);
+                for (int i = 0; i < 20 && powerups.isPowerupActive(PowerUps.Ghost); i++) game.Run("wait 1");
+                Assert.False(powerups.isPowerupActive(PowerUps.Ghost) || props.invincibleShadow.activeSelf);
 
                 GameDataManager.Instance.hPowerupsMainControllerCS.collectedPowerup((int)PowerUps.LuckyBlessing);
                 string blessing = LuckyBlessingModule.GetInstance().GetBlessDescription(LanguageManager.LanguageType.CHIJ);
