@@ -300,6 +300,8 @@ namespace UnityEngine
             sceneObjects.Remove(go);
         }
 
+        internal static void EndInput() { ProcessDestroys(false); }
+
         static void ProcessDestroys(bool all)
         {
             var due = pendingDestroy.Where(p => all || p.Value <= time + Slack).ToList();
@@ -338,7 +340,7 @@ namespace UnityEngine
             Transform st = src.transform, t = go.transform;
             map[st] = t;
             t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
-            if (parent != null) { t.parentTransform = parent; parent.children.Add(t); }
+            if (parent != null) { t.parentTransform = parent; parent.children.Add(t); parent.heldChild = true; }
             foreach (Component c in src.components)
             {
                 if (c is Transform || c.destroyed) continue;

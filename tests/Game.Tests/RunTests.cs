@@ -8,20 +8,316 @@ namespace Game.Tests
     // The run, from the menu.
     public class RunTests
     {
+        const string Grid = "UISystem/Root/SelectLevelUI/Scroll View/UIGrid/";
+
+        // Menu -> mission -> character select -> the level -> its conditions -> enter, then the countdown.
+        static void EnterMission(GameSession game, string levelItem)
+        {
+            game.Run("click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/MissionEnterButton", "wait 3",
+                "click UISystem/Root/CharacterSelectUI/BottomBar/Bottom/EnterGameBtn", "wait 5",
+                "click " + Grid + levelItem, "wait 2",
+                "click UISystem/Root/LevelConditionUI/LevelCondition/EnterGame", "wait 4");
+        }
+
+        static ControllerScriptCS Runner { get { return GameDataManager.Instance.hControllerScriptCS; } }
+
+        [Fact]
+        public void MissionRunSteersCollectsAndEndsWithStarsAndGold()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                EnterMission(game, "LevelItem01");
+                Assert.True(int.Parse(game.Label("Game/Score/Value")) > 0);
+                int gold = PlayerModule.Instance.GetGold();
+                string distance = game.Label("Game/Distance/Value");
+
+                // Lanes: left twice stops at the outer lane; the coins there raise the coin count.
+                game.Run("swipe left", "swipe left");
+                Assert.Equal(0, Runner.LanePosition);
+                game.Run("wait 2");
+                Assert.NotEqual(distance, game.Label("Game/Distance/Value"));
+                Assert.True(int.Parse(game.Label("Game/Currency/Value")) > 0);
+                // The magnet on that lane starts its power-up, shown on the HUD by the item's shadow.
+                game.Run("wait 2.5");
+                Assert.True(GameDataManager.Instance.hPowerupsMainControllerCS.isPowerupActive(PowerUps.Magnetism));
+                Assert.True(UISystem.Instance.gameUIMgr.GetPropManager().magnetShadow.activeSelf);
+                game.Run("swipe up");
+                Assert.True(Runner.InAirState);
+                game.Run("wait 1", "swipe down");
+                Assert.True(Runner.InDuckState);
+
+                // The course ends: the result shows the stars the coins earned and banks the gold.
+                game.Run("wait 12");
+                Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
+                Assert.True(MissionModule.GetInstance().GetMissionPreview(1, 1).currentStar > 0);
+                // The screen counts up the run's gold and the star rewards; the run's coins are granted once.
+                game.Run("wait 5");
+                int total = int.Parse(game.Label("ResultInfo/TotalGold/Label"));
+                Assert.True(total > 200);
+                Assert.InRange(PlayerModule.Instance.GetGold() - gold, 1, total);
+                game.Run("click UISystem/Root/MissionResultUI/FallObject/ButtonContinue", "wait 4");
+                Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
+            }
+        }
+
+        [Fact]
+        public void FatalHitOffersReviveAndDecliningLeadsToTheResult()
+        {
+            using (var game = new GameSession())
+            {
+                // Level 1 with a star (coins on the left lane) opens level 2, whose pit is fatal off the bumper.
+                game.Run("wait 8");
+                EnterMission(game, "LevelItem01");
+                game.Run("swipe left", "wait 20", "click UISystem/Root/MissionResultUI/FallObject/ButtonContinue", "wait 4");
+                EnterMission(game, "LevelItem02");
+                game.Run("swipe left", "wait 8");
+                Assert.True(GameDataManager.Instance.hInGameScriptCS.isLifeZero());
+
+                // First death on a new save: the upgrade guide, then the revive offer with its free tutorial revive.
+                game.Run("click UISystem/Root/Tutorial_104/Pages/Page_0", "wait 1", "click UISystem/Root/Tutorial_11/Pages/Page_0", "wait 1",
+                    "click UISystem/Root/Tutorial_12/Pages/Page_0", "wait 1");
+                Assert.Equal(game.Label("Game/Distance/Value"), game.Label("Revive/Anim/NowDistance"));
+                game.Run("click UISystem/Root/Tutorial_105/Pages/Page_0", "wait 1", "click UISystem/Root/Tutorial_13/Pages/Page_0", "wait 1");
+                Assert.Null(game.Label("Revive/Anim/NowDistance"));
+                Assert.Equal("AAA", game.Label("Game/Life/Fg_01"));
+
+                // Second death: no diamonds, so reviving leads to the purchase offer, which stays unpaid.
+                game.Run("wait 30");
+                Assert.NotNull(game.Label("Revive/Anim/NowDistance"));
+                game.Run("click UISystem/Root/GameUI/Revive/Anim/ConfirmButton", "wait 1");
+                Assert.NotNull(game.Label("MsgBoxUI/Info"));
+                game.Run("click UISystem/Root/MsgBoxUI/Confirm", "wait 2");
+                Assert.Equal(0, PlayerModule.Instance.GetDiamond());
+                Assert.True(GameDataManager.Instance.hInGameScriptCS.isLifeZero());
+                game.Run("click UISystem/Root/GameUI/Revive/Anim/CancelButton", "wait 3");
+                Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
+            }
+        }
+
+        [Fact]
+        public void PauseStopsTheRunAndPropsAreBoughtOnlyWithEnoughCurrency()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                EnterMission(game, "LevelItem01");
+                game.Run("click UISystem/Root/GameUI/Game/PauseButton", "wait 1");
+                string distance = game.Label("Game/Distance/Value");
+                game.Run("wait 2");
+                Assert.Equal(distance, game.Label("Game/Distance/Value"));
+                game.Run("click UISystem/Root/GameUI/Pause/Anim/ContinueButton", "wait 1");
+                Assert.NotEqual(distance, game.Label("Game/Distance/Value"));
+
+                // No helmet in the bag: the buy panel; no gold: the top-up offer, nothing bought.
+                game.Run("click UISystem/Root/GameUI/Game/Props/Helmet/HelmetBtn", "click UISystem/Root/GameUI/BuyProps/Anim/Helmet/BuyButton", "wait 1");
+                Assert.NotNull(game.Label("MsgBoxUI/Info"));
+                Assert.False(GameDataManager.Instance.hPowerupsMainControllerCS.isProtectiveCapActive());
+                game.Run("click UISystem/Root/MsgBoxUI/Cancel", "wait 4");
+
+                ActiveItem helmet = ActiveItemModule.Instance.GetActiveItem(ActiveItemType.ProtectiveCap);
+                PlayerModule.Instance.HandleGold(helmet.price, true);
+                game.Run("click UISystem/Root/GameUI/Game/Props/Helmet/HelmetBtn", "click UISystem/Root/GameUI/BuyProps/Anim/Helmet/BuyButton", "wait 1");
+                Assert.Equal(0, PlayerModule.Instance.GetGold());
+                Assert.True(GameDataManager.Instance.hPowerupsMainControllerCS.isProtectiveCapActive());
+            }
+        }
+
+        // Taps the page of each named guide (Tutorial_N) in turn.
+        static void Follow(GameSession game, params int[] guides)
+        {
+            foreach (int id in guides) game.Run("click UISystem/Root/Tutorial_" + id + "/Pages/Page_0", "wait 1");
+        }
+
+        static void AssertPausedAt(GameSession game, int guide)
+        {
+            string distance = game.Label("Game/Distance/Value");
+            game.Run("wait 2");
+            Assert.Equal(distance, game.Label("Game/Distance/Value"));
+            Assert.True(game.Shows("click UISystem/Root/Tutorial_" + guide + "/Pages/Page_0"));
+        }
+
+        [Fact]
+        public void FirstRunsTutorialPausesAtEachGuideUntilItIsDone()
+        {
+            using (var game = new GameSession())
+            {
+                // The guides lead from the lobby into level 1; in the run the slope guide holds it until tapped.
+                game.Run("wait 8", "click UISystem/Root/AttendanceUI/Animation/CloseButton", "wait 2");
+                Follow(game, 101, 0);
+                game.Run("wait 2");
+                Follow(game, 1);
+                game.Run("wait 4");
+                Follow(game, 102, 2, 108, 3);
+                game.Run("wait 2");
+                Follow(game, 109);
+                game.Run("swipe left", "wait 7");
+                AssertPausedAt(game, 113);
+                Follow(game, 113);
+                game.Run("wait 12");
+                Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
+
+                // Level 2: after the pet, shield and goal guides, the lane guide holds the run until the swipe.
+                game.Run("wait 3");
+                Follow(game, 103, 4);
+                game.Run("wait 3");
+                Follow(game, 0);
+                game.Run("wait 2");
+                Follow(game, 1);
+                game.Run("wait 4");
+                Follow(game, 5, 6);
+                game.Run("wait 3.5");
+                Follow(game, 118);
+                Follow(game, 115, 20);
+                game.Run("wait 9");
+                Follow(game, 110);
+                game.Run("wait 4");
+                AssertPausedAt(game, 111);
+                game.Run("swipe left", "wait 1");
+                Assert.False(game.Shows("click UISystem/Root/Tutorial_111/"));
+                Assert.Equal(1, Runner.LanePosition);
+                Assert.True(GameDataManager.Instance.hInGameScriptCS.isGameRun());
+            }
+        }
+
+        [Fact]
+        public void EndlessOpensAfterLevelThreeAndItsResultSavesTheBest()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8", "click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/EndlessNoEnterButton", "wait 1");
+                Assert.NotNull(game.Label("MsgBoxUI/Info"));
+
+                MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, 3), 1);
+                game.Player.Boot();
+                game.Run("wait 8", "click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/EndlessEnterButton", "wait 3",
+                    "click UISystem/Root/CharacterSelectUI/BottomBar/EndlessBtn", "wait 5");
+                Assert.Equal(ParkourMode.Endless, ModeSelector.GetInstance().Mode);
+                // The pet guide gives the deer, which follows the runner and flies it off at once.
+                game.Run("wait 8");
+                AssertPausedAt(game, 120);
+                Follow(game, 120);
+                game.Run("wait 1");
+                PetController pet = GameDataManager.Instance.hPetControllerCS;
+                Assert.Equal(20003, pet.petData.id);
+                Assert.True(GameDataManager.Instance.hPowerupsMainControllerCS.isPowerupActive(PowerUps.Aircraft));
+                Assert.True(pet.transform.position.x > GameDataManager.Instance.tPlayer.position.x - 50);
+                // Kept on the left lane, the runner misses the bumpers and falls into a pit.
+                for (int i = 0; i < 40 && !GameDataManager.Instance.hInGameScriptCS.isLifeZero(); i++) game.Run("swipe left", "wait 3");
+                Assert.True(GameDataManager.Instance.hInGameScriptCS.isLifeZero());
+                string distance = game.Label("Game/Distance/Value");
+                int score = int.Parse(game.Label("Game/Score/Value"));
+                Follow(game, 104, 11, 12);
+                game.Run("click UISystem/Root/GameUI/Revive/Anim/CancelButton", "wait 6");
+                Assert.True(UISystem.Instance.IsOpening(EndlessResultUI.UIName));
+                Assert.Equal(score.ToString(), game.Label("TotalScore/Label"));
+                Assert.Equal(distance, game.Label("TotalDistance/Label") + "米");
+                Assert.Equal(score, PlayerModule.Instance.GetBestScoreRecord());
+                int meters = PlayerModule.Instance.GetBestDistanceRecord();
+                Assert.Equal(distance, meters + "米");
+                game.Run("click UISystem/Root/EndlessResultUI/ButtonContinue", "wait 4");
+                Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
+                Assert.Contains(meters.ToString(), GameDataManager.Instance.highscoreRecord1.text);
+            }
+        }
+
+        [Fact]
+        public void PaidReviveAndTheBossAtTheEndOfLevelFour()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                for (int level = 1; level <= 3; level++)
+                    MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, level), 1);
+                PlayerModule.Instance.HandleDiamond(100, true);
+                game.Player.Boot();
+                game.Run("wait 8");
+                EnterMission(game, "LevelItem04");
+                for (int i = 0; i < 30 && !GameDataManager.Instance.hInGameScriptCS.isLifeZero(); i++) game.Run("wait 2");
+                game.Run("wait 2");
+                Follow(game, 104, 11, 12);
+                // Past the tutorial levels a revive costs diamonds.
+                Assert.NotNull(game.Label("Revive/Anim/NowDistance"));
+                game.Run("click UISystem/Root/GameUI/Revive/Anim/ConfirmButton", "wait 1");
+                Assert.Equal(80, PlayerModule.Instance.GetDiamond());
+                Assert.True(GameDataManager.Instance.hInGameScriptCS.isGameRun());
+                // Kept on the middle lane (the bumpers carry it over the pits) to the boss at the end.
+                for (int i = 0; i < 120 && !UISystem.Instance.IsOpening(MissionResultUI.UIName); i++)
+                {
+                    if (GameDataManager.Instance.hInGameScriptCS.isLifeZero())
+                        game.Run("wait 2", "click UISystem/Root/GameUI/Revive/Anim/ConfirmButton");
+                    else if (Runner.LanePosition != 1)
+                        game.Run(Runner.LanePosition == 0 ? "swipe right" : "swipe left");
+                    game.Run("wait 0.5");
+                }
+                // The boss came with the last stretch and was beaten by the kicked projectiles; the course end wins.
+                BossBaseScriptCS boss = GameDataManager.Instance.hBossScriptCS;
+                Assert.NotNull(boss);
+                Assert.True(boss.IsDefeated());
+                Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
+            }
+        }
+
+        [Fact]
+        public void HelmetAbsorbsAHitInvincibilityEndsAndALuckyBlessingIsDrawnFromItsTable()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, 1), 1);
+                EnterMission(game, "LevelItem02");
+                PowerupsMainControllerCS powerups = GameDataManager.Instance.hPowerupsMainControllerCS;
+                ActiveItemModule.Instance.AddActiveItem(ActiveItemType.ProtectiveCap, 1);
+                game.Run("click UISystem/Root/GameUI/Game/Props/Helmet/HelmetBtn");
+                Assert.True(powerups.isProtectiveCapActive());
+                game.Run("wait 3.5");
+                Assert.Equal("AAA", game.Label("Game/Life/Fg_01"));
+                Assert.False(powerups.isProtectiveCapActive());
+
+                // Invincibility lasts at least the spinach item's time, shown by the item's shadow, then ends.
+                ActiveItemModule.Instance.AddActiveItem(ActiveItemType.Spinach, 1);
+                game.Run("click UISystem/Root/GameUI/Game/Props/Invincible/InvincibleBtn");
+                Props props = UISystem.Instance.gameUIMgr.GetPropManager();
+                game.Run("wait " + (ActiveItemModule.Instance.GetActiveItem(ActiveItemType.Spinach).parameter - 0.5f));
+                Assert.True(powerups.isPowerupActive(PowerUps.Ghost) && props.invincibleShadow.activeSelf);
+                for (int i = 0; i < 20 && powerups.isPowerupActive(PowerUps.Ghost); i++) game.Run("wait 1");
+                Assert.False(powerups.isPowerupActive(PowerUps.Ghost) || props.invincibleShadow.activeSelf);
+
+                GameDataManager.Instance.hPowerupsMainControllerCS.collectedPowerup((int)PowerUps.LuckyBlessing);
+                string blessing = LuckyBlessingModule.GetInstance().GetBlessDescription(LanguageManager.LanguageType.CHIJ);
+                Assert.Contains(blessing, System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources/Xml/LuckyBlessingConfig.xml")));
+            }
+        }
+
+        [Fact]
+        public void ChosenPetFollowsTheRunnerAndItsSkillGivesALife()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                PetModule.Instance.AddItem(20002);
+                PetModule.Instance.ChoosePet(20002);
+                game.Player.Boot();
+                game.Run("wait 8");
+                EnterMission(game, "LevelItem01");
+                game.Run("wait 1.5");
+                PetController pet = GameDataManager.Instance.hPetControllerCS;
+                Assert.True(pet.gameObject.activeSelf);
+                Assert.Equal(20002, pet.petData.id);
+                Assert.InRange(pet.transform.position.x - GameDataManager.Instance.tPlayer.position.x, -50f, 50f);
+                // Its configured skill (103): one more life at the start of each run.
+                Assert.Equal(4, GameDataManager.Instance.hInGameScriptCS.getCurrentLife());
+                Assert.Equal("AAAA", game.Label("Game/Life/Fg_01"));
+            }
+        }
+
         [Fact]
         public void RunItemButtonUsesAnItemAndTheRunLeadsBackToTheMenu()
         {
             using (var game = new GameSession())
             {
                 game.Run("wait 8");
-                game.Player.Click("UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/MissionEnterButton");
-                game.Player.Wait(3f);
-                game.Player.Click("UISystem/Root/CharacterSelectUI/BottomBar/Bottom/EnterGameBtn");
-                game.Player.Wait(5f);
-                game.Player.Click("UISystem/Root/SelectLevelUI/Scroll View/UIGrid/LevelItem01");
-                game.Player.Wait(2f);
-                game.Player.Click("UISystem/Root/LevelConditionUI/LevelCondition/EnterGame");
-                game.Player.Wait(4f);
+                EnterMission(game, "LevelItem01");
                 Assert.True(UISystem.Instance.IsOpening(GameUI.UIName));
 
                 ActiveItemModule.Instance.AddActiveItem(ActiveItemType.Magnet, 2);
