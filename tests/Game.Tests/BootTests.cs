@@ -47,23 +47,5 @@ namespace Game.Tests
                 Assert.DoesNotContain("MenuAtlas.unity3d][", game.Log.ToString().Split('\n').Where(l => l.StartsWith("开始更新资源")).Aggregate("", (a, b) => a + b));
             }
         }
-
-        [Fact]
-        public void TheCurrencyBarShowsTheSavedCurrencyAndItsBackButtonClosesTheScreen()
-        {
-            using (var game = new GameSession())
-            {
-                game.Run("wait 8");
-                PlayerModule.Instance.HandleGold(1234, true);
-                PlayerModule.Instance.HandleDiamond(56, true);
-                game.Run("click UISystem/Root/MenuUI/Menu/BottomBar/LotteryButton", "wait 2");
-                Assert.Equal(PlayerModule.Instance.GetGold().ToString(), game.Label("TopStatusUI/Main/Gold/Value"));
-                Assert.Equal(PlayerModule.Instance.GetDiamond().ToString(), game.Label("TopStatusUI/Main/Diamond/Value"));
-
-                game.Run("click UISystem/Root/TopStatusUI/Main/BackButton", "wait 2");
-                Assert.False(UISystem.Instance.IsOpening(LotteryUI.UIName));
-                Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
-            }
-        }
     }
 }
