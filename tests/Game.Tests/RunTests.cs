@@ -290,24 +290,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChosenPetFollowsTheRunnerAndItsSkillGivesALife()
+        public void ChosenPetFollowsTheRunnerAndItsSkillCallsTheMagnet()
         {
             using (var game = new GameSession())
             {
-                game.Run("wait 8");
-                PetModule.Instance.AddItem(20002);
-                PetModule.Instance.ChoosePet(20002);
-                game.Player.Boot();
-                game.Run("wait 8");
-                EnterMission(game, "LevelItem01");
-                game.Run("wait 1.5");
+                // Coco, bought with gold on the pet screen, is called into the team at once.
+                game.Run("wait 8", "click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/MissionEnterButton", "wait 3");
+                PlayerModule.Instance.HandleGold(3000, true);
+                game.Run("click UISystem/Root/CharacterSelectUI/BottomBar/Bottom/PetBtn", "wait 3", "click UISystem/Root/PetUI/BottomBar/Bottom/LeftBtn", "wait 1",
+                    "click UISystem/Root/TopStatusUI/Main/BackButton", "wait 3", "click UISystem/Root/CharacterSelectUI/BottomBar/Bottom/EnterGameBtn", "wait 5",
+                    "click " + Grid + "LevelItem01", "wait 2", "click UISystem/Root/LevelConditionUI/LevelCondition/EnterGame", "wait 4");
                 PetController pet = GameDataManager.Instance.hPetControllerCS;
+                Assert.Equal(20001, pet.petData.id);
+                game.Run("wait 1.5");
                 Assert.True(pet.gameObject.activeSelf);
-                Assert.Equal(20002, pet.petData.id);
                 Assert.InRange(pet.transform.position.x - GameDataManager.Instance.tPlayer.position.x, -50f, 50f);
-                // Its configured skill (103): one more life at the start of each run.
-                Assert.Equal(4, GameDataManager.Instance.hInGameScriptCS.getCurrentLife());
-                Assert.Equal("AAAA", game.Label("Game/Life/Fg_01"));
+                // Its configured skill (101): the magnet every 500 m; the middle lane has no magnet to pick up.
+                PowerupsMainControllerCS powerups = GameDataManager.Instance.hPowerupsMainControllerCS;
+                Assert.False(powerups.isPowerupActive(PowerUps.Magnetism));
+                game.Run("wait 3");
+                Assert.True(Runner.getCurrentMileage() > 500);
+                Assert.True(powerups.isPowerupActive(PowerUps.Magnetism));
             }
         }
 
