@@ -177,6 +177,22 @@ namespace Game.Tests
                 Assert.False(game.Shows("click UISystem/Root/Tutorial_111/"));
                 Assert.Equal(1, Runner.LanePosition);
                 Assert.True(GameDataManager.Instance.hInGameScriptCS.isGameRun());
+
+                // On the middle lane (its bumpers clear the pits; one free revive), then on the right past the
+                // plane, the runner comes up the slope at 8680: the second lane guide holds it until a right swipe.
+                for (int i = 0; i < 160 && !game.Shows("click UISystem/Root/Tutorial_112/"); i++)
+                {
+                    int lane = GameDataManager.Instance.tPlayer.position.x > 7700 ? 2 : 1;
+                    if (GameDataManager.Instance.hInGameScriptCS.isLifeZero()) { game.Run("wait 2.5"); Follow(game, 104, 11, 12, 105, 13); }
+                    else if (Runner.LanePosition != lane) game.Run(Runner.LanePosition < lane ? "swipe right" : "swipe left");
+                    game.Run("wait 0.5");
+                }
+                AssertPausedAt(game, 112);
+                game.Run("swipe left", "wait 1");
+                Assert.True(game.Shows("click UISystem/Root/Tutorial_112/"));
+                game.Run("swipe right", "wait 1");
+                Assert.False(game.Shows("click UISystem/Root/Tutorial_112/"));
+                Assert.True(GameDataManager.Instance.hInGameScriptCS.isGameRun());
             }
         }
 
