@@ -194,7 +194,6 @@ public class IntensifyUIMgr : BaseUIMgr
 			}
 			else
 			{//如果碎片够，立刻升级
-				// Enough fragments: only the level's cost is spent (true would zero them all, as for a bought upgrade).
 				CharacterModule.Instance.CharacterUpgrade(craCrt.id, false, haveNum, upPriceNum);
 				UISystem.Instance.characterUpgradeUIMgr.AddAchievementCount(craCrt.id);
 				UISystem.Instance.characterUpgradeUIMgr.UpdateGiftOne(craCrt.id, craCrt.level + 1);	

@@ -48,6 +48,13 @@ namespace Game.Tests
             return Player.Show().Any(l => l.StartsWith(prefix));
         }
 
+        // Whether the object at the path is there and active.
+        public static bool Active(string path)
+        {
+            UnityEngine.GameObject go = UnityEngine.GameObject.Find(path);
+            return go != null && go.activeInHierarchy;
+        }
+
         static void CopyDir(string from, string to)
         {
             foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))

@@ -26,11 +26,6 @@ namespace Game.Tests
                 MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(chapter, m), star);
         }
 
-        static bool Active(string path)
-        {
-            GameObject go = EngineHost.FindExisting(path);
-            return go != null && go.activeInHierarchy;
-        }
 
         [Fact]
         public void ARealRunEarnsStarsThatShowOnTheMapAndUnlockTheNextMission()
@@ -52,12 +47,12 @@ namespace Game.Tests
                 game.Run("wait 3.8", "swipe left", "wait 1.5");
                 int coins = GameEvent.GetEventCount("CollectCurrency");
                 Assert.Equal(coins.ToString(), game.Label("EvaluateStar/Num"));
-                Assert.Equal(coins >= 10, Active("UISystem/Root/GameLevelUI/Game/EvaluateStar/Star/Fg_01"));
-                Assert.Equal(coins >= 20, Active("UISystem/Root/GameLevelUI/Game/EvaluateStar/Star/Fg_02"));
+                Assert.Equal(coins >= 10, GameSession.Active("UISystem/Root/GameLevelUI/Game/EvaluateStar/Star/Fg_01"));
+                Assert.Equal(coins >= 20, GameSession.Active("UISystem/Root/GameLevelUI/Game/EvaluateStar/Star/Fg_02"));
                 // Twenty more coins, counted as the run's pick-ups count them: at least two stars.
                 GameEvent.OnAddEvent("CollectCurrency", 20);
                 game.Player.Step();
-                Assert.True(Active("UISystem/Root/GameLevelUI/Game/EvaluateStar/Star/Fg_02"));
+                Assert.True(GameSession.Active("UISystem/Root/GameLevelUI/Game/EvaluateStar/Star/Fg_02"));
                 for (int i = 0; i < 60 && !UISystem.Instance.IsOpening(MissionResultUI.UIName); i++) game.Player.Wait(1f);
                 int star = MissionModule.GetInstance().GetMissionPreview(1, 1).currentStar;
                 Assert.Equal(MissionModule.GetInstance().GetMissionData(1, 1).GetStar(), star);
@@ -68,8 +63,8 @@ namespace Game.Tests
                 game.Player.Wait(2f);
                 OpenMap(game);
                 Assert.Equal(star.ToString(), game.Label("Scene_01/Bg_02/Explain/Star/Value"));
-                Assert.False(Active(Map + "Scroll View/UIGrid/LevelItem02/UnLock"));
-                Assert.True(Active(Map + "Scroll View/UIGrid/LevelItem03/UnLock"));
+                Assert.False(GameSession.Active(Map + "Scroll View/UIGrid/LevelItem02/UnLock"));
+                Assert.True(GameSession.Active(Map + "Scroll View/UIGrid/LevelItem03/UnLock"));
 
                 // A worse result keeps the best; the save holds it across a restart.
                 MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, 1), 1);
@@ -96,7 +91,7 @@ namespace Game.Tests
                 Assert.True(game.Player.Click(Map + "SelectScene/Scene_02/Bg_03"));
                 Assert.Equal("获得24颗星星且通关上一章解锁", game.Label("PromptText(Clone)"));
                 Assert.Equal(1, UISystem.Instance.selectLevelUIMgr.getScene());
-                Assert.False(Active(Map + "Scroll View/UIGrid/LevelItem10/UnLock"));
+                Assert.False(GameSession.Active(Map + "Scroll View/UIGrid/LevelItem10/UnLock"));
 
                 SaveStars(1, 10, 1);
                 game.Run("click " + Map + "Top/ExitBtn", "wait 2");
@@ -107,7 +102,7 @@ namespace Game.Tests
                 Assert.Equal("开心超市", game.Label("Top/SceneTitle/Value"));
                 Assert.False(GlobalConst.isFirstEnterMap[1]);
                 Assert.Equal("28", game.Label("Scene_01/Bg_01/Explain/Star/Value"));
-                Assert.True(Active(Map + "Scroll View/UIGrid/LevelItem02/UnLock"));
+                Assert.True(GameSession.Active(Map + "Scroll View/UIGrid/LevelItem02/UnLock"));
                 game.Run("click " + Map + "SelectScene/Scene_01/Bg_01", "wait 2");
                 Assert.Equal(1, UISystem.Instance.selectLevelUIMgr.getScene());
                 Assert.Equal("幸福街道", game.Label("Top/SceneTitle/Value"));
@@ -132,22 +127,22 @@ namespace Game.Tests
                 game.Run("click " + Map + "Scroll View/UIGrid/LevelItem02", "wait 1");
                 Assert.Equal("躲过6个障碍就能获得2星奖励", game.Label("QuestTitle/CurrentGold"));
                 Assert.Equal("2", game.Label("UpBg/Level/Value_02"));
-                Assert.False(Active(Condition + "UpBg/Star/Bg_01"));
-                Assert.True(Active(Condition + "UpBg/Star/Bg_02"));
+                Assert.False(GameSession.Active(Condition + "UpBg/Star/Bg_01"));
+                Assert.True(GameSession.Active(Condition + "UpBg/Star/Bg_02"));
 
                 game.Run("click " + Condition + "IntensifyBtn", "wait 1");
                 Assert.True(UISystem.Instance.IsOpening(IntensifyUI.UIName));
                 Assert.False(UISystem.Instance.IsOpening(SelectLevelUI.UIName));
                 game.Run("click UISystem/Root/TopStatusUI/Main/BackButton", "wait 1");
                 Assert.False(UISystem.Instance.IsOpening(IntensifyUI.UIName));
-                Assert.True(Active(Condition + "EnterGame"));
+                Assert.True(GameSession.Active(Condition + "EnterGame"));
                 Assert.True(UISystem.Instance.IsOpening(SelectLevelUI.UIName));
 
                 game.Run("click " + Condition + "Close", "wait 1");
                 Assert.False(UISystem.Instance.IsOpening(LevelConditionUI.UIName));
                 game.Run("click " + Map + "Scroll View/UIGrid/LevelItem01", "wait 1");
                 Assert.Equal("收集30个金币就能获得三星奖励", game.Label("QuestTitle/CurrentGold"));
-                Assert.False(Active(Condition + "UpBg/Star/Bg_03"));
+                Assert.False(GameSession.Active(Condition + "UpBg/Star/Bg_03"));
             }
         }
 
@@ -159,10 +154,10 @@ namespace Game.Tests
                 game.Run("wait 8");
                 SaveStars(1, 4, 3);
                 OpenMap(game);
-                Assert.True(Active(Map + "StarRewardBtn/IconBg"));
+                Assert.True(GameSession.Active(Map + "StarRewardBtn/IconBg"));
                 // The blank placeholder screen shows its panels until they are closed once.
                 game.Run("click " + Map + "StarRewardPanel/StarReward/CloseButton", "click " + Map + "TipsPanel/ConfirmButton");
-                Assert.False(Active(Map + "StarRewardPanel"));
+                Assert.False(GameSession.Active(Map + "StarRewardPanel"));
                 game.Run("click " + Map + "StarRewardBtn", "wait 1");
                 Assert.Equal("x10", game.Label("Point/Star01/Num/Value"));
                 Assert.Equal("x 500", game.Label("StarRewardItem01/Num/Value"));
@@ -170,17 +165,17 @@ namespace Game.Tests
                 Assert.True(game.Player.Click(Map + "StarRewardPanel/StarReward/ConfirmButton"));
                 Assert.Equal(gold + 500, PlayerModule.Instance.GetGold());
                 Assert.Equal("x 500", game.Label("TipsPanel/RewardIcon/Num"));
-                Assert.False(Active(Map + "StarRewardBtn/IconBg"));
+                Assert.False(GameSession.Active(Map + "StarRewardBtn/IconBg"));
                 // 12 stars: the 20-star reward can't be taken, nor the 10-star one again.
                 Assert.False(game.Player.Click(Map + "StarRewardPanel/StarReward/ConfirmButton"));
                 game.Run("click " + Map + "TipsPanel/ConfirmButton", "click " + Map + "StarRewardPanel/StarReward/CloseButton");
-                Assert.False(Active(Map + "TipsPanel"));
-                Assert.False(Active(Map + "StarRewardPanel"));
+                Assert.False(GameSession.Active(Map + "TipsPanel"));
+                Assert.False(GameSession.Active(Map + "StarRewardPanel"));
 
                 game.Player.Boot();
                 game.Run("wait 8");
                 OpenMap(game);
-                Assert.False(Active(Map + "StarRewardBtn/IconBg"));
+                Assert.False(GameSession.Active(Map + "StarRewardBtn/IconBg"));
                 game.Run("click " + Map + "StarRewardPanel/StarReward/CloseButton", "click " + Map + "StarRewardBtn", "wait 1");
                 Assert.False(game.Player.Click(Map + "StarRewardPanel/StarReward/ConfirmButton"));
                 Assert.Equal(gold + 500, PlayerModule.Instance.GetGold());
@@ -214,7 +209,7 @@ namespace Game.Tests
                 Assert.Equal(diamonds, PlayerModule.Instance.GetDiamond());
                 game.Run("click UISystem/Root/" + gift + "/CloseButton", "wait 1");
                 Assert.False(UISystem.Instance.IsOpening(gift));
-                Assert.False(Active(Map + "GiftBagBtn"));
+                Assert.False(GameSession.Active(Map + "GiftBagBtn"));
             }
         }
 

@@ -28,11 +28,6 @@ namespace Game.Tests
             return game;
         }
 
-        static bool Active(string path)
-        {
-            GameObject go = GameObject.Find(path);
-            return go != null && go.activeInHierarchy;
-        }
 
         [Fact]
         public void SignInTakesTodaysRewardOnceAndTheNextDayOffersTheNext()
@@ -81,22 +76,22 @@ namespace Game.Tests
                 Assert.Equal(201, Shader.globalMaximumLOD);
                 const string Off = M + "Menu/TopBar/MusicOffButton/Off";
                 game.Run("click " + M + "Menu/TopBar/MusicOffButton"); // the Off icon's first state is the prefab's
-                if (!Active(Off)) game.Run("click " + M + "Menu/TopBar/MusicOffButton");
+                if (!GameSession.Active(Off)) game.Run("click " + M + "Menu/TopBar/MusicOffButton");
                 Assert.Equal(0, PlayerPrefs.GetInt("Music"));
                 Assert.Equal(0, PlayerPrefs.GetInt("Audio"));
 
                 game.Player.Boot();
                 game.Run("wait 8", "click " + M + "Menu/TopBar/StackOnButton", "wait 1");
                 Assert.Equal(201, Shader.globalMaximumLOD);
-                Assert.True(Active(Off));
+                Assert.True(GameSession.Active(Off));
                 game.Run("click " + M + "Menu/TopBar/MusicOffButton");
-                Assert.False(Active(Off));
+                Assert.False(GameSession.Active(Off));
                 Assert.Equal(1, PlayerPrefs.GetInt("Music"));
 
                 game.Run("click " + M + "Help/Anim/CloseButton", "click " + M + "Menu/TopBar/HelpButton");
                 Assert.Equal(LanguageManager.Instance.XMLGetText("zhujiemian009"), game.Label("Help/Anim/Title/Value"));
                 game.Run("click " + M + "Help/Anim/CloseButton", "click " + M + "About/Anim/CloseButton", "click " + M + "Menu/TopBar/AboutButton");
-                Assert.False(Active(M + "Help"));
+                Assert.False(GameSession.Active(M + "Help"));
                 Assert.Equal(LanguageManager.Instance.XMLGetText("Service"), game.Label("About/Anim/Title/Value"));
             }
         }
@@ -147,13 +142,13 @@ namespace Game.Tests
                 game.Run("click " + M + "Menu/BottomBar/ActGiftButton", "wait 1", "click " + Items + "ActivityItem02/InfoButton");
                 Assert.True(game.Player.Click(M + "Activities/TipsPanel/ReceiveButton"));
                 Assert.Equal(diamonds + 10, PlayerModule.Instance.GetDiamond());
-                Assert.False(Active(M + "Activities/TipsPanel/ReceiveButton"));
+                Assert.False(GameSession.Active(M + "Activities/TipsPanel/ReceiveButton"));
 
                 game.Run("click " + Items + "ActivityItem03/InfoButton"); // ended
-                Assert.False(Active(M + "Activities/TipsPanel/ReceiveButton"));
+                Assert.False(GameSession.Active(M + "Activities/TipsPanel/ReceiveButton"));
                 game.Player.Boot();
                 game.Run("wait 8", "click " + M + "Menu/BottomBar/ActGiftButton", "wait 1", "click " + Items + "ActivityItem02/InfoButton");
-                Assert.False(Active(M + "Activities/TipsPanel/ReceiveButton"));
+                Assert.False(GameSession.Active(M + "Activities/TipsPanel/ReceiveButton"));
                 Assert.Equal(diamonds + 10, PlayerModule.Instance.GetDiamond());
             }
         }
@@ -253,11 +248,11 @@ namespace Game.Tests
             using (var game = AtMenu())
             {
                 for (int i = 0; i < 7; i++) game.Run("key Escape"); // closes the open panels first, in the menu's order
-                Assert.False(Active(M + "Exit"));
+                Assert.False(GameSession.Active(M + "Exit"));
                 game.Run("key Escape", "wait 1");
-                Assert.True(Active(M + "Exit"));
+                Assert.True(GameSession.Active(M + "Exit"));
                 game.Run("click " + M + "Exit/Cancel");
-                Assert.False(Active(M + "Exit"));
+                Assert.False(GameSession.Active(M + "Exit"));
                 Assert.True(game.Player.Click(M + "Menu/BottomBar/RankingButton"));
 
                 game.Run("click " + M + "Rank/Anim/CloseButton", "key Escape", "wait 1", "click " + M + "Exit/Confirm");
@@ -275,7 +270,7 @@ namespace Game.Tests
                 Assert.False(game.Player.Click(M + "Menu/BottomBar/MoreGameBtn"));
                 game.Run("click " + M + "Rank/Anim/CloseButton");
                 Assert.True(game.Player.Click(M + "Menu/BottomBar/RankingButton"));
-                Assert.True(Active(M + "Rank"));
+                Assert.True(GameSession.Active(M + "Rank"));
             }
         }
     }

@@ -15,7 +15,6 @@ namespace Game.Tests
         const string MsgBox = "UISystem/Root/MsgBoxUI/";
 
         // Whether the object at the path is active (GameObject.Find finds active objects only).
-        static bool Active(string path) { return GameObject.Find(path) != null; }
 
         [Fact]
         public void RechargeShopListsThePacksStaysUnpaidAndTheStoresAnswerAddsThePackAndTheRecord()
@@ -57,10 +56,10 @@ namespace Game.Tests
                 game.Run("click " + Menu + "VipButton", "wait 3");
                 Assert.Equal("VIP2", game.Label("VipUI/Animation/CurrentInfo/Level/Label"));
                 Assert.Equal("60/100", game.Label("VipUI/Animation/CurrentInfo/ProgressBar/Label"));
-                Assert.True(Active("UISystem/Root/VipUI/Animation/AllInfo/Vip03"));
+                Assert.True(GameSession.Active("UISystem/Root/VipUI/Animation/AllInfo/Vip03"));
                 game.Run("click UISystem/Root/VipUI/Animation/AllInfo/RightButton");
-                Assert.True(Active("UISystem/Root/VipUI/Animation/AllInfo/Vip01"));
-                Assert.False(Active("UISystem/Root/VipUI/Animation/AllInfo/Vip03"));
+                Assert.True(GameSession.Active("UISystem/Root/VipUI/Animation/AllInfo/Vip01"));
+                Assert.False(GameSession.Active("UISystem/Root/VipUI/Animation/AllInfo/Vip03"));
 
                 Assert.Equal(1, PlayerModule.Instance.iVipReceiveTimes);
                 Assert.Equal("+5%", game.Label("SuccessPanel/Effect/VipRewardItem01/Num"));
