@@ -7,11 +7,11 @@ using System.Collections;
 /// </summary>
 public class BossBaseScriptCS : MonoBehaviour
 {
-	public int maxHp = 3;
+	private int maxHp = 3;
 	/// <summary>
 	/// How far ahead of the player (in x) the boss keeps while it is alive.
 	/// </summary>
-	public float fLeadDistance = 260f;
+	private float fLeadDistance = 260f;
 	[HideInInspector]
 	public int hp;
 	protected Transform tPlayer;
@@ -23,10 +23,6 @@ public class BossBaseScriptCS : MonoBehaviour
 		tPlayer = GameDataManager.Instance.tPlayer;
 		hInGameScriptCS = GameDataManager.Instance.hInGameScriptCS;
 		bossAnimator = GetComponent<Animator>();
-		if (bossAnimator == null)
-		{
-			bossAnimator = gameObject.AddComponent<Animator>();
-		}
 	}
 
 	/// <summary>
@@ -52,11 +48,6 @@ public class BossBaseScriptCS : MonoBehaviour
 		}
 	}
 
-	public bool IsDefeated()
-	{
-		return hp <= 0;
-	}
-
 	public virtual IEnumerator AttackBoss()
 	{
 		hp--;
@@ -76,7 +67,7 @@ public class BossBaseScriptCS : MonoBehaviour
 	/// <summary>
 	/// The beaten boss stops where it is, so the player runs past it, and gives a bonus.
 	/// </summary>
-	protected virtual void OnDefeated()
+	private void OnDefeated()
 	{
 		bossAnimator.SetInteger("state", 3);
 		GameEvent.OnEvent("DefeatBoss");

@@ -7,11 +7,11 @@ using UnityEngine;
 /// </summary>
 public class CameraControllerCS : MonoBehaviour
 {
-	public const int STATE_IDLE = 0;
-	public const int STATE_FOLLOW = 1;
-	public const int STATE_FLY = 2;
-	public const int STATE_DEAD = 4;
-	public const int STATE_KILLBOSS = 5;
+	private const int STATE_IDLE = 0;
+	private const int STATE_FOLLOW = 1;
+	private const int STATE_FLY = 2;
+	private const int STATE_DEAD = 4;
+	private const int STATE_KILLBOSS = 5;
 
 	[HideInInspector]
 	public bool isCameraBeginChange;

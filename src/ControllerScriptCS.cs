@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class ControllerScriptCS : MonoBehaviour
 {
-	public const float LANE_WIDTH = 20f;
+	private const float LANE_WIDTH = 20f;
 	private const float fStartSpeed = 150f;
 	private const float fMaxSpeed = 250f;
 	/// <summary>

@@ -43,7 +43,7 @@ public class GameState : State
 
 		mainCamera = Object.Instantiate(Resources.Load(CAMERA_PREFAB)) as GameObject;
 		mainCamera.name = "Main Camera";
-		CameraControllerCS camera = mainCamera.AddComponent<CameraControllerCS>();
+		CameraControllerCS camera = mainCamera.GetComponent<CameraControllerCS>();
 
 		player = Object.Instantiate(Resources.Load(PLAYER_PREFAB)) as GameObject;
 		player.name = "Player";
@@ -56,17 +56,18 @@ public class GameState : State
 		BoxCollider box = front.GetComponent<BoxCollider>();
 		box.size = v3FrontColliderSize;
 		box.center = v3FrontColliderCenter;
-		front.AddComponent<PlayerFrontColliderScriptCS>();
+		// The prefab's front collider carries its script (under the placeholder this call adds it).
+		front.GetComponent<PlayerFrontColliderScriptCS>();
 
 		// Siblings first: PlayerController and the course look for them when they wake.
-		gdm.hSwipeControllerCS = player.AddComponent<SwipeControllerCS>();
-		gdm.hControllerScriptCS = player.AddComponent<ControllerScriptCS>();
-		gdm.hPowerupsMainControllerCS = player.AddComponent<PowerupsMainControllerCS>();
-		gdm.hInGameScriptCS = player.AddComponent<InGameScriptCS>();
-		gdm.hCharEffectCtrl = player.AddComponent<CharacterEffectController>();
-		gdm.hPatchesRandomizerCS = player.AddComponent<PatchesRandomizerCS>();
-		gdm.hPlayerControllerCS = player.AddComponent<PlayerController>();
-		gdm.hTutorialControllerCS = player.AddComponent<TutorialController>();
+		gdm.hSwipeControllerCS = player.GetComponent<SwipeControllerCS>();
+		gdm.hControllerScriptCS = player.GetComponent<ControllerScriptCS>();
+		gdm.hPowerupsMainControllerCS = player.GetComponent<PowerupsMainControllerCS>();
+		gdm.hInGameScriptCS = player.GetComponent<InGameScriptCS>();
+		gdm.hCharEffectCtrl = player.GetComponent<CharacterEffectController>();
+		gdm.hPatchesRandomizerCS = player.GetComponent<PatchesRandomizerCS>();
+		gdm.hPlayerControllerCS = player.GetComponent<PlayerController>();
+		gdm.hTutorialControllerCS = player.GetComponent<TutorialController>();
 		gdm.hMecanimControl = gdm.hControllerScriptCS.mecanimControl;
 
 		pet = new GameObject("Pet");

@@ -1,9 +1,6 @@
-using UnityEngine;
-using System.Collections.Generic;
-using System.Xml;
-
 /// <summary>
-/// 出场提示: the tips shown on the loading screen (Xml/Tips), one picked at random per load.
+/// 出场提示: the loading-screen tips. Login calls Init as one of its loading steps; no code here
+/// shows a tip (nothing calls LoadSceneUIMgr.SetTips), so Init has no tips to load.
 /// </summary>
 public class HintManager
 {
@@ -20,32 +17,7 @@ public class HintManager
         }
     }
 
-    private List<string> tips = new List<string>();
-
     public void Init()
     {
-        tips.Clear();
-        XmlDocument xmlDoc = new XmlDocument();
-        TextAsset textAsset = Resources.Load("Xml/" + GlobalConst.XML_DIR_TIPS) as TextAsset;
-        xmlDoc.LoadXml(textAsset.text);
-        foreach (XmlNode node in xmlDoc.SelectSingleNode("Tips").ChildNodes)
-        {
-            if (node is XmlElement)
-            {
-                tips.Add(node.InnerText);
-            }
-        }
-    }
-
-    /// <summary>
-    /// A random tip, for LoadSceneUIMgr.SetTips; empty before Init or with no tips.
-    /// </summary>
-    public string GetTip()
-    {
-        if (tips.Count == 0)
-        {
-            return string.Empty;
-        }
-        return tips[Random.Range(0, tips.Count)];
     }
 }

@@ -13,10 +13,6 @@ public class InGameScriptCS : MonoBehaviour
 	/// </summary>
 	public class BonusHelper
 	{
-		/// <summary>
-		/// Gold paid for each coin picked up.
-		/// </summary>
-		public const int GOLD_PER_COIN = 1;
 		private PowerupsMainControllerCS hPowerups;
 
 		public BonusHelper(PowerupsMainControllerCS powerups)
@@ -26,7 +22,7 @@ public class InGameScriptCS : MonoBehaviour
 
 		public int GetGoldForUI()
 		{
-			return hPowerups.getCurrencyUnits() * GOLD_PER_COIN;
+			return hPowerups.getCurrencyUnits();
 		}
 	}
 
@@ -210,7 +206,7 @@ public class InGameScriptCS : MonoBehaviour
 	/// <summary>
 	/// Meters run so far.
 	/// </summary>
-	public int GetDistance()
+	private int GetDistance()
 	{
 		return (int)(hControllerScriptCS.getCurrentMileage() / fUnitsPerMeter);
 	}
@@ -219,7 +215,7 @@ public class InGameScriptCS : MonoBehaviour
 	/// One point per meter plus the combo points of breaking, kicking and collecting (which the
 	/// score popups hand to MoneyAndScoreControll).
 	/// </summary>
-	public int GetScore()
+	private int GetScore()
 	{
 		return GetDistance() + MoneyAndScoreControll.GetInstance().GetScoreAddition();
 	}

@@ -8,7 +8,7 @@ using System.Xml;
 /// </summary>
 public class MapModule
 {
-    public class MapData
+    private class MapData
     {
         public int id;
         public int bossId;

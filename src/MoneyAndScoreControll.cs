@@ -18,14 +18,12 @@ public class MoneyAndScoreControll
     }
 
     private int npcScore;
-    private int giftBoxGold;
     private int luckyGoldPercent;
     private int luckyScorePercent;
 
     public void Reset()
     {
         npcScore = 0;
-        giftBoxGold = 0;
         luckyGoldPercent = 0;
         luckyScorePercent = 0;
     }
@@ -40,7 +38,6 @@ public class MoneyAndScoreControll
     /// </summary>
     public void AdditionGoldByGiftBox(int gold)
     {
-        giftBoxGold += gold;
         PlayerModule.Instance.HandleGold(gold, true);
     }
 

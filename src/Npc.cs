@@ -47,10 +47,6 @@ public class Npc : BaseElement
 		tPlayer = GameDataManager.Instance.tPlayer;
 		hInGameScriptCS = GameDataManager.Instance.hInGameScriptCS;
 		npcAnimator = GetComponent<Animator>();
-		if (npcAnimator == null)
-		{
-			npcAnimator = gameObject.AddComponent<Animator>();
-		}
 	}
 
 	public override void Register()

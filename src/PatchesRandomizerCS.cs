@@ -14,7 +14,7 @@ public class PatchesRandomizerCS : MonoBehaviour
 {
 	private const string LAYOUT_PATH = "Xml/PatchLayout";
 	private const string ELEMENT_ROOT = "PFHandlesGroup";
-	public const int GROUND_LAYER = 9;
+	private const int GROUND_LAYER = 9;
 	private const float fLayAhead = 1200f;
 	private const float fClearBehind = 300f;
 	private const float fCourseStartX = -100f;

@@ -12,14 +12,21 @@ using Assets.Script.Common;
 /// </summary>
 public abstract class ScheduleData
 {
-    public string Name;
-    public float CDTime;
-    public ScheduleUpdateType UpdateType;
+    private string Name;
+    private float CDTime;
+    private ScheduleUpdateType UpdateType;
     public bool IsLoop;
     public int LoopTime;
 
     private float endTime;
     private float lastCheckTime;
+
+    protected ScheduleData(string name, float cdTime, ScheduleUpdateType updateType)
+    {
+        Name = name;
+        CDTime = cdTime;
+        UpdateType = updateType;
+    }
 
     private static Dictionary<string, ScheduleData> _running = null;
     private static Dictionary<string, ScheduleData> Running
@@ -121,16 +128,14 @@ public abstract class ScheduleData
 /// </summary>
 public class ScheduleData<T> : ScheduleData
 {
-    public TimeCallBack<T> Callback;
-    public T Arg;
+    private TimeCallBack<T> Callback;
+    private T Arg;
 
     public ScheduleData(string name, float cdTime, TimeCallBack<T> callback, T arg, ScheduleUpdateType updateType)
+        : base(name, cdTime, updateType)
     {
-        Name = name;
-        CDTime = cdTime;
         Callback = callback;
         Arg = arg;
-        UpdateType = updateType;
         Start();
     }
 

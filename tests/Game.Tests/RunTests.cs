@@ -270,7 +270,7 @@ namespace Game.Tests
                 // The boss came with the last stretch and was beaten by the kicked projectiles; the course end wins.
                 BossBaseScriptCS boss = GameDataManager.Instance.hBossScriptCS;
                 Assert.NotNull(boss);
-                Assert.True(boss.IsDefeated());
+                Assert.Equal(1, GameEvent.GetEventCount("DefeatBoss"));
                 Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
             }
         }
