@@ -53,6 +53,7 @@ public class GameState : State
 		gdm.hCameraControllerCS = camera;
 
 		GameObject front = player.transform.Find("PlayerFrontCollider").gameObject;
+		// The prefab's size (missing art), kept: with the placeholder's unit box the runner misses the obstacles it runs into.
 		BoxCollider box = front.GetComponent<BoxCollider>();
 		box.size = v3FrontColliderSize;
 		box.center = v3FrontColliderCenter;
