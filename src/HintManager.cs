@@ -1,6 +1,9 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Xml;
+
 /// <summary>
-/// 出场提示: the loading-screen tips. Login calls Init as one of its loading steps; no code here
-/// shows a tip (nothing calls LoadSceneUIMgr.SetTips), so Init has no tips to load.
+/// 出场提示: the tips for the loading screen (Xml/Tips, GlobalConst.XML_DIR_TIPS), loaded at login.
 /// </summary>
 public class HintManager
 {
@@ -17,7 +20,20 @@ public class HintManager
         }
     }
 
+    private List<string> tips = new List<string>();
+
     public void Init()
     {
+        tips.Clear();
+        XmlDocument xmlDoc = new XmlDocument();
+        TextAsset textAsset = Resources.Load("Xml/" + GlobalConst.XML_DIR_TIPS) as TextAsset;
+        xmlDoc.LoadXml(textAsset.text);
+        foreach (XmlNode node in xmlDoc.SelectSingleNode("Tips").ChildNodes)
+        {
+            if (node is XmlElement)
+            {
+                tips.Add(node.InnerText);
+            }
+        }
     }
 }
