@@ -25,8 +25,6 @@ namespace StandIn.Player
             EngineHost.Log = this.output;
         }
 
-        public TextWriter Output { get { return output; } }
-
         static Assembly GameAssembly { get { return Assembly.Load("Game"); } }
         static Assembly PluginsAssembly { get { return typeof(UILabel).Assembly; } }
 
@@ -150,15 +148,13 @@ namespace StandIn.Player
             const int steps = 4;
             const float distance = 200f;
             Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
-            Vector2 last = start;
             for (int i = 0; i <= steps; i++)
             {
                 Vector2 pos = start + dir * (distance * i / steps);
                 TouchPhase phase = i == 0 ? TouchPhase.Began : i == steps ? TouchPhase.Ended : TouchPhase.Moved;
-                EngineHost.SetTouches(new Touch(0, pos, pos - last, phase));
+                EngineHost.SetTouches(new Touch(pos, phase));
                 EngineHost.SetMouse(pos, i < steps);
                 EngineHost.Step();
-                last = pos;
             }
             EngineHost.SetTouches();
             EngineHost.Step();

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Resources, TextAsset, AudioClip, Texture, Texture2D, Material, Font,
+// Stand-in for Unity's UnityEngine.Resources, TextAsset, AudioClip, Texture, Material, Font,
 // AssetBundle and AssetBundleRequest (engine API). Data files come from the resources folder; every
 // other asset is a blank placeholder. Not Unity's code.
 using System;
@@ -33,8 +33,6 @@ namespace UnityEngine
     {
         // A blank clip "plays" for this long.
         public float length { get; internal set; } = 1f;
-        public int channels { get { return 1; } }
-        public int frequency { get { return 44100; } }
     }
 
     public class Texture : Object
@@ -43,15 +41,8 @@ namespace UnityEngine
         public virtual int height { get; set; }
     }
 
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D() { }
-    }
-
     public class Material : Object
     {
-        readonly Dictionary<string, object> properties = new Dictionary<string, object>();
         public Shader shader;
         public Material() { }
         public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; name = source.name; }
@@ -59,12 +50,6 @@ namespace UnityEngine
 
         public Texture mainTexture { get; set; }
         public Color color { get; set; } = Color.white;
-        public void SetFloat(string name, float value) { properties[name] = value; }
-        public float GetFloat(string name) { return properties.TryGetValue(name, out object v) ? (float)v : 0f; }
-        public void SetColor(string name, Color value) { properties[name] = value; }
-        public Color GetColor(string name) { return properties.TryGetValue(name, out object v) ? (Color)v : Color.clear; }
-        public void SetTexture(string name, Texture value) { properties[name] = value; }
-        public Texture GetTexture(string name) { return properties.TryGetValue(name, out object v) ? (Texture)v : null; }
     }
 
     public class Font : Object
@@ -79,8 +64,6 @@ namespace UnityEngine
         internal static void ClearCache() { cache.Clear(); }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
-
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
         // A file under the resources root gives a TextAsset ("Xml/Language" -> Xml/Language.xml);
         // any other path gives a placeholder: a GameObject named after the last part, or a blank

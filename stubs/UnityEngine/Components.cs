@@ -96,20 +96,17 @@ namespace UnityEngine
     public class Renderer : Component
     {
         internal bool enabledFlag = true;
-        Material[] mats = new Material[] { new Material() };
+        Material mat = new Material();
 
         public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
         public bool isVisible { get { return enabledFlag && gameObject.activeInHierarchy; } }
-        public Material material { get { return mats[0]; } set { mats[0] = value; } }
-        public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; } }
-        public Material[] materials { get { return mats; } set { mats = value; } }
-        public Material[] sharedMaterials { get { return mats; } set { mats = value; } }
+        public Material material { get { return mat; } set { mat = value; } }
         public int sortingOrder { get; set; }
     }
 
     public class Camera : Behaviour
     {
-        public float orthographicSize { get; set; } = 1f;
+        internal float orthographicSize { get; set; } = 1f;
 
         // Orthographic projection: the camera's height spans 2 * orthographicSize world units
         // over the screen's height, centred on the camera.

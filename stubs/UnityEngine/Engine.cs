@@ -22,7 +22,6 @@ namespace UnityEngine
 
         internal static int frame;
         internal static float time, unscaledTime, deltaTime, unscaledDeltaTime, timeScale = 1f;
-        internal static bool loadLevelPending;
         internal static System.Random Rng = new System.Random(0);
         internal static int Seed;
 
@@ -154,8 +153,10 @@ namespace UnityEngine
         {
             if (go.destroyed) return null;
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && go.FindComponent(req) == null && AddableType(req) != null) AddComponent(go, AddableType(req));
+            {
+                Type req = rc.m_Type0;
+                if (req != null && go.FindComponent(req) == null && AddableType(req) != null) AddComponent(go, AddableType(req));
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = go;
             go.components.Add(c);
@@ -491,11 +492,6 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeTimer inv in invokes.ToArray())
@@ -596,7 +592,6 @@ namespace UnityEngine
             RunTriggers();
             RunCoroutines(true);
             ProcessDestroys(false);
-            if (loadLevelPending) { loadLevelPending = false; LoadLevelNow(); }
         }
 
         static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.enabledFlag && mb.gameObject.activeInHierarchy; }
@@ -609,12 +604,6 @@ namespace UnityEngine
             if (pendingWWW.Count == 0) return;
             var tasks = pendingWWW.Select(w => w.task).Where(t => t != null).ToArray();
             if (tasks.Length > 0) System.Threading.Tasks.Task.WaitAny(tasks, (int)(EngineHost.FixedStep * 1000));
-        }
-
-        internal static void LoadLevelNow()
-        {
-            foreach (GameObject g in sceneObjects.ToArray())
-                if (!g.destroyed && g.transform.parent == null && !g.dontDestroyOnLoad) DestroyGameObject(g);
         }
 
         // A restart: every object goes without OnDisable/OnDestroy calls.
@@ -634,7 +623,6 @@ namespace UnityEngine
             frame = 0;
             time = unscaledTime = deltaTime = unscaledDeltaTime = 0f;
             timeScale = 1f;
-            loadLevelPending = false;
             SetSeed(Seed);
             Input.Reset();
             Screen.Reset();

@@ -87,9 +87,7 @@ namespace UnityEngine
         public static float deltaTime { get { return Engine.deltaTime; } }
         public static float unscaledDeltaTime { get { return Engine.unscaledDeltaTime; } }
         public static float unscaledTime { get { return Engine.unscaledTime; } }
-        public static float realtimeSinceStartup { get { return Engine.unscaledTime; } }
         public static float fixedDeltaTime { get { return EngineHost.FixedStep; } }
-        public static int frameCount { get { return Engine.frame; } }
         public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
     }
 }

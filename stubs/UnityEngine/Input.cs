@@ -9,17 +9,14 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
 
-        public Touch(int fingerId, Vector2 position, Vector2 deltaPosition, TouchPhase phase)
+        public Touch(Vector2 position, TouchPhase phase)
         {
-            this.fingerId = fingerId; this.position = position; this.deltaPosition = deltaPosition; this.phase = phase;
-            deltaTime = EngineHost.FixedStep; tapCount = 1;
+            this.position = position; this.phase = phase;
+            deltaTime = EngineHost.FixedStep;
         }
     }
 
@@ -40,7 +37,6 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
         internal static Vector3 mousePos;
         internal static bool mouseHeldNext;
         static bool mouseHeld, mouseDown, mouseUp;
@@ -48,11 +44,8 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            keysUp.Clear();
-            keysUp.UnionWith(keysDown);
             keysDown.Clear();
             keysDown.UnionWith(pendingKeys);
-            keysUp.ExceptWith(keysDown);
             pendingKeys.Clear();
             mouseDown = mouseHeldNext && !mouseHeld;
             mouseUp = !mouseHeldNext && mouseHeld;
@@ -61,16 +54,13 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            pendingKeys.Clear(); keysDown.Clear(); keysUp.Clear();
+            pendingKeys.Clear(); keysDown.Clear();
             mousePos = Vector3.zero;
             mouseHeldNext = mouseHeld = mouseDown = mouseUp = false;
             touchList = new Touch[0];
         }
 
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
-        public static bool anyKeyDown { get { return keysDown.Count > 0 || mouseDown; } }
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }

@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
-        public int GetInstanceID() { return instanceId; }
-
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         internal static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
@@ -63,11 +61,6 @@ namespace UnityEngine
             return Engine.Instantiate(original, position, rotation);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Engine.Instantiate(original, null, null);
-        }
-
         public static Object FindObjectOfType(Type type)
         {
             foreach (GameObject go in Engine.SceneObjects)
@@ -77,11 +70,6 @@ namespace UnityEngine
                     if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             }
             return null;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
         }
 
         // A blank copy of an asset (Material, TextAsset, ...): same field values, new identity.

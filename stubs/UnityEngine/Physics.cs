@@ -29,7 +29,7 @@ namespace UnityEngine
         }
 
         // Slab test; distance along the (normalized) ray to the entry point.
-        public bool IntersectRay(Ray ray, out float distance)
+        internal bool IntersectRay(Ray ray, out float distance)
         {
             float tmin = 0f, tmax = float.MaxValue;
             Vector3 o = ray.origin, d = ray.direction, a0 = min, a1 = max;
@@ -94,7 +94,7 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { o = origin; d = direction.normalized; }
         public Vector3 origin { get { return o; } set { o = value; } }
         public Vector3 direction { get { return d; } set { d = value.normalized; } }
-        public Vector3 GetPoint(float distance) { return o + d * distance; }
+        internal Vector3 GetPoint(float distance) { return o + d * distance; }
     }
 
     public struct RaycastHit

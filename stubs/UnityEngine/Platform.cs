@@ -43,7 +43,6 @@ namespace UnityEngine
 
         // The player's data folder; kept inside GAME_DATA_DIR here so that one folder holds a whole save.
         public static string dataPath { get { return Path.Combine(persistentDataPath, "Data"); } }
-        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 
         public static int targetFrameRate { get; set; } = -1;
 
@@ -64,22 +63,12 @@ namespace UnityEngine
             string path = Path.IsPathRooted(filename) ? filename : Path.Combine(persistentDataPath, filename);
             File.WriteAllBytes(path, new byte[0]);
         }
-
-        // A scene change at the end of this frame: everything not marked DontDestroyOnLoad goes.
-        public static void LoadLevel(string name) { Engine.loadLevelPending = true; }
     }
 
     public struct Resolution
     {
         public int width { get; set; }
         public int height { get; set; }
-        public int refreshRate { get; set; }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Screen
@@ -87,8 +76,8 @@ namespace UnityEngine
         static int w = 1280, h = 720;
         public static int width { get { return w; } }
         public static int height { get { return h; } }
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static Resolution currentResolution { get { return new Resolution { width = w, height = h, refreshRate = 60 }; } }
+        public static int sleepTimeout { get; set; } = -2; // Unity's SleepTimeout.SystemSetting
+        public static Resolution currentResolution { get { return new Resolution { width = w, height = h }; } }
         public static void SetResolution(int width, int height, bool fullscreen) { w = width; h = height; }
         internal static void Reset() { w = 1280; h = 720; }
     }
@@ -152,7 +141,7 @@ namespace UnityEngine
             File.WriteAllLines(loadedFrom, s.Select(p => Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(p.Value)));
         }
 
-        // Each value is stored with its kind: i:5, f:1.5, s:text.
+        // Each value is stored with its kind: i:5, s:text.
         static void Set(string key, string kind, string value) { Store[key] = kind + ":" + value; Write(); }
 
         static string Get(string key, string kind)
@@ -161,7 +150,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, "i", value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, "f", value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "s", value ?? ""); }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
@@ -169,13 +157,6 @@ namespace UnityEngine
         {
             string v = Get(key, "i");
             return v != null ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-        }
-
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            string v = Get(key, "f");
-            return v != null ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
         }
 
         public static string GetString(string key) { return GetString(key, ""); }
@@ -196,6 +177,5 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Log("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception exception) { Log("Exception: " + exception); }
     }
 }

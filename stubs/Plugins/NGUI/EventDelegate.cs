@@ -13,7 +13,7 @@ public class EventDelegate
 		mCallback = call;
 	}
 
-	public bool isValid { get { return mCallback != null; } }
+	internal bool isValid { get { return mCallback != null; } }
 
 	public void Execute()
 	{

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class UIRoot : MonoBehaviour
 {
-	public int manualHeight = 720;
+	int manualHeight = 720;
 
 	public int activeHeight { get { return manualHeight; } }
 }
