@@ -31,7 +31,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public string method;
-            public float next, rate;
+            public float next;
         }
 
         internal static IEnumerable<GameObject> SceneObjects { get { return sceneObjects.Where(g => !g.destroyed).ToList(); } }
@@ -482,9 +482,9 @@ namespace UnityEngine
 
         // ---------- Invoke ----------
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float rate)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
         {
-            invokes.Add(new InvokeTimer { owner = owner, method = method, next = time + delay, rate = rate });
+            invokes.Add(new InvokeTimer { owner = owner, method = method, next = time + delay });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
@@ -499,8 +499,7 @@ namespace UnityEngine
                 if (!invokes.Contains(inv)) continue;
                 if (Object.IsNull(inv.owner)) { invokes.Remove(inv); continue; }
                 if (time < inv.next - Slack) continue;
-                if (inv.rate < 0f) invokes.Remove(inv);
-                else inv.next += inv.rate > 0f ? inv.rate : EngineHost.FixedStep;
+                invokes.Remove(inv);
                 if (inv.owner.gameObject.activeInHierarchy) InvokeByName(inv.owner, inv.method, null, false);
             }
         }

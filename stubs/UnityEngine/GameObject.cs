@@ -14,7 +14,6 @@ namespace UnityEngine
         internal bool activeFlag = true;
         internal bool inScene;
         internal bool isPlaceholder;
-        internal bool dontDestroyOnLoad;
         Transform transformComponent;
 
         public string tag = "Untagged";

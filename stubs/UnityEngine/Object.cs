@@ -45,11 +45,8 @@ namespace UnityEngine
         public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
         public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = Engine.GameObjectOf(target);
-            if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
-        }
+        // Nothing to mark: the game loads no other scene here, so every object already stays.
+        public static void DontDestroyOnLoad(Object target) { }
 
         public static Object Instantiate(Object original)
         {
