@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -18,11 +17,7 @@ namespace Game.Tests
         static GameSession ToCharacterSelect(string config = null)
         {
             var game = new GameSession();
-            if (config != null)
-            {
-                File.WriteAllText(Path.Combine(game.Dir, "server/game/gameConfig.txt"), config + "\n");
-                game.Player.Boot();
-            }
+            if (config != null) game.UseGameConfig(config);
             game.Run("wait 8", "click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/MissionEnterButton", "wait 3");
             return game;
         }

@@ -29,6 +29,13 @@ namespace Game.Tests
             Player.Boot();
         }
 
+        // Sets the server's game config ("tutorial,testVersion,payKey", read at login) and restarts.
+        public void UseGameConfig(string config)
+        {
+            File.WriteAllText(Path.Combine(Dir, "server/game/gameConfig.txt"), config + "\n");
+            Player.Boot();
+        }
+
         // Runs the player's commands, one a line.
         public void Run(params string[] commands)
         {

@@ -20,8 +20,7 @@ namespace Game.Tests
         static GameSession AtMenu(bool signIn = false)
         {
             var game = new GameSession();
-            File.WriteAllText(Path.Combine(game.Dir, "server/game/gameConfig.txt"), "false,False,false\n");
-            game.Player.Boot();
+            game.UseGameConfig("false,False,false");
             game.Run("wait 8");
             if (signIn) game.Run(Day(1), "wait 1", "click " + Atd + "SuccessPanel/ConfirmButton");
             game.Run("click " + Atd + "Animation/CloseButton", "wait 1");
