@@ -47,9 +47,8 @@ namespace StandIn.Servers
         {
             lock (codeLock)
             {
-                string[] entry = null;
-                foreach (string[] line in Lines("codes.txt", 3))
-                    if (line[0] == code) entry = line;
+                var codes = new List<string[]>(Lines("codes.txt", 3));
+                string[] entry = codes.FindLast(line => line[0] == code);
                 if (code.Length == 0 || entry == null)
                     return "FAIL;error";
 
@@ -58,7 +57,7 @@ namespace StandIn.Servers
                     usedBy[line[0]] = line[1];
                 if (usedBy.TryGetValue(code, out string user))
                     return user == uid ? "FAIL;exchanged" : "FAIL;used";
-                foreach (string[] other in Lines("codes.txt", 3))
+                foreach (string[] other in codes)
                     if (other[1] == entry[1] && usedBy.TryGetValue(other[0], out user) && user == uid)
                         return "FAIL;exchanged";
 
