@@ -51,12 +51,11 @@ namespace Game.Tests
                 game.Run("wait 12");
                 Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
                 Assert.True(MissionModule.GetInstance().GetMissionPreview(1, 1).currentStar > 0);
-                // The screen counts up the run's gold and the star rewards; the run's coins are granted once. The last
-                // star's reward lands after the grant: its placeholder tween runs NGUI's default 1 s, the screen waits 0.7 s.
+                // The screen counts up the run's gold and the star rewards; the save gets that total, once.
                 game.Run("wait 5");
                 int total = int.Parse(game.Label("ResultInfo/TotalGold/Label"));
                 Assert.True(total > 200);
-                Assert.InRange(PlayerModule.Instance.GetGold() - gold, 1, total);
+                Assert.Equal(total, PlayerModule.Instance.GetGold() - gold);
                 game.Run("click UISystem/Root/MissionResultUI/FallObject/ButtonContinue", "wait 4");
                 Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
             }

@@ -14,11 +14,19 @@ public abstract class UITweener : MonoBehaviour
 	public enum Method { Linear, EaseInOut, BounceIn }
 
 	public Method method = Method.Linear;
-	public float duration = 1f;
+	/// <summary>Seconds the tween takes. On a placeholder the prefab's time is missing art: until the code sets
+	/// one, such a tween ends at its first step.</summary>
+	public float duration
+	{
+		get { return mDurationSet || !gameObject.isPlaceholder ? mDuration : EngineHost.FixedStep; }
+		set { mDuration = value; mDurationSet = true; }
+	}
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	/// <summary>NGUI sends this message to an event receiver at the end; no receiver is ever set here, so it is only kept.</summary>
 	public string callWhenFinished;
 
+	private float mDuration = 1f;
+	private bool mDurationSet;
 	private float mFactor;
 	private int mDirection = 1;
 
