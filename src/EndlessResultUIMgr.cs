@@ -218,7 +218,7 @@ public class EndlessResultUIMgr : BaseUIMgr
 		for (int i = endlessResultUI.tf_RewardItemParent.childCount; i > 0; i--) {
 			GameObject.DestroyImmediate (endlessResultUI.tf_RewardItemParent.GetChild (i - 1).gameObject);
 		}
-		// With no rewards, the record check runs but double gold is never applied or banked.
+		// With no rewards, only the record check runs before the gold is doubled and banked.
 		if (m_RewardItemList.Count <= 0) {
 			endlessResultUI.lb_RewardNone.gameObject.SetActive (true);
 			
@@ -250,8 +250,8 @@ public class EndlessResultUIMgr : BaseUIMgr
 			if (PlayRecordAni ()) {
 				yield return new WaitForSeconds (0.7f);
 			}
-			Boot.Instance.StartCoroutine (PlayDoubleGoldAni ());
 		}
+		Boot.Instance.StartCoroutine (PlayDoubleGoldAni ());
 		Boot.Instance.StartCoroutine (PlayParticleBottom ());
 	}
 	
@@ -303,7 +303,7 @@ public class EndlessResultUIMgr : BaseUIMgr
 			AddTotalGold (m_ReceiveTotalGold, 10);
 			yield return new WaitForSeconds (0.2f);
 		}
-		// Banks the (possibly doubled) total; runs once per reward-bearing opening.
+		// Banks the (possibly doubled) total; runs once per opening.
 		PlayerModule.Instance.HandleGold (m_ReceiveTotalGold, true);
 	}
 	

@@ -409,7 +409,8 @@ public class MissionResultUIMgr : BaseUIMgr
         }
         else
         {
-            // When no star is won the sequence ends here, with no gold doubling or title effects.
+            // When no star is won the sequence ends here: the gold shown is granted, with no doubling or title effects.
+            PlayerModule.Instance.HandleGold(m_ReceiveTotalGold, true);
             m_bContinueBtnClicked = true;
             TutorialManager.Instance.LevelFailResultTutorial(TeamManager.CurrentLevel);
         }

@@ -90,8 +90,11 @@ namespace Game.Tests
                 game.Run("click UISystem/Root/MsgBoxUI/Confirm", "wait 2");
                 Assert.Equal(0, PlayerModule.Instance.GetDiamond());
                 Assert.True(GameDataManager.Instance.hInGameScriptCS.isLifeZero());
+                int gold = PlayerModule.Instance.GetGold();
                 game.Run("click UISystem/Root/GameUI/Revive/Anim/CancelButton", "wait 3");
                 Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
+                // The failed mission's result shows the run's gold, and the save gets that gold.
+                Assert.Equal(game.Label("MissionResultUI/FallObject/ResultInfo/TotalGold/Label"), (PlayerModule.Instance.GetGold() - gold).ToString());
             }
         }
 
@@ -224,8 +227,10 @@ namespace Game.Tests
                 string distance = game.Label("Game/Distance/Value");
                 int score = int.Parse(game.Label("Game/Score/Value"));
                 Follow(game, 104, 11, 12);
+                int gold = PlayerModule.Instance.GetGold();
                 game.Run("click UISystem/Root/GameUI/Revive/Anim/CancelButton", "wait 6");
                 Assert.True(UISystem.Instance.IsOpening(EndlessResultUI.UIName));
+                Assert.Equal(game.Label("EndlessResultUI/FallObject/ResultInfo/TotalGold/Label"), (PlayerModule.Instance.GetGold() - gold).ToString());
                 Assert.Equal(score.ToString(), game.Label("TotalScore/Label"));
                 Assert.Equal(distance, game.Label("TotalDistance/Label") + "米");
                 Assert.Equal(score, PlayerModule.Instance.GetBestScoreRecord());
