@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Which game mode is being played (mission or endless) and, in mission mode, which chapter and
 /// mission. Starting a run clears the run's counters (GameEvent, MoneyAndScoreControll,
-/// GamingRewardModule); CompleteMission rates a finished mission and saves its stars.
+/// GamingRewardModule, LuckyBlessingModule's items); CompleteMission rates a finished mission and saves its stars.
 /// </summary>
 public class ModeSelector
 {
@@ -26,6 +26,8 @@ public class ModeSelector
         GameEvent.Clear();
         MoneyAndScoreControll.GetInstance().Reset();
         GamingRewardModule.GetInstance().Reset();
+        LuckyBlessingModule.GetInstance().LifeItemCount = 0;
+        LuckyBlessingModule.GetInstance().RebirthItemCount = 0;
     }
 
     /// <summary>

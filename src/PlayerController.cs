@@ -251,8 +251,8 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Handles death in order: the KaiWeiNai revival, used once per run, then the tutorial upgrade
-    /// prompt, then the normal revive UI.
+    /// Handles death in order: the KaiWeiNai revival, used once per run, then a revive coin the run's
+    /// lucky blessings gave, then the tutorial upgrade prompt, then the normal revive UI.
     /// </summary>
     public void HandleDie()
     {
@@ -260,6 +260,12 @@ public class PlayerController : MonoBehaviour
         {
             UISystem.Instance.gameUIMgr.CreateSuperManReve();
             bSupermanActive = true;
+            hInGameScriptCS.ReviveGame();
+        }
+        else if (LuckyBlessingModule.GetInstance().RebirthItemCount > 0)
+        {
+            UISystem.Instance.gameUIMgr.CreateLuckyReve();
+            LuckyBlessingModule.GetInstance().RebirthItemCount--;
             hInGameScriptCS.ReviveGame();
         }
         else if (TutorialManager.Instance.CheckTutorialState(11) && UISystem.Instance.gameLevelUIMgr.IsUpgradeThisCharacter())

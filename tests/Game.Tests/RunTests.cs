@@ -311,6 +311,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALuckyReviveCoinRevivesTheFallenRunnerAndCountsEndWithTheRun()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, 1), 1);
+                LuckyBlessingModule lucky = LuckyBlessingModule.GetInstance();
+                lucky.LifeItemCount = lucky.RebirthItemCount = 1;
+                EnterMission(game, "LevelItem02");
+                Assert.Equal(0, lucky.LifeItemCount + lucky.RebirthItemCount);
+
+                // Lucky pick-ups until one gives a revive coin; the fall into level 2's pit spends it under the lucky mark.
+                for (int i = 0; i < 30 && lucky.RebirthItemCount == 0; i++)
+                    GameDataManager.Instance.hPowerupsMainControllerCS.collectedPowerup((int)PowerUps.LuckyBlessing);
+                Assert.Equal(1, lucky.RebirthItemCount);
+                game.Run("swipe left", "wait 8");
+                Assert.Equal(0, lucky.RebirthItemCount);
+                Assert.True(GameDataManager.Instance.hInGameScriptCS.isGameRun());
+                Assert.True(GameSession.Active("UISystem/Root/GameUI/Game/PetSkillParent/Reve_lucky(Clone)"));
+            }
+        }
+
+        [Fact]
         public void ChosenPetFollowsTheRunnerAndItsSkillCallsTheMagnet()
         {
             using (var game = new GameSession())
