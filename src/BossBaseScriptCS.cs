@@ -3,15 +3,21 @@ using System.Collections;
 
 /// <summary>
 /// A boss that runs ahead of the player and is beaten by projectiles the player kicks back at it.
-/// Each hit (AttackBoss) costs one hit point.
+/// Each hit (AttackBoss) costs one hit point. Its hit points and attacks are its BossBehavior at
+/// the level its meetings have raised it to.
 /// </summary>
 public class BossBaseScriptCS : MonoBehaviour
 {
-	private int maxHp = 3;
 	/// <summary>
 	/// How far ahead of the player (in x) the boss keeps while it is alive.
 	/// </summary>
 	private float fLeadDistance = 260f;
+	/// <summary>
+	/// How far ahead of the player (in x) its obstacles and weapons land.
+	/// </summary>
+	private float fThrowDistance = 200f;
+	private BossBehavior behavior;
+	private float fAttackTimer;
 	[HideInInspector]
 	public int hp;
 	protected Transform tPlayer;
@@ -26,12 +32,23 @@ public class BossBaseScriptCS : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A (re)placed boss starts the fight afresh.
+	/// A (re)placed boss is the chapter's boss met once more, and starts the fight afresh.
 	/// </summary>
 	protected virtual void OnEnable()
 	{
-		hp = maxHp;
-		GameDataManager.Instance.hBossScriptCS = this;
+		GameDataManager data = GameDataManager.Instance;
+		data.bossType = (BossType)MapModule.Instance.GetBossId(UISystem.Instance.selectLevelUIMgr.getScene());
+		BossEncounter encounter = data.bossEncounter.Find(delegate(BossEncounter o) { return o.id == (int)data.bossType; });
+		if (encounter == null)
+		{
+			encounter = new BossEncounter((int)data.bossType, 0);
+			data.bossEncounter.Add(encounter);
+		}
+		encounter.times++;
+		behavior = MapModule.Instance.GetBossBehavior((int)data.bossType, data.GetCurrentBossLevel((int)data.bossType));
+		hp = behavior.hp;
+		fAttackTimer = 0f;
+		data.hBossScriptCS = this;
 	}
 
 	void Update()
@@ -45,11 +62,47 @@ public class BossBaseScriptCS : MonoBehaviour
 		if (transform.position.x < fTargetX)
 		{
 			transform.position = new Vector3(fTargetX, transform.position.y, transform.position.z);
+			Attack();
 		}
 	}
 
+	/// <summary>
+	/// While it keeps ahead of the player, at the frequency (seconds) of the AttackState for the
+	/// run's difficulty it lays its obstacles in random lanes ahead and, by the weapon chance (in
+	/// percent), a weapon in the player's lane for the player to kick back.
+	/// </summary>
+	private void Attack()
+	{
+		PatchesRandomizerCS randomizer = GameDataManager.Instance.hPatchesRandomizerCS;
+		BossBehavior.AttackState attack = randomizer.patchLevel == PatchLevel.Hard ? behavior.attackHard
+			: (randomizer.patchLevel == PatchLevel.Medium ? behavior.attackMedium : behavior.attackSimple);
+		fAttackTimer += Time.deltaTime;
+		if (fAttackTimer < attack.frequency)
+		{
+			return;
+		}
+		fAttackTimer = 0f;
+		float x = tPlayer.position.x + fThrowDistance;
+		for (int i = 1; i <= attack.createObjectNum; i++)
+		{
+			randomizer.PlaceBossObject(behavior.createObstacle[Random.Range(0, behavior.createObstacle.Count)], x + i * 30f, Random.Range(-1, 2) * 20f);
+		}
+		if (Random.Range(0, 100) < attack.createWeaponPro)
+		{
+			float z = (1 - GameDataManager.Instance.hControllerScriptCS.LanePosition) * 20f;
+			randomizer.PlaceBossObject(behavior.createWeapon[Random.Range(0, behavior.createWeapon.Count)], x, z);
+		}
+	}
+
+	/// <summary>
+	/// A projectile kicked after the boss is beaten (its weapons still lie ahead) hits nothing.
+	/// </summary>
 	public virtual IEnumerator AttackBoss()
 	{
+		if (hp <= 0)
+		{
+			yield break;
+		}
 		hp--;
 		AudioManager.Instance.PlaySound(AudioManager.AudioName.se_hit_boss01, false, 0f);
 		bossAnimator.SetInteger("state", 2);

@@ -20,7 +20,7 @@ public class GameDataManager
     public TextMesh highscoreRecord1;
     public TextMesh highscoreRecord2;
 
-    public List<BossEncounter> bossEncounter;
+    public List<BossEncounter> bossEncounter = new List<BossEncounter>();
 
     public Transform tPlayer;
     public Skybox skyBox;

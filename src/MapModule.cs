@@ -4,7 +4,8 @@ using System.Xml;
 
 /// <summary>
 /// 任务模式地图: the chapters of mission mode (Xml/MissionMap), each with the boss met there and
-/// the highest level that boss reaches. The missions of each chapter are in MissionConfig.
+/// the highest level that boss reaches, and each boss's behaviour per level (Xml/BossBehavior).
+/// The missions of each chapter are in MissionConfig.
 /// </summary>
 public class MapModule
 {
@@ -29,6 +30,8 @@ public class MapModule
     }
 
     private Dictionary<int, MapData> mapDic = new Dictionary<int, MapData>();
+    // <"bossId_level", behaviour>
+    private Dictionary<string, BossBehavior> bossDic = new Dictionary<string, BossBehavior>();
 
     public void Init()
     {
@@ -50,6 +53,57 @@ public class MapModule
             map.maxBossLevel = int.Parse(element.GetAttribute("MaxBossLevel"));
             mapDic[map.id] = map;
         }
+
+        bossDic.Clear();
+        textAsset = Resources.Load("Xml/" + GlobalConst.XML_DIR_BOSS_BEHAVIOR) as TextAsset;
+        xmlDoc.LoadXml(textAsset.text);
+        foreach (XmlElement element in xmlDoc.GetElementsByTagName("Boss"))
+        {
+            BossBehavior boss = new BossBehavior();
+            boss.bossId = int.Parse(element.GetAttribute("Id"));
+            boss.level = int.Parse(element.GetAttribute("Level"));
+            boss.hp = int.Parse(element.GetAttribute("Hp"));
+            boss.createObstacle = ReadObjects(element.GetAttribute("Obstacles"));
+            boss.createWeapon = ReadObjects(element.GetAttribute("Weapons"));
+            boss.attackSimple = ReadAttack(element["Simple"]);
+            boss.attackMedium = ReadAttack(element["Medium"]);
+            boss.attackHard = ReadAttack(element["Hard"]);
+            bossDic[boss.bossId + "_" + boss.level] = boss;
+        }
+    }
+
+    /// <summary>
+    /// "uid,uid": the layout's elements (their uid in Xml/PatchLayout) a boss creates.
+    /// </summary>
+    private static List<MapObject> ReadObjects(string uids)
+    {
+        List<MapObject> objects = new List<MapObject>();
+        foreach (string uid in uids.Split(','))
+        {
+            MapObject obj = new MapObject();
+            obj.uid = int.Parse(uid);
+            objects.Add(obj);
+        }
+        return objects;
+    }
+
+    private static BossBehavior.AttackState ReadAttack(XmlElement element)
+    {
+        BossBehavior.AttackState attack = new BossBehavior.AttackState();
+        attack.frequency = float.Parse(element.GetAttribute("Frequency"));
+        attack.createWeaponPro = int.Parse(element.GetAttribute("WeaponPro"));
+        attack.createObjectNum = int.Parse(element.GetAttribute("ObjectNum"));
+        return attack;
+    }
+
+    public int GetBossId(int mapId)
+    {
+        return mapDic[mapId].bossId;
+    }
+
+    public BossBehavior GetBossBehavior(int bossId, int level)
+    {
+        return bossDic[bossId + "_" + level];
     }
 
     /// <summary>

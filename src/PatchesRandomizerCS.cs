@@ -63,6 +63,10 @@ public class PatchesRandomizerCS : MonoBehaviour
 	}
 
 	private Dictionary<string, ElementDef> elementDefs = new Dictionary<string, ElementDef>();
+	/// <summary>
+	/// Element names by their uid, which a boss's MapObjects name (Xml/BossBehavior).
+	/// </summary>
+	private Dictionary<int, string> elementNames = new Dictionary<int, string>();
 	private List<PatchDef> patchDefs = new List<PatchDef>();
 	private Dictionary<string, List<int>> levelPatches = new Dictionary<string, List<int>>();
 	private Dictionary<string, Queue<GameObject>> elementPool = new Dictionary<string, Queue<GameObject>>();
@@ -76,6 +80,11 @@ public class PatchesRandomizerCS : MonoBehaviour
 	private float fCourseEndX;
 	private int iNextOrderIndex;
 	private bool bMission;
+	/// <summary>
+	/// The level of the patch laid last: the run's difficulty, which picks a boss's AttackState.
+	/// </summary>
+	[HideInInspector]
+	public PatchLevel patchLevel;
 
 	void Awake()
 	{
@@ -135,6 +144,10 @@ public class PatchesRandomizerCS : MonoBehaviour
 				def.direction = (MovingObstacle.MoveDirection)System.Enum.Parse(typeof(MovingObstacle.MoveDirection), node.GetAttribute("direction"));
 			}
 			elementDefs[def.name] = def;
+			if (node.HasAttribute("uid"))
+			{
+				elementNames[int.Parse(node.GetAttribute("uid"))] = def.name;
+			}
 		}
 
 		foreach (XmlElement node in xmlDoc.GetElementsByTagName("Patch"))
@@ -260,6 +273,7 @@ public class PatchesRandomizerCS : MonoBehaviour
 		while (fNextPatchX < tPlayer.position.x + fLayAhead)
 		{
 			PatchDef patch = NextPatch();
+			patchLevel = patch.level;
 			placedPatches.Add(PlacePatch(patch, fNextPatchX));
 			fNextPatchX += patch.length;
 		}
@@ -339,6 +353,20 @@ public class PatchesRandomizerCS : MonoBehaviour
 			}
 		}
 		return placed;
+	}
+
+	/// <summary>
+	/// Lays an element a boss creates on the ground at (x, z), with the patch there, which clears it;
+	/// none over a pit.
+	/// </summary>
+	public void PlaceBossObject(MapObject obj, float x, float z)
+	{
+		float y;
+		PlacedPatch patch = placedPatches.Find(delegate(PlacedPatch p) { return x >= p.startX && x < p.endX; });
+		if (patch != null && GetGroundHeight(x, z, float.MaxValue, out y))
+		{
+			patch.elements.Add(PlaceElement(elementNames[obj.uid], new Vector3(x, y, z), 0f));
+		}
 	}
 
 	private GameObject PlaceGround(float x, float length, float top)

@@ -259,17 +259,21 @@ namespace Game.Tests
                 Assert.Equal(80, PlayerModule.Instance.GetDiamond());
                 Assert.True(GameDataManager.Instance.hInGameScriptCS.isGameRun());
                 // Kept on the middle lane (the bumpers carry it over the pits) to the boss at the end.
+                int hpAtMeeting = 0;
                 for (int i = 0; i < 120 && !UISystem.Instance.IsOpening(MissionResultUI.UIName); i++)
                 {
+                    if (hpAtMeeting == 0 && GameDataManager.Instance.hBossScriptCS != null) hpAtMeeting = GameDataManager.Instance.hBossScriptCS.hp;
                     if (GameDataManager.Instance.hInGameScriptCS.isLifeZero())
                         game.Run("wait 2", "click UISystem/Root/GameUI/Revive/Anim/ConfirmButton");
                     else if (Runner.LanePosition != 1)
                         game.Run(Runner.LanePosition == 0 ? "swipe right" : "swipe left");
                     game.Run("wait 0.5");
                 }
-                // The boss came with the last stretch and was beaten by the kicked projectiles; the course end wins.
-                BossBaseScriptCS boss = GameDataManager.Instance.hBossScriptCS;
-                Assert.NotNull(boss);
+                // The boss came with the last stretch: chapter 1's Doctor, met once, so at level 1 with that level's
+                // 2 hit points (Xml/BossBehavior); it was beaten by the projectiles it laid itself and the runner
+                // kicked back (the layout lays none); the course end wins.
+                Assert.Equal(1, GameDataManager.Instance.GetCurrentBossLevel((int)BossType.Doctor));
+                Assert.Equal(2, hpAtMeeting);
                 Assert.Equal(1, GameEvent.GetEventCount("DefeatBoss"));
                 Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
             }
