@@ -280,6 +280,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LevelThreeIsWonByARunThatCollectsWell()
+        {
+            using (var game = new GameSession())
+            {
+                game.Run("wait 8");
+                for (int level = 1; level <= 2; level++)
+                    MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, level), 1);
+                game.Player.Boot();
+                game.Run("wait 8");
+                // The middle lane's coins, then on the left the coins and the red packet, to the course end.
+                EnterMission(game, "LevelItem03");
+                game.Run("swipe left", "wait 15");
+                Assert.True(UISystem.Instance.IsOpening(MissionResultUI.UIName));
+                Assert.True(MissionModule.GetInstance().GetMissionPreview(1, 3).currentStar > 0);
+            }
+        }
+
+        [Fact]
         public void HelmetAbsorbsAHitInvincibilityEndsAndALuckyBlessingIsDrawnFromItsTable()
         {
             using (var game = new GameSession())
