@@ -169,6 +169,7 @@ public abstract class BaseTable
         int uniqueID= this.GetInt("CF", 10000);
         uniqueID++;
         this.SetValue("CF", uniqueID);
+        this.Save();
 
         return (ulong)uniqueID;
     }

@@ -54,19 +54,24 @@ namespace Game.Tests
         {
             using (var game = ToCharacterSelect())
             {
-                FragmentModule.GetInstance().SetFragmentNum(1103, 25);
-                game.Run("click " + Select + "Middle/RightBtn", "wait 2", "click " + Select + "BottomBar/Bottom/UpgradeBtn", "wait 1");
+                // After a first session that saved nothing to the user table, the new character's uid is its own.
+                Restart(game);
+                FragmentModule.GetInstance().SetFragmentNum(1103, 35);
+                game.Run("click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/MissionEnterButton", "wait 3",
+                    "click " + Select + "Middle/RightBtn", "wait 2", "click " + Select + "BottomBar/Bottom/UpgradeBtn", "wait 1");
                 Assert.True(CharacterModule.Instance.FindCharacter(10002));
-                Assert.Equal(5, FragmentModule.GetInstance().GetCurrentFragmentNum(1103));
+                Assert.Equal(15, FragmentModule.GetInstance().GetCurrentFragmentNum(1103));
                 Assert.Equal("升级", game.Label("UpgradeBtn/Label"));
 
                 game.Run("click " + Select + "Middle/RightBtn", "wait 2", "click " + Select + "BottomBar/Bottom/UpgradeBtn", "wait 1");
                 Assert.Equal("花费15元购买凯威奶？", game.Label("MsgBoxUI/Info"));
                 game.Run("click " + MsgConfirm, "wait 1");
                 Assert.False(CharacterModule.Instance.FindCharacter(10003));
+                game.Run("click " + Select + "Middle/LeftBtn", "wait 2", "click " + Select + "BottomBar/Bottom/UpgradeBtn", "wait 2",
+                    "click " + Upgrade + "UpgradeButton", "wait 1");
 
                 Restart(game);
-                Assert.True(CharacterModule.Instance.FindCharacter(10002));
+                Assert.Equal(2, CharacterModule.Instance.GetCharacter(10002).level);
                 Assert.Equal(5, FragmentModule.GetInstance().GetCurrentFragmentNum(1103));
             }
         }
