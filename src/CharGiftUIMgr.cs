@@ -83,6 +83,7 @@ public class CharGiftUIMgr : BaseUIMgr
     public override void Open()
     {
         PanelAnim(charGiftUI.giftAnim, 0.4f, new Vector3(-400f, 0f, 0f), Vector3.zero);
+        UpdateTimeInfo();
 
         // The button label is hidden when PayKeyFlag is set and shown otherwise.
         if (GlobalConst.PayKeyFlag)

@@ -117,6 +117,10 @@ namespace Game.Tests
                 game.Run("wait 3");
                 Assert.True(UISystem.Instance.IsOpening(CharGiftUI.UIName));
                 Assert.NotEqual(left, game.Label("CharsGiftBtn/LabelTime"));
+                string time = game.Label("Anim/BuyBtn/LabelTime");
+                game.Run("wait 2");
+                Assert.StartsWith("2天23时59分", game.Label("Anim/BuyBtn/LabelTime"));
+                Assert.NotEqual(time, game.Label("Anim/BuyBtn/LabelTime"));
 
                 game.Run("click UISystem/Root/CharGiftUI/Anim/BuyBtn", "wait 1");
                 Assert.Equal(2, CharacterModule.Instance.GetCharacters().Count);
