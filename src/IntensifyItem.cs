@@ -182,6 +182,7 @@ public class IntensifyItem : MonoBehaviour {
         {
             upgradeClickEvent(id);
             UISystem.Instance.intensifyUIMgr.SetActivePropsItem();
+            UISystem.Instance.topStatusUIMgr.UpdateCurrency();
         }
     }
 

@@ -254,6 +254,7 @@ namespace Game.Tests
                 Assert.Equal(15, FragmentModule.GetInstance().GetCurrentFragmentNum(1100));
                 Assert.Equal(1, FragmentModule.GetInstance().GetCurrentFragmentNum(1011));
                 Assert.Equal(0, PlayerModule.Instance.GetGold());
+                Assert.Equal("0", game.Label("TopStatusUI/Main/Gold/Value"));
             }
         }
     }
