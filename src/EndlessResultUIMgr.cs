@@ -263,7 +263,7 @@ public class EndlessResultUIMgr : BaseUIMgr
 			PlayerModule.Instance.SetBestDistanceRecord (m_CurrentDistance);	//更新最佳距离
 			SetBestDistance (m_CurrentDistance);
 			// Rank info is pushed only on a new best distance.
-			RankListManager.GetInstance ().UpdatePlayerRankInfo (MoneyAndScoreControll.GetInstance ().GetScoreAddition ());
+			RankListManager.GetInstance ().UpdatePlayerRankInfo (m_CurrentScore);
 			//播放缩放动画
 			endlessResultUI.ts_NewRecord.gameObject.SetActive (true);
 			endlessResultUI.ts_NewRecord.SetOnFinished (new EventDelegate(() => {

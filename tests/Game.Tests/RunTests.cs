@@ -235,6 +235,8 @@ namespace Game.Tests
                 game.Run("click UISystem/Root/EndlessResultUI/ButtonContinue", "wait 4");
                 Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
                 Assert.Contains(meters.ToString(), GameDataManager.Instance.highscoreRecord1.text);
+                game.Run("click UISystem/Root/MenuUI/Rank/Anim/CloseButton", "click UISystem/Root/MenuUI/Menu/BottomBar/RankingButton", "wait 1");
+                Assert.Equal(score.ToString("N0"), game.Label("PartnerRankItem(Clone)/Score"));
             }
         }
 
