@@ -54,19 +54,24 @@ namespace Game.Tests
         {
             using (var game = ToCharacterSelect())
             {
-                FragmentModule.GetInstance().SetFragmentNum(1103, 25);
-                game.Run("click " + Select + "Middle/RightBtn", "wait 2", "click " + Select + "BottomBar/Bottom/UpgradeBtn", "wait 1");
+                // After a first session that saved nothing to the user table, the new character's uid is its own.
+                Restart(game);
+                FragmentModule.GetInstance().SetFragmentNum(1103, 35);
+                game.Run("click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/MissionEnterButton", "wait 3",
+                    "click " + Select + "Middle/RightBtn", "wait 2", "click " + Select + "BottomBar/Bottom/UpgradeBtn", "wait 1");
                 Assert.True(CharacterModule.Instance.FindCharacter(10002));
-                Assert.Equal(5, FragmentModule.GetInstance().GetCurrentFragmentNum(1103));
+                Assert.Equal(15, FragmentModule.GetInstance().GetCurrentFragmentNum(1103));
                 Assert.Equal("升级", game.Label("UpgradeBtn/Label"));
 
                 game.Run("click " + Select + "Middle/RightBtn", "wait 2", "click " + Select + "BottomBar/Bottom/UpgradeBtn", "wait 1");
                 Assert.Equal("花费15元购买凯威奶？", game.Label("MsgBoxUI/Info"));
                 game.Run("click " + MsgConfirm, "wait 1");
                 Assert.False(CharacterModule.Instance.FindCharacter(10003));
+                game.Run("click " + Select + "Middle/LeftBtn", "wait 2", "click " + Select + "BottomBar/Bottom/UpgradeBtn", "wait 2",
+                    "click " + Upgrade + "UpgradeButton", "wait 1");
 
                 Restart(game);
-                Assert.True(CharacterModule.Instance.FindCharacter(10002));
+                Assert.Equal(2, CharacterModule.Instance.GetCharacter(10002).level);
                 Assert.Equal(5, FragmentModule.GetInstance().GetCurrentFragmentNum(1103));
             }
         }
@@ -112,6 +117,10 @@ namespace Game.Tests
                 game.Run("wait 3");
                 Assert.True(UISystem.Instance.IsOpening(CharGiftUI.UIName));
                 Assert.NotEqual(left, game.Label("CharsGiftBtn/LabelTime"));
+                string time = game.Label("Anim/BuyBtn/LabelTime");
+                game.Run("wait 2");
+                Assert.StartsWith("2天23时59分", game.Label("Anim/BuyBtn/LabelTime"));
+                Assert.NotEqual(time, game.Label("Anim/BuyBtn/LabelTime"));
 
                 game.Run("click UISystem/Root/CharGiftUI/Anim/BuyBtn", "wait 1");
                 Assert.Equal(2, CharacterModule.Instance.GetCharacters().Count);
@@ -245,6 +254,7 @@ namespace Game.Tests
                 Assert.Equal(15, FragmentModule.GetInstance().GetCurrentFragmentNum(1100));
                 Assert.Equal(1, FragmentModule.GetInstance().GetCurrentFragmentNum(1011));
                 Assert.Equal(0, PlayerModule.Instance.GetGold());
+                Assert.Equal("0", game.Label("TopStatusUI/Main/Gold/Value"));
             }
         }
     }
