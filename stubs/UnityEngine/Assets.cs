@@ -103,7 +103,14 @@ namespace UnityEngine
         {
             string last = path.TrimEnd('/').Split('/').Last();
             if (type == typeof(Object) || type == typeof(GameObject))
-                return new GameObject(last, false, true);
+            {
+                GameObject go = new GameObject(last, false, true);
+                // A UI prefab carries the game's script of its own name (UI/Item/AdventureItem: AdventureItem).
+                Type script = !path.StartsWith("UI/") ? null : AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(last))
+                    .FirstOrDefault(t => t != null && t.IsSubclassOf(typeof(MonoBehaviour)));
+                if (script != null) go.AddComponent(script);
+                return go;
+            }
             if (typeof(Component).IsAssignableFrom(type))
             {
                 GameObject go = new GameObject(last, false, true);

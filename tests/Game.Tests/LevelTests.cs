@@ -183,7 +183,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGiftBagOpensTheOfferTheSaveCallsForAndBuyingStaysUnpaid()
+        public void TheBonusBoxOpensTheLotteryAndTheGiftBagTheOfferTheSaveCallsForAndBuyingStaysUnpaid()
         {
             using (var game = new GameSession())
             {
@@ -191,6 +191,10 @@ namespace Game.Tests
                 // All three gifts taken: the player pack.
                 ShopModule.Instance.goodGiftConfig.GoodGiftStatFlag = GoodGiftConfig.GoodGiftStat.OneGetTwoGetThreeGet;
                 OpenMap(game);
+                game.Run("click " + Map + "Scroll View/UIGrid/AdventureItem(Clone)", "wait 2");
+                Assert.True(UISystem.Instance.IsOpening(LotteryUI.UIName));
+                game.Run("click UISystem/Root/TopStatusUI/Main/BackButton", "wait 1");
+                Assert.False(UISystem.Instance.IsOpening(LotteryUI.UIName));
                 game.Run("click " + Map + "GiftBagBtn", "wait 1");
                 Assert.True(UISystem.Instance.IsOpening(GoodGiftPlayerUI.UIName));
 
