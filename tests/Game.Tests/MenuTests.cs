@@ -44,8 +44,9 @@ namespace Game.Tests
                 PlayerModule.Instance.SetAttendanceTime(DateTime.Now.AddDays(-1));
                 game.Player.Boot();
                 game.Run("wait 8", Day(1), Day(2), "wait 1");
-                Assert.Equal(gold + 2500, PlayerModule.Instance.GetGold());
+                Assert.Equal(gold + 1000, PlayerModule.Instance.GetGold());
                 Assert.Equal(1, ActiveItemModule.Instance.GetCurrentNum(ActiveItemType.Magnet));
+                Assert.Equal("磁铁", game.Label("SuccessPanel/PrizeInfo/Name")); // the day's tile: 磁铁x1
             }
         }
 
