@@ -72,6 +72,13 @@ namespace Game.Tests
                 game.Run("wait 8", "click " + Menu + "VipButton", "wait 3");
                 Assert.Equal(2, PlayerModule.Instance.iVipReceiveTimes);
                 Assert.Equal("", game.Label("SuccessPanel/Effect/VipRewardItem01/Num"));
+
+                // Level 3 gives the pet, which its text names and level 2's does not.
+                ShopModule.Instance.UpdateRechargeRecord(40);
+                game.Run("click UISystem/Root/VipUI/Animation/CloseButton", "wait 1", "click " + Menu + "VipButton", "wait 3");
+                Assert.True(PetModule.Instance.HasPet(20002));
+                Assert.Contains("宠物哈姆", ShopModule.Instance.vipConfig.GetVipDataById(2).reward_chij);
+                Assert.DoesNotContain("宠物", ShopModule.Instance.vipConfig.GetVipDataById(1).reward_chij);
             }
         }
 
