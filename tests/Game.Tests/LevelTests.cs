@@ -106,6 +106,11 @@ namespace Game.Tests
                 game.Run("click " + Map + "SelectScene/Scene_01/Bg_01", "wait 2");
                 Assert.Equal(1, UISystem.Instance.selectLevelUIMgr.getScene());
                 Assert.Equal("幸福街道", game.Label("Top/SceneTitle/Value"));
+                // 48 stars and chapter 2 done: chapter 3 opens with its ten missions.
+                SaveStars(2, 10, 2);
+                game.Run("click " + Map + "SelectScene/Scene_03/Bg_03", "wait 2");
+                Assert.Equal("幸福社区", game.Label("Top/SceneTitle/Value"));
+                Assert.Equal("10", game.Label("UIGrid/LevelItem10/Value"));
 
                 Assert.True(game.Player.Click(Map + "Top/EnterEndlessBtn"));
                 game.Player.Wait(4f);
