@@ -6,7 +6,7 @@ public enum GameRewardItemType
 	Money2,
 	Money3,
 	/// <summary>
-	/// None is 5, last; the zero default is Item.
+	/// None is 5; the zero default is Item.
 	/// </summary>
 	None,
 	ActiveItem
