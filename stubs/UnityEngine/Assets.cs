@@ -16,8 +16,6 @@ namespace UnityEngine
         public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes) { data = bytes; }
 
-        public byte[] bytes { get { return data; } }
-
         public string text
         {
             get

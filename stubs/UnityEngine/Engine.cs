@@ -23,9 +23,6 @@ namespace UnityEngine
         internal static int frame;
         internal static float time, unscaledTime, deltaTime, unscaledDeltaTime, timeScale = 1f;
         internal static System.Random Rng = new System.Random(0);
-        internal static int Seed;
-
-        internal static void SetSeed(int s) { Seed = s; Rng = new System.Random(s); }
 
         class InvokeTimer
         {
@@ -622,7 +619,7 @@ namespace UnityEngine
             frame = 0;
             time = unscaledTime = deltaTime = unscaledDeltaTime = 0f;
             timeScale = 1f;
-            SetSeed(Seed);
+            Rng = new System.Random(0);
             Input.Reset();
             Screen.Reset();
             PlayerPrefs.DropCache();

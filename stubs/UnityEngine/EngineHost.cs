@@ -64,10 +64,6 @@ namespace UnityEngine
             return p;
         }
 
-        // Seed of UnityEngine.Random (applied now and at every Reset).
-        public static void Seed(int seed) { Engine.SetSeed(seed); }
-
-
         // Down during the next frame only.
         public static void PressKey(KeyCode key) { Input.pendingKeys.Add(key); }
 

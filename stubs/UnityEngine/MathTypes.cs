@@ -75,7 +75,7 @@ namespace UnityEngine
         internal static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
     }
 
-    // Random numbers from one generator the host can seed (EngineHost.Seed).
+    // Random numbers from one generator, seeded alike at every restart.
     public static class Random
     {
         public static int Range(int min, int max)

@@ -78,7 +78,6 @@ namespace UnityEngine
         public bool isDone { get { return done; } }
         public float progress { get { return done ? 1f : 0f; } }
         public string error { get { return done ? failure : null; } }
-        public byte[] bytes { get { return done && result != null ? result : new byte[0]; } }
 
         public string text
         {
