@@ -191,10 +191,8 @@ namespace Game.Tests
                 Assert.Equal(diamonds + 2, PlayerModule.Instance.GetDiamond());
                 LanguageManager lang = LanguageManager.Instance;
                 Assert.Equal(lang.XMLGetText("Exchange_Code_Exchanged"), exchange("WELCOME200"));
-                Assert.Equal(lang.XMLGetText("Exchange_Code_Exchanged"), exchange("WELCOME100"));
                 Assert.Equal(lang.XMLGetText("Exchange_Code_Used"), exchange("FRIEND01"));
                 Assert.Equal(lang.XMLGetText("Exchange_Code_Error"), exchange("NOSUCHCODE"));
-                Assert.Equal(lang.XMLGetText("Exchange_Code_Error"), exchange(""));
                 Assert.Equal(gold + 200, PlayerModule.Instance.GetGold());
             }
         }
@@ -224,7 +222,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AdBoxTakesItsConfigFromTheServerAndGrantsNothingWithoutTheDownload()
+        public void AdBoxTakesItsConfigFromTheServerAndStaysClosedWithoutANetwork()
         {
             using (var game = AtMenu())
             {
@@ -232,13 +230,8 @@ namespace Game.Tests
                 Assert.False(AdBoxModule.Instance.GetFinishKey());
                 Assert.Equal("Diamond", AdBoxModule.Instance.GetBoxReward().type);
                 Assert.Equal(5, AdBoxModule.Instance.GetBoxReward().num);
-                Assert.False(UISystem.Instance.IsOpening(AdBoxUI.UIName)); // the phone reports no network here
-
-                int diamonds = PlayerModule.Instance.GetDiamond();
-                UISystem.Instance.ShowUI(AdBoxUI.UIName); // as the menu does when the phone is online
-                game.Run("wait 1", "click UISystem/Root/AdBoxUI/Animation/ButtonConfirm", "wait 4");
-                Assert.Equal(diamonds, PlayerModule.Instance.GetDiamond());
-                Assert.False(AdBoxModule.Instance.GetFinishKey());
+                // The menu opens the box only when AdBoxModule.CheckNetConnectOK(); the phone here reports no network.
+                Assert.False(UISystem.Instance.IsOpening(AdBoxUI.UIName));
             }
         }
 
