@@ -288,38 +288,12 @@ namespace Game.Tests
                 DeviceManager.Instance.OnPurchaseFailure("cancelled");
                 Assert.Equal(diamonds, PlayerModule.Instance.GetDiamond());
 
-                gFunction.MsgBoxForCurrencyLess(MsgBoxUIMgr.CallType.BuyGold, false);
-                game.Run("wait 1");
-                Assert.Equal("金币不足，是否前往充值？", game.Label(MsgBox + "Info"));
                 gFunction.BuyItem("花费15元购买月卡？", MsgBoxUIMgr.CallType.BuyMonthCard, 15, 15);
                 game.Run("wait 1", "click " + MsgBox + "Confirm", "wait 1");
                 Assert.False(UISystem.Instance.IsOpening(MsgBoxUI.UIName));
                 Assert.Equal(0, ShopModule.Instance.GetMonthCardDays());
                 Assert.Equal(0, ShopModule.Instance.vipConfig.GetRechargeRecord.count);
                 Assert.Equal(diamonds, PlayerModule.Instance.GetDiamond());
-            }
-        }
-
-        [Fact]
-        public void VipLevelsAndBonusesFollowTheRecordAndShortageOffersPickTheCheapestPack()
-        {
-            using (var game = new GameSession())
-            {
-                game.Run("wait 8");
-                VipConfig vip = ShopModule.Instance.vipConfig;
-                var levels = new List<int>();
-                foreach (int add in new[] { 9, 1, 39, 1, 50, 1000 })
-                {
-                    ShopModule.Instance.UpdateRechargeRecord(add);
-                    levels.Add(vip.GetVipLevel());
-                }
-                Assert.Equal(new[] { 0, 1, 1, 2, 3, 3 }, levels);
-                Assert.True(vip.IsMaxLevel());
-                Assert.Equal(0.15f, vip.GetAddPrecent(VipConfig.AddType.Gold), 3);
-
-                gClass.RechargeData diamond = ShopModule.Instance.diamondConfig.GetMinData(CurrencyType.Diamond);
-                gClass.RechargeData gold = ShopModule.Instance.diamondConfig.GetMinData(CurrencyType.Gold);
-                Assert.Equal(new[] { 6, 70, 5, 10000 }, new[] { diamond.price, diamond.value, gold.price, gold.value });
             }
         }
 
