@@ -106,6 +106,11 @@ namespace Game.Tests
                 game.Run("click " + Map + "SelectScene/Scene_01/Bg_01", "wait 2");
                 Assert.Equal(1, UISystem.Instance.selectLevelUIMgr.getScene());
                 Assert.Equal("幸福街道", game.Label("Top/SceneTitle/Value"));
+                // 48 stars and chapter 2 done: chapter 3 opens with its ten missions.
+                SaveStars(2, 10, 2);
+                game.Run("click " + Map + "SelectScene/Scene_03/Bg_03", "wait 2");
+                Assert.Equal("幸福社区", game.Label("Top/SceneTitle/Value"));
+                Assert.Equal("10", game.Label("UIGrid/LevelItem10/Value"));
 
                 Assert.True(game.Player.Click(Map + "Top/EnterEndlessBtn"));
                 game.Player.Wait(4f);
@@ -183,7 +188,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGiftBagOpensTheOfferTheSaveCallsForAndBuyingStaysUnpaid()
+        public void TheBonusBoxOpensTheLotteryAndTheGiftBagTheOfferTheSaveCallsForAndBuyingStaysUnpaid()
         {
             using (var game = new GameSession())
             {
@@ -191,6 +196,10 @@ namespace Game.Tests
                 // All three gifts taken: the player pack.
                 ShopModule.Instance.goodGiftConfig.GoodGiftStatFlag = GoodGiftConfig.GoodGiftStat.OneGetTwoGetThreeGet;
                 OpenMap(game);
+                game.Run("click " + Map + "Scroll View/UIGrid/AdventureItem(Clone)", "wait 2");
+                Assert.True(UISystem.Instance.IsOpening(LotteryUI.UIName));
+                game.Run("click UISystem/Root/TopStatusUI/Main/BackButton", "wait 1");
+                Assert.False(UISystem.Instance.IsOpening(LotteryUI.UIName));
                 game.Run("click " + Map + "GiftBagBtn", "wait 1");
                 Assert.True(UISystem.Instance.IsOpening(GoodGiftPlayerUI.UIName));
 
