@@ -21,6 +21,13 @@ namespace Game.Tests
 
         static ControllerScriptCS Runner { get { return GameDataManager.Instance.hControllerScriptCS; } }
 
+        // Chapter 1's first levels saved with a star, as a won run saves them.
+        static void WinLevels(int count)
+        {
+            for (int level = 1; level <= count; level++)
+                MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, level), 1);
+        }
+
         [Fact]
         public void MissionRunSteersCollectsAndEndsWithStarsAndGold()
         {
@@ -250,8 +257,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.Run("wait 8");
-                for (int level = 1; level <= 3; level++)
-                    MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, level), 1);
+                WinLevels(3);
                 PlayerModule.Instance.HandleDiamond(100, true);
                 game.Player.Boot();
                 game.Run("wait 8");
@@ -291,8 +297,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.Run("wait 8");
-                for (int level = 1; level <= 2; level++)
-                    MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, level), 1);
+                WinLevels(2);
                 game.Player.Boot();
                 game.Run("wait 8");
                 // The middle lane's coins, then on the left the coins and the red packet, to the course end.
@@ -309,7 +314,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.Run("wait 8");
-                MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, 1), 1);
+                WinLevels(1);
                 EnterMission(game, "LevelItem02");
                 PowerupsMainControllerCS powerups = GameDataManager.Instance.hPowerupsMainControllerCS;
                 ActiveItemModule.Instance.AddActiveItem(ActiveItemType.ProtectiveCap, 1);
@@ -340,7 +345,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.Run("wait 8");
-                MissionModule.GetInstance().UpdateMissionStatus(MissionModule.GetInstance().GetMissionData(1, 1), 1);
+                WinLevels(1);
                 LuckyBlessingModule lucky = LuckyBlessingModule.GetInstance();
                 lucky.LifeItemCount = lucky.RebirthItemCount = 1;
                 EnterMission(game, "LevelItem02");
