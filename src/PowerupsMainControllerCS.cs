@@ -823,9 +823,10 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		AudioManager.Instance.PlaySound(AudioManager.AudioName.se_eat_props,false, 0f);
 		AudioManager.Instance.PlaySound(AudioManager.AudioName.se_props_collection,false, 0f);
 		
+		int lives = LuckyBlessingModule.GetInstance().LifeItemCount;
 		LuckyBlessingModule.GetInstance().RandomBlessing();
 
-		hInGameScriptCS.IncreaseLife(LuckyBlessingModule.GetInstance().LifeItemCount);
+		hInGameScriptCS.IncreaseLife(LuckyBlessingModule.GetInstance().LifeItemCount - lives);
 	}
 	
 	private void ActiveGiftBox()

@@ -340,7 +340,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ALuckyReviveCoinRevivesTheFallenRunnerAndCountsEndWithTheRun()
+        public void ALuckyReviveCoinRevivesTheFallenRunnerALuckyLifeAddsOneAndCountsEndWithTheRun()
         {
             using (var game = new GameSession())
             {
@@ -359,6 +359,16 @@ namespace Game.Tests
                 Assert.Equal(0, lucky.RebirthItemCount);
                 Assert.True(GameDataManager.Instance.hInGameScriptCS.isGameRun());
                 Assert.True(GameSession.Active("UISystem/Root/GameUI/Game/PetSkillParent/Reve_lucky(Clone)"));
+
+                // A pick-up adds the lives of its own draw only: a Life drawn after a Life adds one.
+                InGameScriptCS run = GameDataManager.Instance.hInGameScriptCS;
+                for (int i = 0; i < 200 && lucky.LifeItemCount < 2; i++)
+                {
+                    int lives = run.getCurrentLife(), drawn = lucky.LifeItemCount;
+                    GameDataManager.Instance.hPowerupsMainControllerCS.collectedPowerup((int)PowerUps.LuckyBlessing);
+                    Assert.Equal(lucky.LifeItemCount - drawn, run.getCurrentLife() - lives);
+                }
+                Assert.Equal(2, lucky.LifeItemCount);
             }
         }
 
