@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using System.IO;
 using System.Xml;
@@ -242,16 +243,15 @@ public class ActivityConfig : LoadAssetBundle {
     private void UpdateActivityRecord()
     {
         int receivecount = activityInfoDic.Count;
-        // Only the counts are compared, so a table that both added and removed an activity the
-        // same number of times is not synced.
-        if (receivecount.Equals(receiveRecordDic.Count))
+        // Synced unless the counts match and every activity already has a record.
+        if (receivecount.Equals(receiveRecordDic.Count) && activityInfoDic.Keys.All(receiveRecordDic.ContainsKey))
         {
             return;
         }
         Debug.Log("///<ActivityConfig> Config Count: " + activityInfoDic.Count + " ;Reward Record Count: " + receiveRecordDic.Count);
         xmlPerDoc.Load(CommonFuns.GetPersistentDataPath(xmlPerName));
         XmlElement element = (XmlElement)xmlPerDoc.SelectSingleNode("Activity/ReceiveRecord");
-        if (activityInfoDic.Count > receiveRecordDic.Count)
+        if (!activityInfoDic.Keys.All(receiveRecordDic.ContainsKey))
         {
             foreach (string keys in activityInfoDic.Keys)
             {
@@ -307,7 +307,7 @@ public class ActivityConfig : LoadAssetBundle {
                 }
             }
         }
-        else 
+        if (receiveRecordDic.Count > activityInfoDic.Count)
         {
             foreach (XmlElement ele in element.ChildNodes)
             {
