@@ -266,16 +266,18 @@ public class AudioManager : MonoBehaviour {
 
         if (isMusicTransfer)
         {
-            // Ends every coroutine on this component, including a running LoadSFXList or a pending
-            // fade callback, so only one fade drives the volume.
-            StopAllCoroutines();
+            // Ends the running music fade, including a pending fade callback, so only one fade
+            // drives the volume.
+            if (musicRoutine != null)
+                StopCoroutine(musicRoutine);
             isMusicTransfer=false;
         }
 
-        StartCoroutine(MusicTransfer(audioName));
+        musicRoutine = StartCoroutine(MusicTransfer(audioName));
     }
 
     private bool isMusicTransfer;
+    private Coroutine musicRoutine;
 
     private IEnumerator MusicTransfer(string audioName)
     {
@@ -318,7 +320,7 @@ public class AudioManager : MonoBehaviour {
         // fade.
         if (!BGMAudioSource.isPlaying)
         {
-            StartCoroutine(BGMVolumeTransfer(1, delegate()
+            musicRoutine = StartCoroutine(BGMVolumeTransfer(1, delegate()
             {
                 BGMAudioSource.Play();
             }));
@@ -422,7 +424,7 @@ public class AudioManager : MonoBehaviour {
 
     public void ChangeBgmVolume(float volume)
     {
-        StartCoroutine(BGMVolumeTransfer(volume));
+        musicRoutine = StartCoroutine(BGMVolumeTransfer(volume));
     }
 
     public void StopMusic()
@@ -431,10 +433,11 @@ public class AudioManager : MonoBehaviour {
         {
             if (isMusicTransfer)
             {
-                StopAllCoroutines();
+                if (musicRoutine != null)
+                    StopCoroutine(musicRoutine);
                 isMusicTransfer = false;
             }
-            StartCoroutine(BGMVolumeTransfer(0, delegate()
+            musicRoutine = StartCoroutine(BGMVolumeTransfer(0, delegate()
             {
                 BGMAudioSource.Stop();
             }));
@@ -447,11 +450,12 @@ public class AudioManager : MonoBehaviour {
         {
             if (isMusicTransfer)
             {
-                StopAllCoroutines();
+                if (musicRoutine != null)
+                    StopCoroutine(musicRoutine);
                 isMusicTransfer = false;
             }
             // Fades to silence first and then pauses, so the cut is not abrupt.
-            StartCoroutine(BGMVolumeTransfer(0, delegate()
+            musicRoutine = StartCoroutine(BGMVolumeTransfer(0, delegate()
             {
                 BGMAudioSource.Pause();
             }));
@@ -468,7 +472,7 @@ public class AudioManager : MonoBehaviour {
         {
             // Volume rises to 1 while the source is still silent and Play runs afterwards, so
             // resumed music starts at full volume.
-            StartCoroutine(BGMVolumeTransfer(1, delegate()
+            musicRoutine = StartCoroutine(BGMVolumeTransfer(1, delegate()
             {
                 BGMAudioSource.Play();
             }));
