@@ -65,9 +65,9 @@ public class CharacterConfig {
 				} else if ( element.Name == "UpgradeExpense") {
 					ParsePayData(characterData.upgradeExpense, element.InnerText);
 				} else if ( element.Name == "PowerUpAddition") {
-					characterData.powerUpAddition = float.Parse(element.InnerText);
+					characterData.powerUpAddition = float.Parse(element.InnerText, System.Globalization.CultureInfo.InvariantCulture);
 				} else if ( element.Name == "GoldAddition") {
-					characterData.goldAddition = float.Parse(element.InnerText);
+					characterData.goldAddition = float.Parse(element.InnerText, System.Globalization.CultureInfo.InvariantCulture);
 				} else if ( element.Name == "SkillStat") {
 					ParseAttachSkill(characterData, element.InnerText);
 				} else if ( element.Name == "CmpStat" ) {
