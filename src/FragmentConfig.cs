@@ -185,6 +185,10 @@ public class FragmentConfig
 
             }
             data.fragment = GetFragment(int.Parse(node.Attributes["ID"].Value));
+            if (data.fragment == null)
+            {
+                continue;
+            }
             // Keyed by the ID from the bundled definition, so a duplicated ID in the save throws
             // on Add.
             fragmentDic.Add(data.fragment.id, data);

@@ -20,6 +20,15 @@ namespace Game.Tests
                 Assert.Contains(MissionButton, game.Player.Show());
                 Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
                 Assert.False(UISystem.Instance.IsOpening(LoginUI.UIName));
+
+                // A saved fragment that the tables no longer hold is passed over at the next start.
+                string fragments = Path.Combine(game.Dir, "save/FragmentConfig.xml");
+                File.WriteAllText(fragments, File.ReadAllText(fragments).Replace("<FragmentConfig>",
+                    "<FragmentConfig><Fragment ID=\"9999\"><CurrentNum>Jgw1422eiuQ=</CurrentNum></Fragment>"));
+                game.Player.Boot();
+                game.Run("wait 8");
+                Assert.True(UISystem.Instance.IsOpening(MenuUI.UIName));
+                Assert.NotNull(FragmentModule.GetInstance().GetFragmentData(1011));
             }
         }
 
