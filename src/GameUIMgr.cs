@@ -1022,7 +1022,7 @@ public class GameUIMgr : BaseUIMgr
     //改变AndroidBack状态
     public void SetAndroidBack()
     {
-        DeviceManager.Instance.AndroidBackEvent = null;
+        DeviceManager.Instance.AndroidBackEvent = OnClickAndroidBack;
     }
 
     private void OnClickAndroidBack()

@@ -131,6 +131,20 @@ namespace Game.Tests
                 Assert.Equal(0, PlayerModule.Instance.GetGold());
                 Assert.True(GameDataManager.Instance.hPowerupsMainControllerCS.isProtectiveCapActive());
             }
+
+            // Back after a pause pauses again; guides hold the back key, so this run has none.
+            using (var game = new GameSession())
+            {
+                game.UseGameConfig("false,False,false");
+                game.Run("wait 8", "click UISystem/Root/AttendanceUI/Animation/CloseButton", "wait 1",
+                    "click UISystem/Root/MenuUI/Menu/BottomBar/EnterGame/MissionEnterButton", "wait 3",
+                    "click UISystem/Root/CharacterSelectUI/BottomBar/Bottom/EnterGameBtn", "wait 5", "click " + Grid + "LevelItem01", "wait 2",
+                    "click UISystem/Root/LevelConditionUI/LevelCondition/EnterGame", "wait 1", "click UISystem/Root/PetGiftUI/Anim/CloseButton", "wait 4",
+                    "click UISystem/Root/GameUI/Game/PauseButton", "wait 1", "click UISystem/Root/GameUI/Pause/Anim/ContinueButton", "wait 1");
+                Assert.False(GameSession.Active("UISystem/Root/GameUI/Pause"));
+                game.Run("key Escape", "wait 1");
+                Assert.True(GameSession.Active("UISystem/Root/GameUI/Pause"));
+            }
         }
 
         // Taps the page of each named guide (Tutorial_N) in turn.
