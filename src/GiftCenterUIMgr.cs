@@ -403,6 +403,11 @@ public class GiftCenterUIMgr : BaseUIMgr
         UISystem.Instance.DelUI(GiftCenterUI.UIName);
 
         UISystem.Instance.menuUIMgr.SetAndroidBack();
+
+        if (closeEvent != null)
+        {
+            closeEvent();
+        }
     }
     #region Reward
     /// <summary>
