@@ -63,6 +63,10 @@ public class GoodGiftPlayerUIMgr : BaseUIMgr {
     private void OnClickGetBtn(GameObject go) {
         AudioManager.Instance.PlaySound(AudioManager.AudioName.se_button);
 
+        if (IdList.Count == 0) {
+            return;
+        }
+
 		// The price passed to SetCallType must match the price set in SharePlayerUI. Both are
 		// hard-coded per id.
 		if (GlobalConst.PayKeyFlag == false) {
@@ -117,7 +121,12 @@ public class GoodGiftPlayerUIMgr : BaseUIMgr {
             }
         }
 
-        // With both characters owned, IdList is empty and this indexing throws.
+        // With both characters owned, IdList is empty and no model is shown.
+        if (IdList.Count == 0) {
+            goodGiftPlayerUI.Player_002.SetActive(false);
+            goodGiftPlayerUI.Player_003.SetActive(false);
+            return;
+        }
         random = UnityEngine.Random.Range(0, IdList.Count);
 		// Both models are toggled explicitly because the screen object is reused across openings.
 		if (IdList[random] == 10002) {
@@ -138,6 +147,9 @@ public class GoodGiftPlayerUIMgr : BaseUIMgr {
     }
 
     private void SharePlayerUI() {
+        if (IdList.Count == 0) {
+            return;
+        }
 		if (IdList[random] == 10002) {
 			goodGiftPlayerUI.titleLabel.text = "孙小猴";
             price = 10;

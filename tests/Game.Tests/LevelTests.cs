@@ -219,6 +219,18 @@ namespace Game.Tests
                 game.Run("click UISystem/Root/" + gift + "/CloseButton", "wait 1");
                 Assert.False(UISystem.Instance.IsOpening(gift));
                 Assert.False(GameSession.Active(Map + "GiftBagBtn"));
+
+                // Every gift taken and both characters owned: the player pack opens with no one to offer and closes.
+                game.Player.Boot();
+                game.Run("wait 8");
+                ShopModule.Instance.goodGiftConfig.GoodGiftStatFlag = GoodGiftConfig.GoodGiftStat.OneGetTwoGetThreeGet;
+                OpenMap(game);
+                game.Log.GetStringBuilder().Clear();
+                game.Run("click " + Map + "GiftBagBtn", "wait 1");
+                Assert.True(UISystem.Instance.IsOpening(GoodGiftPlayerUI.UIName));
+                Assert.DoesNotContain("Exception:", game.Log.ToString());
+                game.Run("click UISystem/Root/GoodGiftPlayerUI/ExitBtn", "wait 1");
+                Assert.False(UISystem.Instance.IsOpening(GoodGiftPlayerUI.UIName));
             }
         }
 
