@@ -144,6 +144,7 @@ public class GoodGiftTwoUIMgr : BaseUIMgr
 	{
 		AudioManager.Instance.PlaySound(AudioManager.AudioName.se_button, false, 0.0f);
 
+		bool showThree = false;
 		// When opened from the level-select gift button, closing restores that screen's touch and
 		// back handling instead of moving on to pack three.
 		if(!UISystem.Instance.selectLevelUIMgr.GetShowGoodGift())
@@ -160,12 +161,14 @@ public class GoodGiftTwoUIMgr : BaseUIMgr
 			case GoodGiftConfig.GoodGiftStat.OneGetTwoNoThreeNo:
 				if(status == Status.Queue)
 				{
+					showThree = true;
 					UISystem.Instance.ShowUI("GoodGiftThreeUI"); 
 				}
 				break;
 			case GoodGiftConfig.GoodGiftStat.None:
 				if(status == Status.Queue)
 				{
+					showThree = true;
 					UISystem.Instance.ShowUI("GoodGiftThreeUI"); 
 				}
 				break;
@@ -180,8 +183,12 @@ public class GoodGiftTwoUIMgr : BaseUIMgr
 			UISystem.Instance.selectLevelUIMgr.SetShowGoodGift(false);
 			UISystem.Instance.selectLevelUIMgr.SetAndroidBack();
 		}
-		// The entry type is reset on every close so the next opening sets it again.
-		ShopModule.Instance.goodGiftConfig.EnterGoodGiftType = EnterGoodGift.None;
+		// The entry type is reset on close, unless pack three was opened and still needs it, so the
+		// next opening sets it again.
+		if(!showThree)
+		{
+			ShopModule.Instance.goodGiftConfig.EnterGoodGiftType = EnterGoodGift.None;
+		}
 		UISystem.Instance.DelUI("GoodGiftTwoUI");
 	}
 
