@@ -117,7 +117,7 @@ public class IntensifyItem : MonoBehaviour {
             }
         }
         //set
-        for (int i = 0; i < current; i++)
+        for (int i = 0; i < current && i < total; i++)
         {
             // Only totals of 1, 5 and 10 draw anything; any other total leaves the bar empty. With
             // total 10 and current 7, row one is full and the first two of row two light.
