@@ -190,10 +190,11 @@ public class LanguageManager : MonoBehaviour
             {
                 List<ListString> lsDic = m_dicLanguageList[strMessageNo];
 
-                strRetString = lsDic.Find(delegate(ListString i)
+                System.Predicate<ListString> match = delegate(ListString i)
                 {
                     return i.m_strKey == strLanguage;
-                }).m_strValue;
+                };
+                strRetString = lsDic.Exists(match) ? lsDic.Find(match).m_strValue : "Code Not Found";
 
                 // Turns the literal backslash-r backslash-n sequences written in the table into
                 // real line breaks.
@@ -247,10 +248,11 @@ public class LanguageManager : MonoBehaviour
             {
                 List<ListString> lsDic = m_dicLanguageList[strMessageNo];
 
-                strRetString = lsDic.Find(delegate(ListString i)
+                System.Predicate<ListString> match = delegate(ListString i)
                 {
                     return i.m_strKey == strLanguage;
-                }).m_strValue;
+                };
+                strRetString = lsDic.Exists(match) ? lsDic.Find(match).m_strValue : "Code Not Found";
 
                 strRetString = strRetString.Replace("\\r\\n", "\r\n");
             }
