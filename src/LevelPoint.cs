@@ -12,6 +12,7 @@ public class LevelPoint : MonoBehaviour
 	public Transform levelUI;
 
 	public static GameObject mainCamera;
+	private static LevelPoint s_MoveDriver;
     private Camera camera;
     private Transform point;
 
@@ -125,8 +126,15 @@ public class LevelPoint : MonoBehaviour
 			}
 		}
 		
-		MoveBounce();
-		ContinueMove();
+		if (s_MoveDriver == null || !s_MoveDriver.isActiveAndEnabled)
+		{
+			s_MoveDriver = this;
+		}
+		if (s_MoveDriver == this)
+		{
+			MoveBounce();
+			ContinueMove();
+		}
 		// Final clamp after bounce and fling; the far limit is relaxed while bouncing back.
 		if(mainCamera.transform.position.z < -370.0f)
 		{

@@ -53,6 +53,8 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
+
+        public bool isActiveAndEnabled { get { return enabledFlag && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
