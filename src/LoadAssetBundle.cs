@@ -17,7 +17,7 @@ public class LoadAssetBundle
                 return "file://" + Application.persistentDataPath + "/"
                        + GlobalConst.DIR_ANDROID;
             else if (Application.platform == RuntimePlatform.IPhonePlayer)
-                return Application.persistentDataPath + "/"
+                return "file://" + Application.persistentDataPath + "/"
                        + GlobalConst.DIR_IPHONE;
             else
                 return "file://" + Application.dataPath + "/Assetbundles/" +
