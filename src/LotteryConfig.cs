@@ -69,11 +69,11 @@ public class LotteryConfig : LoadAssetBundle {
                 }
                 else if (element.Name == "OncePercent")
                 {
-                    info.oncePercent = float.Parse(element.InnerText);
+                    info.oncePercent = float.Parse(element.InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else if (element.Name == "MorePercent")
                 {
-                    info.morePercent = float.Parse(element.InnerText);
+                    info.morePercent = float.Parse(element.InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else if (element.Name == "Num")
                 {
