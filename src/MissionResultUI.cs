@@ -115,6 +115,8 @@ public class MissionResultUIMgr : BaseUIMgr
     private bool m_bContinueBtnClicked = false;
 
     private Dictionary<int, MResultRewardItem> m_RewardDic = new Dictionary<int, MResultRewardItem>();
+    private List<IEnumerator> m_Routines = new List<IEnumerator>();
+    private IEnumerator m_GoldScroll;
 
 	public MissionResultUIMgr()
 	{
@@ -142,7 +144,7 @@ public class MissionResultUIMgr : BaseUIMgr
         m_bContinueBtnClicked = false;
         //预览这小关的内容  需要在界面关闭前完成获取对象的操作
         m_MissionPreview = UISystem.Instance.levelConditionUIMgr.getPreview();
-        Boot.Instance.StartCoroutine(PlayFallAnimation());
+        StartRoutine(PlayFallAnimation());
     }
     public override void Close()
     {
@@ -165,7 +167,7 @@ public class MissionResultUIMgr : BaseUIMgr
             return;
         }
         AudioManager.Instance.PlaySound(AudioManager.AudioName.se_button);
-        // Coroutines are stopped by name, which only halts those started under that same name.
+        // Coroutines started by this screen are stopped before the UI is deleted.
         StopAllSoroutine();
         UISystem.Instance.DelUI(MissionResultUI.UIName);
         UISystem.Instance.selectLevelUIMgr.bEnterFromInGame = true;
@@ -198,7 +200,7 @@ public class MissionResultUIMgr : BaseUIMgr
         AudioManager.Instance.PlaySound(AudioManager.AudioName.se_button);
         // Sharing waits a second so the screenshot file can be written first.
         Application.CaptureScreenshot("Screenshot.png");
-        Boot.Instance.StartCoroutine(WaitForScreenShot());
+        StartRoutine(WaitForScreenShot());
         
     }
 
@@ -214,13 +216,17 @@ public class MissionResultUIMgr : BaseUIMgr
     /// </summary>
     private void StopAllSoroutine()
     {
-        Boot.Instance.StopCoroutine("PlayFallAnimation");
-        Boot.Instance.StopCoroutine("PlayStarEffect");
-        Boot.Instance.StopCoroutine("PlayGoldScrollAni");
-        Boot.Instance.StopCoroutine("PlayDoubleGoldAni");
-        Boot.Instance.StopCoroutine("PlayStarEndParticle");
-        Boot.Instance.StopCoroutine("PlayTitleEndParticle");
-        Boot.Instance.StopCoroutine("WaitForScreenShot");
+        foreach (IEnumerator routine in m_Routines)
+        {
+            Boot.Instance.StopCoroutine(routine);
+        }
+        m_Routines.Clear();
+    }
+
+    private void StartRoutine(IEnumerator routine)
+    {
+        m_Routines.Add(routine);
+        Boot.Instance.StartCoroutine(routine);
     }
     /// <summary>
     /// 设置结算界面的数据  外部可进行接口调用
@@ -317,8 +323,12 @@ public class MissionResultUIMgr : BaseUIMgr
 
         // The running count-up is stopped before a new one starts so two loops never write the
         // label together.
-        Boot.Instance.StopCoroutine("PlayGoldScrollAni");
-        Boot.Instance.StartCoroutine(PlayGoldScrollAni(speed));
+        if (m_GoldScroll != null)
+        {
+            Boot.Instance.StopCoroutine(m_GoldScroll);
+        }
+        m_GoldScroll = PlayGoldScrollAni(speed);
+        StartRoutine(m_GoldScroll);
     }
     private void PlayAddGoldAni(int addNum)
     {
@@ -374,7 +384,7 @@ public class MissionResultUIMgr : BaseUIMgr
         missionResultUI.tp_FallObject.PlayForward();
         missionResultUI.tp_FallObject.SetOnFinished(() =>
         {
-            Boot.Instance.StartCoroutine(PlayStarEffect());
+            StartRoutine(PlayStarEffect());
         });
         // A second BounceIn tween is started over the same duration and target as the configured
         // one.
@@ -405,7 +415,7 @@ public class MissionResultUIMgr : BaseUIMgr
         }
         if(m_CurrentStar > 0)
         {
-            Boot.Instance.StartCoroutine(PlayDoubleGoldAni());
+            StartRoutine(PlayDoubleGoldAni());
         }
         else
         {
@@ -446,7 +456,7 @@ public class MissionResultUIMgr : BaseUIMgr
         }
         // Gold is granted once, after any doubling, and uses the final total.
         PlayerModule.Instance.HandleGold(m_ReceiveTotalGold, true);
-        Boot.Instance.StartCoroutine(PlayStarEndParticle());
+        StartRoutine(PlayStarEndParticle());
     }
     private void SetMonthCardState()
     {
@@ -505,7 +515,7 @@ public class MissionResultUIMgr : BaseUIMgr
         Debug.Log("bt_Continue Active~!");
         m_bContinueBtnClicked = true;
         TutorialManager.Instance.LevelSuccessResultTutorial();
-        Boot.Instance.StartCoroutine(PlayTitleEndParticle());
+        StartRoutine(PlayTitleEndParticle());
     }
     IEnumerator PlayTitleEndParticle()
     {
