@@ -28,10 +28,13 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
                     // 加载场景时不要销毁唯一实例
                     DontDestroyOnLoad(m_Instance);
                 }
-
-                // Init runs once here, when the getter first resolves the instance. If Awake set
-                // m_Instance first, this block is skipped, so Init is never called twice.
-                m_Instance.Init();
+                else
+                {
+                    // Init runs once here, when the getter first resolves a scene instance. A newly
+                    // created instance already ran Init in Awake. If Awake set m_Instance first, this
+                    // block is skipped, so Init is never called twice.
+                    m_Instance.Init();
+                }
             }
 
             return m_Instance;
