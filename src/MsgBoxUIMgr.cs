@@ -84,6 +84,7 @@ public class MsgBoxUIMgr : BaseUIMgr
         {
             UISystem.Instance.gameUIMgr.ClickBuyContinueBtn(null);
         }
+        Confirm = CloseDialog;
         if(Cancel != null)
         {
             Cancel(null);
@@ -499,6 +500,7 @@ public class MsgBoxUIMgr : BaseUIMgr
         default:
             break;
         }
+        Cancel = CloseDialog;
         if(Confirm != null)
         {
             Confirm(null);
