@@ -91,6 +91,7 @@ public class NetworkUtil : MonoBehaviour
             }
             else
             {
+                SetLoadingBox(false);
                 if (eventHandler != null)
                     eventHandler(new PelroLix.ResultEventArgs(false), null);
             }
@@ -199,6 +200,11 @@ public class NetworkUtil : MonoBehaviour
 
         if (string.IsNullOrEmpty(www.text))
         {
+            if (count >= 1)
+            {
+                eventHandler(new PelroLix.WWWProgressEventArgs(www, null), null);
+                yield break;
+            }
             WWW tempWwww = new WWW(www.url, webArg);
             StartCoroutine(WaitForDownload(tempWwww, eventHandler, webArg,count + 1, slider));
             yield break;
