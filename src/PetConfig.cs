@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 public class PetData
 {
@@ -65,11 +66,11 @@ public class PetConfig {
                 }
                 else if(item.Name == "ScoreAddition")
                 {
-                    ed.scoreAddition =  float.Parse(item.InnerText);
+                    ed.scoreAddition =  float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
                 else if(item.Name == "MoneyAddition")
                 {
-                    ed.moneyAddition =  float.Parse(item.InnerText);
+                    ed.moneyAddition =  float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
                 else if(item.Name == "ConstSkillID")
                 {
