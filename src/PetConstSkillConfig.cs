@@ -75,7 +75,7 @@ public class PetConstSkillConfig{
                 {
                     ed.des_chij =  item.InnerText;
                 }
-                else if(item.Name == "SkillDesc_Chif")
+                else if(item.Name == "SkillDesc_ChiF")
                 {
                     ed.des_chif =  item.InnerText;
                 }
