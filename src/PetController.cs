@@ -210,6 +210,7 @@ public class PetController : MonoBehaviour
 
         // The new pet's data is always taken at level 1.
         petData = PetModule.Instance.petConfig.GetPetDataByLevel(petid,1);
+        petData.character = character;
         constSkillData = PetModule.Instance.petConstSkillConfig.GetPetConstSkillDataById(int.Parse(petData.constSkillID));
     }
 
