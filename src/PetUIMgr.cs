@@ -558,15 +558,14 @@ public class PetUIMgr : BaseUIMgr
             }
         }
 
-        // The whole AddSkillID string is parsed as one integer, not each split part. A value
-        // containing a comma makes int.Parse throw. Each split part repeats the same lookup, so
-        // the skill-2 line is appended once per part.
+        // AddSkillID is a comma-separated id list. Each split part is parsed and looked up on its
+        // own, and a skill-2 line is appended for every part found in the add-skill table.
         string[] addskillIDs = petTempData.AddSkillID.Split(',');
         for (int i = 0; i < addskillIDs.Length; i++)
         {
             foreach(KeyValuePair<int,Dictionary<int,PetAddSkillData>> pair in addSkillConfig.GetPetAddSkillDataDict())
             {
-                if (pair.Key == int.Parse(petTempData.AddSkillID))
+                if (pair.Key == int.Parse(addskillIDs[i]))
                 {
                     if (LanguageManager.Instance.GetLanguage().Equals("CHIJ"))
                     {
