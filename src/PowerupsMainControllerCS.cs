@@ -653,7 +653,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 			hControllerScriptCS.JumpPush = hControllerScriptCS.JumpDefaultPush+48f;
 			hControllerScriptCS.JumpStart = true;
 			
-			IsBumbersoll = true;
+			BumbersollStateFlag = true;
 			
 			StartCoroutine(WaitForBumsollFlag());
 		
