@@ -90,7 +90,7 @@ public class UITimeLabel : MonoBehaviour
     }
     void Go()
     {
-        StartCoroutine(ReduceTime());
+        StartCoroutine("ReduceTime");
     }
     void Stop()
     {
