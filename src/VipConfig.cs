@@ -424,6 +424,7 @@ public class VipConfig : LoadAssetBundle
         if (!getRecordDic.ContainsKey(id))
         {
             Debug.Log("對不起，未包含此項");
+            return null;
         }
         return getRecordDic[id];
     }
