@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 /// <summary>
 /// A character's attached skill, read from the "id:amount:parameter" text of SkillStat in
@@ -28,8 +29,8 @@ public class AttachStat
     {
         AttachStat stat = new AttachStat();
         stat.id = (Identifier)Enum.Parse(typeof(Identifier), id.Trim(), true);
-        stat.amount = float.Parse(amount.Trim());
-        stat.parameter = parameter.Trim().Length == 0 ? 0f : float.Parse(parameter.Trim());
+        stat.amount = float.Parse(amount.Trim(), CultureInfo.InvariantCulture);
+        stat.parameter = parameter.Trim().Length == 0 ? 0f : float.Parse(parameter.Trim(), CultureInfo.InvariantCulture);
         return stat;
     }
 }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Security.Cryptography;
 using System.Xml;
@@ -551,7 +552,7 @@ public class CommonFuns
             return defaultValue;
         }
 
-        return float.Parse(text);
+        return float.Parse(text, CultureInfo.InvariantCulture);
     }
 
     public static void CreateObject(string path, Transform parent, Vector3 pos)

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// 任务模式地图: the chapters of mission mode (Xml/MissionMap), each with the boss met there and
@@ -90,7 +91,7 @@ public class MapModule
     private static BossBehavior.AttackState ReadAttack(XmlElement element)
     {
         BossBehavior.AttackState attack = new BossBehavior.AttackState();
-        attack.frequency = float.Parse(element.GetAttribute("Frequency"));
+        attack.frequency = float.Parse(element.GetAttribute("Frequency"), CultureInfo.InvariantCulture);
         attack.createWeaponPro = int.Parse(element.GetAttribute("WeaponPro"));
         attack.createObjectNum = int.Parse(element.GetAttribute("ObjectNum"));
         return attack;

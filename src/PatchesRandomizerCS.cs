@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Lays the course ahead of the player and clears what it has passed. The course is made of
@@ -156,13 +157,13 @@ public class PatchesRandomizerCS : MonoBehaviour
 			patch.id = int.Parse(node.GetAttribute("id"));
 			patch.location = (PatchLocation)System.Enum.Parse(typeof(PatchLocation), node.GetAttribute("location"));
 			patch.level = (PatchLevel)System.Enum.Parse(typeof(PatchLevel), node.GetAttribute("level"));
-			patch.length = float.Parse(node.GetAttribute("length"));
-			patch.height = node.HasAttribute("height") ? float.Parse(node.GetAttribute("height")) : 0f;
+			patch.length = float.Parse(node.GetAttribute("length"), CultureInfo.InvariantCulture);
+			patch.height = node.HasAttribute("height") ? float.Parse(node.GetAttribute("height"), CultureInfo.InvariantCulture) : 0f;
 			// pits="start:width;start:width", measured from the patch start.
 			foreach (string pit in node.GetAttribute("pits").Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries))
 			{
 				string[] kv = pit.Split(':');
-				patch.pits.Add(new Vector2(float.Parse(kv[0]), float.Parse(kv[1])));
+				patch.pits.Add(new Vector2(float.Parse(kv[0], CultureInfo.InvariantCulture), float.Parse(kv[1], CultureInfo.InvariantCulture)));
 			}
 			foreach (XmlElement obj in node.GetElementsByTagName("Object"))
 			{
@@ -170,7 +171,7 @@ public class PatchesRandomizerCS : MonoBehaviour
 				layout.id = int.Parse(obj.GetAttribute("id"));
 				layout.groupId = obj.HasAttribute("groupId") ? int.Parse(obj.GetAttribute("groupId")) : 0;
 				layout.itemId = obj.HasAttribute("itemId") ? int.Parse(obj.GetAttribute("itemId")) : 0;
-				layout.rotationY = obj.HasAttribute("rotationY") ? float.Parse(obj.GetAttribute("rotationY")) : 0f;
+				layout.rotationY = obj.HasAttribute("rotationY") ? float.Parse(obj.GetAttribute("rotationY"), CultureInfo.InvariantCulture) : 0f;
 				layout.level = patch.level;
 				layout.location = patch.location;
 				layout.type = (SceneObject)System.Enum.Parse(typeof(SceneObject), obj.GetAttribute("type"));
@@ -199,7 +200,7 @@ public class PatchesRandomizerCS : MonoBehaviour
 			return Vector3.zero;
 		}
 		string[] parts = text.Split(',');
-		return new Vector3(float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]));
+		return new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
 	}
 	#endregion
 

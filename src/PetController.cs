@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Keeps a companion pet hovering at a fixed offset above and behind the player and fires its
@@ -121,7 +122,7 @@ public class PetController : MonoBehaviour
             if (constSkillData.id == Convert.ToInt32(PetConstSkillType.xitieshi))
             {
                 // nums is parsed on every check; text that is not a number throws here.
-                if (fSkillRecordDistance >= float.Parse(constSkillData.nums))
+                if (fSkillRecordDistance >= float.Parse(constSkillData.nums, CultureInfo.InvariantCulture))
                 {
                     UISystem.Instance.gameUIMgr.CreatePetSkill();
                     hPowerupsMainControllerCS.collectedPowerup(Convert.ToInt32(PowerUps.Magnetism),0, false);
@@ -131,7 +132,7 @@ public class PetController : MonoBehaviour
 
             else if (constSkillData.id == Convert.ToInt32(PetConstSkillType.protectCap))
             {
-                if (fSkillRecordDistance >= float.Parse(constSkillData.nums))
+                if (fSkillRecordDistance >= float.Parse(constSkillData.nums, CultureInfo.InvariantCulture))
                 {
                     UISystem.Instance.gameUIMgr.CreatePetSkill();
                     hPowerupsMainControllerCS.collectedPowerup(Convert.ToInt32(PowerUps.ProtectiveCap), 0, false);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections;
 
@@ -1117,7 +1118,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		{
 			// The pet skill adds a flat number of seconds after the percentage bonus. AddSkillID
 			// and num are parsed here, so they must hold numeric strings.
-			fPowerupTotalDuration[0] += float.Parse(petSkill.num);
+			fPowerupTotalDuration[0] += float.Parse(petSkill.num, CultureInfo.InvariantCulture);
 		}
 		
 		AddOtherAddition(0);
@@ -1134,7 +1135,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		//宠物技能增加道具时间
 		if(petSkill != null && int.Parse(pet.AddSkillID) == Convert.ToInt32(PetAddSkillDataType.SpinachTimeAddition))
 		{
-			fPowerupTotalDuration[1] += float.Parse(petSkill.num);
+			fPowerupTotalDuration[1] += float.Parse(petSkill.num, CultureInfo.InvariantCulture);
 		}
 		
 		AddOtherAddition(1);
@@ -1153,7 +1154,7 @@ public class PowerupsMainControllerCS : MonoBehaviour
 		//宠物技能增加道具时间
 		if(petSkill != null && int.Parse(pet.AddSkillID) == Convert.ToInt32(PetAddSkillDataType.CapTimeAddition))
 		{
-			fPowerupTotalDuration[5] += float.Parse(petSkill.num);
+			fPowerupTotalDuration[5] += float.Parse(petSkill.num, CultureInfo.InvariantCulture);
 		}
 		
 		AddOtherAddition(5);
