@@ -131,7 +131,7 @@ public class VipConfig : LoadAssetBundle
                 {
                     data.name_chij = element.InnerText;
                 }
-                else if (element.Name == "Name_Chif")
+                else if (element.Name == "Name_ChiF")
                 {
                     data.name_chif = element.InnerText.ToString();
                 }
