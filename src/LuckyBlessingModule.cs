@@ -81,19 +81,19 @@ public class LuckyBlessingModule {
                 return bless.description_chij;
             }
             case LanguageManager.LanguageType.CHIF:  {
-                return bless.description_chij;
+                return bless.description_chif;
             }
                 
             case LanguageManager.LanguageType.ENG:  {
-                return bless.description_chij;
+                return bless.description_eng;
             }
                 
             case LanguageManager.LanguageType.JAP:  {
-                return bless.description_chij;
+                return bless.description_jap;
             }
                 
             case LanguageManager.LanguageType.KOR:  {
-                return bless.description_chij;
+                return bless.description_kor;
             }              
         }
 
